@@ -1,0 +1,83 @@
+namespace obneto.game
+{
+    using msgmodel;
+    using System.Collections.Generic;
+
+    public class NoticeManager
+    {
+        private static List<NoticeClient> _notice = new List<NoticeClient>();
+        public const int ALL = 0;
+        public const int NoRead = 1;
+        public const int Readed = 2;
+
+        public static void AddNotice(Notice notice)
+        {
+            long uid = notice.uid;
+            NoticeClient item = new NoticeClient {
+                uid = uid,
+                notice = notice,
+                hasRead = false
+            };
+            _notice.Add(item);
+        }
+
+        public static void ClearNotices()
+        {
+            _notice.Clear();
+        }
+
+        public static List<Notice> GetNotice(int readtype, Notice.NoticeType noticeType)
+        {
+            List<Notice> list = new List<Notice>();
+            using (List<NoticeClient>.Enumerator enumerator = _notice.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    bool flag = false;
+                    NoticeClient current = enumerator.Current;
+                    if (readtype == 0)
+                    {
+                        flag = true;
+                    }
+                    else if ((readtype == 1) && !current.hasRead)
+                    {
+                        flag = true;
+                    }
+                    else if ((readtype == 2) && current.hasRead)
+                    {
+                        flag = true;
+                    }
+                    if (flag)
+                    {
+                        flag = false;
+                        if (current.notice.type == noticeType)
+                        {
+                            flag = true;
+                        }
+                    }
+                    if (flag)
+                    {
+                        list.Add(current.notice);
+                    }
+                }
+            }
+            return list;
+        }
+
+        public static void ReadNoticeLocal(params Notice[] reads)
+        {
+            for (short i = 0; i < reads.Length; i = (short) (i + 1))
+            {
+                Notice read = reads[i];
+                for (int j = _notice.Count - 1; j >= 0; j--)
+                {
+                    NoticeClient item = _notice[j];
+                    if (item.uid == read.uid)
+                    {
+                        _notice.Remove(item);
+                    }
+                }
+            }
+        }
+    }
+}

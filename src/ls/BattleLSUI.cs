@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace obneto.game.ls {
+    public class BattleLSUI: UI {
+    }
+}

@@ -1,0 +1,23 @@
+using Lockstep;
+
+namespace obneto.game.ls
+{
+    /// <summary>
+    /// 定点数扩展
+    /// </summary>
+    public static class LSExtends
+    {
+        public static int ToFrame(this long f1)
+        {
+            return f1.Mul(15).ToInt();
+        }
+
+
+        public static int ToFrame(this int f1)
+        {
+           return f1*15;
+        }
+
+        
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using XLua;
+
+namespace obneto.game.ls
+{
+    public class UILSZhandoujieshuChijiInfo : MonoBehaviour
+    {
+        public UILabel labelMingci;
+        public UILabel labelFenshu;
+        public UILabel desLabel;
+        public UISprite spriteBei;
+        public UILabel miediLabel;
+
+        public GameObject goHuode;
+        public UISprite spriteHuode;
+        public UILabelAnim labelHuode;
+        public XLUIGrid gridHuode;
+
+        public GameObject goMax;
+
+        public GameObject buttonFanhui;
+        public GameObject buttonXuanyao;
+        public UILSZhandoujieshuJiangliInfo jiangliInfo;
+    }
+}
