@@ -1,0 +1,6 @@
+public enum ProtoType
+{
+    CS,
+    SC,
+    DSC
+}

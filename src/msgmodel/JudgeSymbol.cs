@@ -1,0 +1,12 @@
+namespace msgmodel
+{
+    public enum JudgeSymbol
+    {
+        Equal,
+        NotEqual,
+        Greater,
+        GreaterEqual,
+        Less,
+        LessEqual
+    }
+}

@@ -1,0 +1,14 @@
+namespace msgmodel
+{
+    public enum RewardType
+    {
+        RewardGold,
+        RewardDiamond,
+        RewardCup,
+        RewardItem,
+        RewardBox,
+        RewardFullBox,
+        RewardFullGold,
+        RewardEmpty
+    }
+}
