@@ -1,8 +1,6 @@
 using obneto.game;
 using obneto.game.model;
 using obneto.game.tcp.pro;
-using obneto.game.ui.model;
-using proto;
 using UnityEngine;
 using msgmodel;
 

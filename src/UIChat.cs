@@ -122,6 +122,16 @@ namespace obneto.game
                 transforms1[i] = newTransform;
             }
 
+            tt = center.Find("haoyou/scrollview");
+            grid = tt.Find("scrollview/grid");
+            item = tt.Find("scrollview/grid/item");
+            for (int i = 0; i < transforms2.Length; i++)
+            {
+                var newTransform = Pools.InstantiateUI(item,grid);
+                newTransform.gameObject.SetActive(false);
+                transforms2[i] = newTransform;
+            }
+
             ItemsCached.Add(Type_Broadcast,transforms0);
             ItemsCached.Add(Type_All,transforms1);
             ItemsCached.Add(Type_Friend,transforms2);

@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using obneto.game;
 using msgmodel;
-using obneto.game.data;
 using obneto.game.tcp.pro;
 using obneto.game.model;
-using obneto.game.town.client;
 
 namespace obneto.game
 {

@@ -3,13 +3,10 @@ using System;
 using System.IO;
 using Lockstep;
 using obneto.game.tcp;
-using obneto.game.config.pro;
 using obneto.game.tcp.pro;
-using proto;
 using obneto.game.ls;
 using obneto.game.model;
 using msgmodel;
-using obneto.game.audio;
 
 namespace obneto.game
 {
@@ -222,7 +219,7 @@ namespace obneto.game
             Transform skinTran = Pools.InstantiateUI(pregGo.transform, heroobj);
             NGUITools.SetChildLayer(skinTran, 5);
             skinTran.localPosition = new Vector3(0, 0, 0);
-            skinTran.gameObject.GetComponent<HeroFields>().colorInUI = LSData.ConvertColor(this.Actorcolor);
+            skinTran.gameObject.GetComponent<HeroFields>().colorInUI = LSData.ConvertColor(Actorcolor);
 
             //碎片边框变黑白
             if (psoldier == null)

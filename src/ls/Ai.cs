@@ -1,7 +1,6 @@
 using BehaviorDesigner.Runtime;
 using obneto.game.ls.agent.filter;
 using obneto.game.model;
-using obneto.game.msgmodel;
 using Lockstep;
 using UnityEngine;
 

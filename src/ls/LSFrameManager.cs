@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Debugger;
 using msgmodel;
-using Cosmos;
 using UnityEngine;
 using Lockstep;
 

@@ -1,7 +1,6 @@
 using System;
 using Debugger;
 using obneto.game.tcp.pro;
-using obneto.tools;
 using Lockstep;
 using ProtoBuf;
 

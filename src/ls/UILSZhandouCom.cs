@@ -1,12 +1,6 @@
 using UnityEngine;
 using Lockstep;
-using Lockstep.RPC;
-using Lockstep.Collision2D;
-using Lockstep.Game;
 using ProtoBuf;
-using Lockstep.Math;
-using Lockstep.UI;
-using XLua;
 using PathologicalGames;
 namespace obneto.game.ls
 {

@@ -8,8 +8,6 @@ using System;
 using obneto.game.tcp.pro;
 using msgmodel;
 using obneto.game.tcp;
-using Lockstep.Logging;
-using Lockstep.Math;
 
 namespace obneto.game.ls
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XLua;
 using ProtoBuf;
 using obneto.game.ctrl.main;
 using obneto.game.tcp.pro;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XLua;
 
 namespace obneto.game.ls
 {

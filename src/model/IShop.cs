@@ -1,6 +1,5 @@
 using obneto.game;
 using obneto.game.tcp.pro;
-using proto;
 
 namespace obneto.game.model
 {

@@ -6,7 +6,7 @@ namespace msgmodel
     public class Reward
     {
         [ProtoMember(1, Name = @"id")]
-        public string id { get; set; }
+        public int id { get; set; }
         [ProtoMember(2, Name = @"num")]
         public int num { get; set; }
         [ProtoMember(3, Name = @"type")]

@@ -4,7 +4,6 @@ using msgmodel;
 using obneto.game;
 using obneto.game.model;
 using obneto.game.ls;
-using obneto.game.uibase;
 using obneto.game.tcp.pro;
 
 namespace obneto.game.tcp.pro {

@@ -1,0 +1,29 @@
+using System.Collections;
+
+namespace obneto.game
+{
+    // yield return op: the coroutine waits until SetDone()
+    public class AsyncOperation : IEnumerator
+    {
+        public bool isDone { get; private set; }
+
+        public void SetDone()
+        {
+            isDone = true;
+        }
+
+        public object Current
+        {
+            get { return null; }
+        }
+
+        public bool MoveNext()
+        {
+            return !isDone;
+        }
+
+        public void Reset()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace obneto.game
+{
+    public enum Culling
+    {
+        None,
+        Camera,
+        Camera11,
+        Camera15,
+        Camera3,
+    }
+}

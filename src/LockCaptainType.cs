@@ -1,0 +1,8 @@
+namespace obneto.game
+{
+    public enum LockCaptainType
+    {
+        None = 0,
+        AttackCaptainFirst = 1
+    }
+}

@@ -1,0 +1,10 @@
+namespace obneto.game
+{
+    public enum SceneType
+    {
+        NONE,
+        COVER,
+        MAIN,
+        BATTLELS,
+    }
+}

@@ -1,0 +1,9 @@
+namespace obneto.game
+{
+    // UISoldierAnim: 合成 / 升级
+    public enum UnityAnimType
+    {
+        Composite,
+        LevelUp,
+    }
+}

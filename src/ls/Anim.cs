@@ -1,0 +1,10 @@
+namespace obneto.game.ls
+{
+    public enum Anim
+    {
+        Stand,
+        Run,
+        Attack,
+        Attack1
+    }
+}

@@ -1,0 +1,9 @@
+namespace obneto.game.ls
+{
+    public enum AttackTrigger
+    {
+        Async,
+        AfterStand,
+        PrecedeMove
+    }
+}

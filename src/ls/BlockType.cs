@@ -1,0 +1,11 @@
+namespace obneto.game.ls
+{
+    public enum BlockType
+    {
+        Wall,
+        Shucong,
+        Fengkou,
+        Prop,
+        Trap
+    }
+}

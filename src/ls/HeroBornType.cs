@@ -1,0 +1,8 @@
+namespace obneto.game.ls
+{
+    public enum HeroBornType
+    {
+        Born,
+        Summon
+    }
+}

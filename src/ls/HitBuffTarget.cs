@@ -1,0 +1,8 @@
+namespace obneto.game.ls
+{
+    public enum HitBuffTarget
+    {
+        Target,
+        Self
+    }
+}

@@ -1,0 +1,8 @@
+namespace obneto.game.ls
+{
+    public enum KillType
+    {
+        Guowang,
+        Kill
+    }
+}

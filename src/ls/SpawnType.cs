@@ -1,0 +1,10 @@
+namespace obneto.game.ls
+{
+    public enum SpawnType
+    {
+        Agent,
+        Hun,
+        Bullet,
+        AgentAir
+    }
+}

@@ -1,0 +1,9 @@
+namespace obneto.game.ls
+{
+    public enum TargetType
+    {
+        Enemy,
+        Our,
+        OurLessBlood
+    }
+}

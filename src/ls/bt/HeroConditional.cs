@@ -1,0 +1,26 @@
+using BehaviorDesigner.Runtime.Tasks;
+using Lockstep;
+
+namespace obneto.game.ls.bt
+{
+    public class HeroConditional : Conditional
+    {
+        private HeroAgent _heroAgent;
+
+        public HeroAgent heroAgent
+        {
+            get
+            {
+                if (_heroAgent == null)
+                {
+                    _heroAgent = GetComponent<HeroAgent>();
+                }
+                return _heroAgent;
+            }
+        }
+
+        public HeroData heroData { get { return heroAgent.heroData; } }
+        public GroupCtrl groupCtrl { get { return heroAgent.groupCtrl; } }
+        public Move move { get { return heroAgent.move; } }
+    }
+}

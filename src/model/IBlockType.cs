@@ -1,0 +1,11 @@
+namespace obneto.game.model
+{
+    public enum IBlockType
+    {
+        Wall,
+        Shucong,
+        Fengkou,
+        Prop,
+        Trap
+    }
+}

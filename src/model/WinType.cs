@@ -1,0 +1,8 @@
+namespace obneto.game.model
+{
+    public enum WinType
+    {
+        Score = 0,
+        Live = 1
+    }
+}

@@ -1,0 +1,4 @@
+namespace msgmodel
+{
+    public enum FightMode { AloneMode, SingleMode, SurvivalMode, TeamMode }
+}

@@ -1,0 +1,4 @@
+namespace msgmodel
+{
+    public enum GMLanguageType { Chinese, English }
+}

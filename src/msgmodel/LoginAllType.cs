@@ -1,0 +1,4 @@
+namespace msgmodel
+{
+    public enum LoginAllType { normal_login, first_login }
+}

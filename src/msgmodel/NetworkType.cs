@@ -1,0 +1,4 @@
+namespace msgmodel
+{
+    public enum NetworkType { Local, Online }
+}

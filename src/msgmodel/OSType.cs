@@ -1,0 +1,4 @@
+namespace msgmodel
+{
+    public enum OSType { Win, Android }
+}

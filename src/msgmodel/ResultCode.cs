@@ -1,0 +1,4 @@
+namespace msgmodel
+{
+    public enum ResultCode { Success, Fail }
+}

@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace msgmodel
+{
+    [ProtoContract]
+    public class SCPlayerExchangeGift : IProtoObject
+    {
+        [ProtoMember(1)] public ResponseCode code { get; set; }
+
+        public uint p_msgId => 92317981u;
+        public ProtoType p_protoType => ProtoType.SC;
+        public string p_typeName => "SCPlayerExchangeGift";
+        public System.Type p_type => typeof(SCPlayerExchangeGift);
+    }
+}

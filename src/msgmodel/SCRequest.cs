@@ -1,0 +1,4 @@
+namespace msgmodel
+{
+    public enum SCRequest { LIKE, UN_FOLLOW, FOLLOW }
+}

@@ -1,0 +1,4 @@
+namespace msgmodel
+{
+    public enum ServerMessageTypes { RequestChatPlayerInfo, RequestFollow, CancleFollow, RequestSearchUser }
+}

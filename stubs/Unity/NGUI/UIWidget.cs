@@ -1,0 +1,23 @@
+// Stand-in for NGUI's UIWidget: size, depth, color and alpha of a UI element; nothing is drawn.
+using UnityEngine;
+
+public class UIWidget : UIRect
+{
+    public Color color = Color.white;
+    public int depth;
+    public Material material;
+    private int _width = 100;
+    private int _height = 100;
+
+    public override float alpha { get => color.a; set => color.a = value; }
+
+    public int width { get => _width; set => _width = value < 2 ? 2 : value; }
+
+    public int height { get => _height; set => _height = value < 2 ? 2 : value; }
+
+    public void SetDimensions(int w, int h)
+    {
+        width = w;
+        height = h;
+    }
+}
