@@ -287,7 +287,7 @@ namespace obneto.game.ls
         }
 
         /// <summary>
-        /// 一个阵容: 一个国王和最多 limitUnitTypeCount 种兵
+        /// 一个阵容: 一个国王和 limitUnitTypeCount 个兵种位置
         /// </summary>
         static int FillBatGroup(List<BatGroup> groups, List<int> kings, List<int> soldiers, bool random, bool lsRandom)
         {
@@ -295,9 +295,12 @@ namespace obneto.game.ls
             var group = new BatGroup();
             group.kingId = kings.Count > 0 ? kings[random ? RandomRange(0, kings.Count, lsRandom) : 0] : 0;
             int max = LSBattleManager.iScene != null && LSBattleManager.iScene.limitUnitTypeCount > 0 ? LSBattleManager.iScene.limitUnitTypeCount : 3;
-            var pool = new List<int>(soldiers);
-            while (group.soldierId.Count < max && pool.Count > 0)
+            // 阵容总是有 max 个位置: 先选不同的兵种, 不够时重复
+            var pool = new List<int>();
+            while (group.soldierId.Count < max && soldiers.Count > 0)
             {
+                if (pool.Count == 0)
+                    pool.AddRange(soldiers);
                 int i = random ? RandomRange(0, pool.Count, lsRandom) : 0;
                 group.soldierId.Add(pool[i]);
                 pool.RemoveAt(i);

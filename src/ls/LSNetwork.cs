@@ -42,7 +42,6 @@ namespace obneto.game.ls
         }
 
         public const int catchUpFrames = 3;
-        const int localAheadFrames = 4;
         bool _listening;
 
         public void SendCommand(Command cmd)
@@ -95,15 +94,13 @@ namespace obneto.game.ls
 
         void Update()
         {
-            // 本地战斗: 提前准备几个空帧, 让 LockstepManager 可以前进
-            if (!isConnected && LockstepManager.GameStarted && !ReplayManager.IsPlayingBack)
+            // 本地战斗: 每帧准备下一个空帧, 让 LockstepManager 可以前进; 战斗结束后停止
+            var manager = LSBattleManager.instance;
+            if (!isConnected && LockstepManager.GameStarted && !ReplayManager.IsPlayingBack && manager && !manager.isGameFinish)
             {
-                int end = LockstepManager.FrameCount + localAheadFrames;
-                for (int i = LSFrameManager.frameMax; i <= end; i++)
-                {
-                    if (!LSFrameManager.HasFrame(i))
-                        LSFrameManager.ProcessFrame(new Frame { index = i });
-                }
+                int index = LockstepManager.FrameCount;
+                if (!LSFrameManager.HasFrame(index))
+                    LSFrameManager.ProcessFrame(new Frame { index = index });
             }
         }
     }

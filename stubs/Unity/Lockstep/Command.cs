@@ -20,8 +20,17 @@ namespace msgmodel
 
         public enum Type { Create, Pos, GroupOper, HeroOper }
 
+        // Stores the payload and sets code from its message type.
         public void SetCommand(object payload)
         {
+            switch (payload.GetType().Name)
+            {
+                case "CommandGroupCreate": code = Type.Create; break;
+                case "CommandPos": code = Type.Pos; break;
+                case "CommandGroupOperation": code = Type.GroupOper; break;
+                case "CommandHeroOperation": code = Type.HeroOper; break;
+                default: throw new ArgumentException("not a command payload: " + payload.GetType().Name);
+            }
             using (var ms = new MemoryStream())
             {
                 Serializer.NonGeneric.Serialize(ms, payload);

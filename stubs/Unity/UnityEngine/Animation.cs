@@ -42,7 +42,8 @@ namespace UnityEngine
                 if (st == null) Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
                 return false;
             }
-            foreach (AnimationState s in States()) s.Stop();
+            foreach (AnimationState s in States())
+                if (s != st) s.Stop();
             st.Play();
             return true;
         }

@@ -24,9 +24,11 @@ namespace UnityEngine
 
         private bool loops => wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong;
 
+        private bool Ended(float t) => speed >= 0f ? t >= length : t <= 0f;
+
         public bool enabled
         {
-            get => _playing && (loops || wrapMode == WrapMode.ClampForever || RawTime() < length);
+            get => _playing && (loops || wrapMode == WrapMode.ClampForever || !Ended(RawTime()));
             set
             {
                 if (value == _playing) return;
@@ -43,8 +45,9 @@ namespace UnityEngine
             get
             {
                 float t = RawTime();
-                if (loops && length > 0f) return t;
-                return t > length && _playing && wrapMode != WrapMode.ClampForever ? 0f : t;
+                if (loops) return t;
+                if (wrapMode == WrapMode.ClampForever) return Mathf.Clamp(t, 0f, length);
+                return _playing && Ended(t) ? 0f : t;
             }
             set
             {
@@ -59,9 +62,13 @@ namespace UnityEngine
             set => time = value * length;
         }
 
+        // As Unity: a running state goes on; a stopped one starts where its time is, an ended one from its start.
         internal void Play()
         {
-            _offset = 0f;
+            if (enabled) return;
+            float t = RawTime();
+            if (_playing || Ended(t)) t = speed >= 0f ? 0f : length;
+            _offset = t;
             _start = Time.time;
             _playing = true;
         }

@@ -333,7 +333,7 @@ namespace UnityEngine
                 if (Time.time < i.at) continue;
                 if (i.rate < 0f) _invokes.Remove(i);
                 else i.at += Math.Max(i.rate, Time.deltaTime);
-                Call(i.owner, i.method, null);
+                if (!Call(i.owner, i.method, null)) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
             }
         }
 

@@ -37,11 +37,11 @@ namespace UnityEngine
             string key = (view ? "view:" : type.Name + ":") + path;
             if (!_cache.TryGetValue(key, out Object obj) || !obj)
             {
-                obj = view ? LoadView(path) : LoadAsset(path, type);
+                obj = view ? LoadView(path) ?? (type == typeof(Object) ? LoadAsset(path, typeof(TextAsset)) : null) : LoadAsset(path, type);
                 if (obj == null) return null;
                 _cache[key] = obj;
             }
-            return typeof(Component).IsAssignableFrom(type) ? ((GameObject)obj).GetComponent(type) : obj;
+            return typeof(Component).IsAssignableFrom(type) ? (obj as GameObject)?.GetComponent(type) : obj;
         }
 
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();

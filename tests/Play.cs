@@ -1,0 +1,65 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using obneto.game;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Drives the game as the Player does: the engine stand-in's frames, a touch by hierarchy path.
+public static class Play
+{
+    public static void Start(bool debug = false)
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        App.isDebug = debug;
+        new GameObject("App").AddComponent<App>();
+    }
+
+    // Runs frames until the condition holds; paced at real time, so replies of a server can come.
+    public static bool Until(Func<bool> done, float seconds = 10f, bool paced = true)
+    {
+        var clock = Stopwatch.StartNew();
+        for (float t = 0; t < seconds; t += Engine.frameStep)
+        {
+            Engine.RunFrame();
+            if (done()) return true;
+            double ahead = t + Engine.frameStep - clock.Elapsed.TotalSeconds;
+            if (paced && ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
+        }
+        return false;
+    }
+
+    public static void Frames(float seconds)
+    {
+        Until(() => false, seconds, false);
+    }
+
+    // An active object by the end of its hierarchy path, as the Player's click finds it.
+    public static GameObject Find(string path)
+    {
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+        {
+            if (!go.activeInHierarchy) continue;
+            string full = go.name;
+            for (Transform t = go.transform.parent; t != null; t = t.parent) full = t.name + "/" + full;
+            if (full == path || full.EndsWith("/" + path)) return go;
+        }
+        return null;
+    }
+
+    public static void Click(string path)
+    {
+        GameObject go = Find(path);
+        Assert.True(go != null, "no active " + path);
+        UICamera.Click(go);
+    }
+
+    public static string Text(string path)
+    {
+        GameObject go = Find(path);
+        return go == null ? null : go.GetComponent<UILabel>().text;
+    }
+}
