@@ -148,6 +148,7 @@ namespace obneto.game
                 return;
             }
             _closed = true;
+            gameObject.SetActive(false);
             Closed();
             Destroy(gameObject);
         }

@@ -80,7 +80,7 @@ namespace obneto.game
 
         private void SetGiftcodeOpen()
         {
-            center.transform.Find("anniu_duihuanma").gameObject.SetActive(GlobalDefinition.ClientParmeter.isOpenGiftcode);
+            if (center) center.transform.Find("anniu_duihuanma").gameObject.SetActive(GlobalDefinition.ClientParmeter.isOpenGiftcode);
         }
 
         void ButtonGiftCodeClick(GameObject go)

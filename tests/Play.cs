@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using obneto.game;
+using obneto.game.tcp.pro;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +13,9 @@ public static class Play
 {
     public static void Start(bool debug = false)
     {
+        // what the last run still waits for times out in that run, before its objects go
+        TCP.Close();
+        Frames(15f);
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         App.isDebug = debug;

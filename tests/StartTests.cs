@@ -1,4 +1,6 @@
+using msgmodel;
 using obneto.game;
+using obneto.game.tcp.pro;
 using Xunit;
 
 public class StartTests
@@ -71,5 +73,19 @@ public class StartTests
         Manager.HideWaiting();
         Play.Frames(0.1f);
         Assert.Null(Play.Find("ui_waiting/node"));
+    }
+
+    [Fact]
+    public void ResponseCodesGiveTheirTextInTheLanguageConstNames()
+    {
+        Cover();
+        string msg;
+        Const.Language = GMLanguageType.Chinese;
+        Assert.True(ResponseCodeUtil.ResponseCodeMes(null, ResponseCode.success, out msg));
+        Assert.False(ResponseCodeUtil.ResponseCodeMes(null, ResponseCode.password_err, out msg));
+        Assert.Equal("密码错误", msg);
+        Const.Language = GMLanguageType.English;
+        Assert.False(ResponseCodeUtil.ResponseCodeMes(null, ResponseCode.password_err, out msg));
+        Assert.Equal("Wrong password", msg);
     }
 }

@@ -22,7 +22,7 @@ namespace obneto.game.ls
             Body.contactMask = triggerMask;
             var dir = target.Body.Position - Body.Position;
             if (dir != Vector2d.zero)
-                Body.Rotation = dir;
+                Body.Rotation = dir.ToRotation();
         }
 
         protected override void OnSimulate()
@@ -46,7 +46,7 @@ namespace obneto.game.ls
             }
             var dir = targetPos - pos;
             dir.Normalize();
-            Body.Rotation = dir;
+            Body.Rotation = dir.ToRotation();
             Body.Position = pos + dir * speed;
         }
 

@@ -81,7 +81,6 @@ namespace obneto.game.ls
         {
             _buffSystem = new BuffSystem();
             _buffSystem.onBuffChange = OnGroupBuffChange;
-            ResetSkill();
             if (iAi != null)
             {
                 _ai = Pools.aiPool.Spawn();
@@ -179,6 +178,8 @@ namespace obneto.game.ls
             {
                 captain = hero;
                 isActive = true;
+                // 出生或复活: 按当前国王重置技能
+                ResetSkill();
             }
             var buffs = _buffSystem.buffs;
             for (int i = 0; i < buffs.Count; i++)
@@ -515,7 +516,6 @@ namespace obneto.game.ls
             SetConvergeHero(null);
             formationOpen = false;
             scoreCur = 0;
-            ResetSkill();
         }
 
         /// <summary>
@@ -606,7 +606,7 @@ namespace obneto.game.ls
             if (captain)
             {
                 pos = captain.Body.Position;
-                forward = captain.Body.Rotation;
+                forward = captain.Body.Rotation.ToRotation();
             }
             else
             {
@@ -727,8 +727,9 @@ namespace obneto.game.ls
                     side = r.Mul(FixedMath.Trig.Sin(angle));
                     break;
             }
-            var rot = captain.Body.Rotation;
-            pos = captain.Body.Position + new Vector2d(forward.Mul(rot.x) - side.Mul(rot.y), forward.Mul(rot.y) + side.Mul(rot.x));
+            // 队长朝向 (Rotation 是 (y, x))
+            var dir = captain.Body.Rotation.ToRotation();
+            pos = captain.Body.Position + new Vector2d(forward.Mul(dir.x) + side.Mul(dir.y), forward.Mul(dir.y) - side.Mul(dir.x));
             _formationPos[hero] = pos;
             return pos;
         }
@@ -912,7 +913,7 @@ namespace obneto.game.ls
             {
                 case SkillType.Feigou:
                     {
-                        var dir = offset == Vector2d.zero ? captain.Body.Rotation : offset;
+                        var dir = offset == Vector2d.zero ? captain.Body.Rotation.ToRotation() : offset;
                         dir.Normalize();
                         captain.SetNeedPlaySkill(skill, ref dir);
                         Pools.pools.buffUserData.Despawn(userData);

@@ -287,25 +287,33 @@ namespace obneto.game.ls
         }
 
         /// <summary>
-        /// 一个阵容: 一个国王和 limitUnitTypeCount 个兵种位置
+        /// 阵容数 (与服务器的出战配置数相同)
+        /// </summary>
+        public const int lineupCount = 3;
+
+        /// <summary>
+        /// lineupCount 个阵容, 每个: 一个国王和 limitUnitTypeCount 个兵种位置
         /// </summary>
         static int FillBatGroup(List<BatGroup> groups, List<int> kings, List<int> soldiers, bool random, bool lsRandom)
         {
             groups.Clear();
-            var group = new BatGroup();
-            group.kingId = kings.Count > 0 ? kings[random ? RandomRange(0, kings.Count, lsRandom) : 0] : 0;
             int max = LSBattleManager.iScene != null && LSBattleManager.iScene.limitUnitTypeCount > 0 ? LSBattleManager.iScene.limitUnitTypeCount : 3;
-            // 阵容总是有 max 个位置: 先选不同的兵种, 不够时重复
-            var pool = new List<int>();
-            while (group.soldierId.Count < max && soldiers.Count > 0)
+            for (int n = 0; n < lineupCount; n++)
             {
-                if (pool.Count == 0)
-                    pool.AddRange(soldiers);
-                int i = random ? RandomRange(0, pool.Count, lsRandom) : 0;
-                group.soldierId.Add(pool[i]);
-                pool.RemoveAt(i);
+                var group = new BatGroup();
+                group.kingId = kings.Count > 0 ? kings[random ? RandomRange(0, kings.Count, lsRandom) : n % kings.Count] : 0;
+                // 先选不同的兵种, 不够时重复
+                var pool = new List<int>();
+                while (group.soldierId.Count < max && soldiers.Count > 0)
+                {
+                    if (pool.Count == 0)
+                        pool.AddRange(soldiers);
+                    int i = random ? RandomRange(0, pool.Count, lsRandom) : 0;
+                    group.soldierId.Add(pool[i]);
+                    pool.RemoveAt(i);
+                }
+                groups.Add(group);
             }
-            groups.Add(group);
             return 0;
         }
 

@@ -15,7 +15,7 @@ namespace obneto.game.ls
                 spawnType = SpawnType.Bullet,
                 agentCtrl = group,
                 pos = hero.Body.Position,
-                rot = dir,
+                rot = dir.ToRotation(),
             });
             agent.Init(hero, group.captainSkill, group.kingCur.level, dir);
             return agent;

@@ -28,6 +28,7 @@ namespace Server
             _listener = new TcpListener(IPAddress.Loopback, port);
             _userFile = userFile ?? Path.Combine(AppContext.BaseDirectory, "data", "new_user.json");
             AddLoginHandlers();
+            AddD2aHandlers();
         }
 
         private void On<T>(Action<Session, T> handler) where T : IProtoObject

@@ -23,7 +23,7 @@ namespace obneto.game.ls.bt
 
             heroAgent.Body.Rotation = _direct.ToRotation();
 
-            _readyTime = LSExtends.ToFrame(13107); // 0.2秒先做一个动作 然后放技能
+            _readyTime = LSExtends.ToFrame(13107L); // 0.2秒先做一个动作 然后放技能
 
             heroAgent.SetAttackState(AttackState.Attack);
         }

@@ -73,6 +73,14 @@ namespace obneto.game.tcp.pro
                 if (!ok)
                 {
                     Debug.LogError("connect failed: " + TCPConfig.server);
+                    // 连不上: 已发出的请求不会有回复, 下一帧按超时处理
+                    foreach (GTCPMessage request in _waiting)
+                    {
+                        if (request.cs != null)
+                        {
+                            request.deadline = 0;
+                        }
+                    }
                     if (onConnected != null)
                     {
                         Manager.ShowMessage(LanguageUtil.GetText("网络连接失败提示"));

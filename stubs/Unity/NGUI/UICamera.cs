@@ -184,13 +184,14 @@ public class UICamera : MonoBehaviour
         }
         GameObject held = touch.pressed;
         Begin();
-        touch.pos += delta;
-        lastEventPosition = touch.pos;
+        // the drag starts where the finger is, then the finger moves
         if (!touch.dragStarted)
         {
             touch.dragStarted = true;
             Notify(held, "OnDragStart", null);
         }
+        touch.pos += delta;
+        lastEventPosition = touch.pos;
         Notify(held, "OnDrag", delta);
         End();
     }

@@ -72,18 +72,19 @@ namespace UnityEngine
 
         private static bool IsEngineBase(Type t) => t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component) || t == typeof(Object) || t == typeof(object);
 
+        internal static bool Copied(FieldInfo f)
+        {
+            if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            return f.DeclaringType.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeFieldAttribute));
+        }
+
         // Unity copies serialized fields: for the game's types public or [SerializeField] ones; the stand-ins' own state is copied whole.
         private static void CopyFields(object src, object dst, Type type, Dictionary<Object, Object> map, int depth)
         {
             for (Type t = type; !IsEngineBase(t); t = t.BaseType)
             {
-                bool standIn = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(Fields))
-                {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    if (!standIn && !f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute))) continue;
-                    if (Copy(f.GetValue(src), map, depth, out object v)) f.SetValue(dst, v);
-                }
+                    if (Copied(f) && Copy(f.GetValue(src), map, depth, out object v)) f.SetValue(dst, v);
             }
         }
 

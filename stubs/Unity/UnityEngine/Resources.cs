@@ -200,6 +200,8 @@ namespace UnityEngine
                 FieldInfo f = t.GetField(field, Members | BindingFlags.DeclaredOnly);
                 if (f != null)
                 {
+                    if (c is Component && !Cloner.Copied(f))
+                        Debug.LogError("view " + source + ": " + t.Name + "." + field + " is not serialized, so Instantiate does not copy it");
                     f.SetValue(c, Parse(value, f.FieldType, top, source));
                     return;
                 }

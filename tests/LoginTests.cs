@@ -1,0 +1,73 @@
+using System;
+using msgmodel;
+using obneto.game;
+using obneto.game.tcp.pro;
+using Server;
+using Xunit;
+
+public class LoginTests : IDisposable
+{
+    private readonly GameServer _server = new GameServer(0);
+
+    public LoginTests()
+    {
+        _server.Start();
+        TCPConfig.server = "127.0.0.1:" + _server.port;
+        UserManager.Clear();
+    }
+
+    public void Dispose()
+    {
+        _server.Stop();
+    }
+
+    private static bool LoggedIn()
+    {
+        return Play.Until(() => UserManager.GetUserProfile() != null, 10f);
+    }
+
+    private static void QuitAndLogInAgain(string password)
+    {
+        UsernameUtil.SetUsername(UsernameUtil.username, password);
+        Manager.QuitGame();
+    }
+
+    [Fact]
+    public void NewAccountLogsInWithTheStartingKitAndKeepsItsDataOnTheNextLogin()
+    {
+        Play.Start();
+        Assert.True(LoggedIn());
+        UserProfile profile = UserManager.GetUserProfile();
+        Assert.NotEmpty(profile.kings);
+        Assert.NotEmpty(profile.soldiers);
+        Assert.True(profile.gold > 0);
+        Assert.Equal(0, profile.guideVar);
+        Assert.False(string.IsNullOrEmpty(UsernameUtil.username));
+
+        ulong guid = profile.player_guid;
+        lock (_server.sync) _server.FindAccount(guid).user.gold = 4321;
+        QuitAndLogInAgain(UsernameUtil.password);
+        Assert.True(LoggedIn());
+        Assert.Equal(guid, UserManager.GetUserProfile().player_guid);
+        Assert.Equal(4321, UserManager.GetUserProfile().gold);
+    }
+
+    [Fact]
+    public void WrongPasswordShowsThePasswordMessage()
+    {
+        Play.Start();
+        Assert.True(LoggedIn());
+        QuitAndLogInAgain("wrong");
+        Assert.True(Play.Until(() => Play.Text("anim/ban/neirong") == LanguageUtil.GetText("密码错误"), 10f));
+        Assert.Null(UserManager.GetUserProfile());
+    }
+
+    [Fact]
+    public void WithNoServerTheLoginEndsInTheFailurePath()
+    {
+        _server.Stop();
+        Play.Start();
+        Assert.True(Play.Until(() => Play.Find("anim/ban/neirong") != null, 30f));
+        Assert.Null(UserManager.GetUserProfile());
+    }
+}
