@@ -37,10 +37,10 @@ public class DataTests
     public void ProfileFindsItsPiecesAndTakesItemPushes()
     {
         var user = new User();
-        user.kings.Add(new King { uid = 1, itemId = 1, level = 2 });
+        user.kings.Add(new King { uid = 1, itemId = 21, level = 2 });
         user.items.Add(new Item { uid = 5, itemId = 107, num = 5 });
         var profile = new UserProfile(user);
-        Assert.Equal(2, profile.GetPKingbyItemid(1).level);
+        Assert.Equal(2, profile.GetPKingbyItemid(21).level);
         Assert.Equal(5, profile.GetPItembyItemid("碎片-法师").num);
         Assert.Null(profile.GetPSoldierbyItemid(2));
 

@@ -18,19 +18,24 @@ public class StartTests
         Assert.NotNull(Play.Find("cover/ui/bg"));
     }
 
+    private static void Click(UICtrl ctrl, string path)
+    {
+        UICamera.Click(ctrl.transform.Find(path).gameObject);
+        Play.Frames(1f);
+    }
+
     [Fact]
     public void ConfirmButtonRunsItsCallbackAndHides()
     {
         Cover();
         int ok = 0;
-        Manager.ShowMessage("第一", () => ok++);
+        UIConfirm confirm = Manager.ShowMessage("第一", () => ok++);
         Play.Frames(0.1f);
-        Assert.Equal("第一", Play.Text("anim/ban/neirong"));
-        Assert.Null(Play.Find("anim/ban/anniu_2"));
-        Play.Click("anim/ban/anniu_1/anniu_queren");
-        Play.Frames(1f);
+        Assert.Equal("第一", confirm.transform.Find("anim/ban/neirong").GetComponent<UILabel>().text);
+        Assert.False(confirm.transform.Find("anim/ban/anniu_2").gameObject.activeSelf);
+        Click(confirm, "anim/ban/anniu_1/anniu_queren");
         Assert.Equal(1, ok);
-        Assert.Null(Play.Find("anim/ban/neirong"));
+        Assert.True(confirm == null);
     }
 
     [Fact]
@@ -38,15 +43,13 @@ public class StartTests
     {
         Cover();
         int ok = 0, cancel = 0;
-        Manager.ShowMessage("两个", () => ok++, () => cancel++);
+        UIConfirm confirm = Manager.ShowMessage("两个", () => ok++, () => cancel++);
         Play.Frames(0.1f);
-        Play.Click("anim/ban/anniu_3/anniu_quxiao");
-        Play.Frames(1f);
+        Click(confirm, "anim/ban/anniu_3/anniu_quxiao");
         Assert.Equal((0, 1), (ok, cancel));
-        Manager.ShowMessage("两个", () => ok++, () => cancel++);
+        confirm = Manager.ShowMessage("两个", () => ok++, () => cancel++);
         Play.Frames(0.1f);
-        Play.Click("anim/ban/anniu_2/anniu_queren");
-        Play.Frames(1f);
+        Click(confirm, "anim/ban/anniu_2/anniu_queren");
         Assert.Equal((1, 1), (ok, cancel));
     }
 

@@ -35,7 +35,7 @@ namespace obneto.game.ls
             var pos = Body.Position;
             var targetPos = _target.Body.Position;
             long reach = speed + _target.radius;
-            if (pos.FastDistance(targetPos) <= reach.Mul(reach))
+            if (pos.FastDistance(targetPos) <= reach * reach)
             {
                 var attacker = _attacker && _attacker.IsActive ? _attacker : null;
                 _target.OnDamage(ref _damage, attacker);

@@ -197,8 +197,6 @@ namespace obneto.game.ls
             heroAgents.SafeRemoveAt(hero.fastId, hero);
             if (hero == captain)
                 captain = null;
-            if (hero == convergeHero)
-                convergeHero = null;
             _formationPos.Remove(hero);
             UpdateSpeed();
         }

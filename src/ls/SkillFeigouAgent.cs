@@ -72,7 +72,7 @@ namespace obneto.game.ls
             {
                 var ownerPos = _owner.Body.Position;
                 var delta = ownerPos - Body.Position;
-                if (Body.Position.FastDistance(ownerPos) <= (speed + _owner.radius).Mul(speed + _owner.radius))
+                if (Body.Position.FastDistance(ownerPos) <= (speed + _owner.radius) * (speed + _owner.radius))
                 {
                     ClearHitAgent();
                     state = State.Destroy;

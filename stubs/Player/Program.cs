@@ -129,25 +129,32 @@ namespace Player
             act(go);
         }
 
-        // A path from a root ("UIRoot/ui_main/btn"), or the end of one ("ui_main/btn", "btn"): the first active match.
+        // A path from a root ("UIRoot/ui_main/btn"), or the end of one ("ui_main/btn", "btn"): the first active
+        // match, or with "#n" the n-th (rows made from one template share a name).
         private static GameObject FindActive(string path)
         {
+            int n = 1;
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n))
+            {
+                path = path.Substring(0, hash);
+            }
             foreach (Transform t in Roots())
             {
-                GameObject found = Match(t, t.name, path);
+                GameObject found = Match(t, t.name, path, ref n);
                 if (found != null) return found;
             }
             return null;
         }
 
-        private static GameObject Match(Transform t, string full, string path)
+        private static GameObject Match(Transform t, string full, string path, ref int n)
         {
-            if (full == path || full.EndsWith("/" + path)) return t.gameObject;
+            if ((full == path || full.EndsWith("/" + path)) && --n == 0) return t.gameObject;
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform c = t.GetChild(i);
                 if (!c.gameObject.activeSelf) continue;
-                GameObject found = Match(c, full + "/" + c.name, path);
+                GameObject found = Match(c, full + "/" + c.name, path, ref n);
                 if (found != null) return found;
             }
             return null;

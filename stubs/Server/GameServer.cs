@@ -28,6 +28,7 @@ namespace Server
             _listener = new TcpListener(IPAddress.Loopback, port);
             _userFile = userFile ?? Path.Combine(AppContext.BaseDirectory, "data", "new_user.json");
             AddLoginHandlers();
+            AddBattleHandlers();
             AddD2aHandlers();
         }
 
@@ -85,7 +86,17 @@ namespace Server
                 Console.WriteLine("no handler for " + msg.p_typeName);
                 return;
             }
-            lock (sync) handler(session, msg);
+            lock (sync)
+            {
+                try
+                {
+                    handler(session, msg);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(msg.p_typeName + ": " + e);
+                }
+            }
         }
 
         public void Closed(Session session)

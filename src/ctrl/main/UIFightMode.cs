@@ -13,7 +13,12 @@ namespace obneto.game.ctrl.main
         // 下一个宝箱还要等的秒数 (User.boxCDTime 为可领的 unix 秒)
         public static int getLastboxCDTime()
         {
-            long left = UserManager.GetUserProfile().user.boxCDTime - TimeUtil.GetCurrentServerTimeMillis() / 1000;
+            UserProfile profile = UserManager.GetUserProfile();
+            if (profile == null)
+            {
+                return 0;
+            }
+            long left = profile.user.boxCDTime - TimeUtil.GetCurrentServerTimeMillis() / 1000;
             return left > 0 ? (int)left : 0;
         }
 

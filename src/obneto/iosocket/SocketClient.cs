@@ -20,6 +20,9 @@ namespace obneto.iosocket
 
         public bool isConnected { get; private set; }
 
+        // 连接失败或已断开
+        public bool isFailed { get; private set; }
+
         public SocketClient(Action<IProtoObject> onMessage)
         {
             _onMessage = onMessage;
@@ -48,6 +51,7 @@ namespace obneto.iosocket
                 _events.Enqueue(() =>
                 {
                     isConnected = ok;
+                    isFailed = !ok;
                     if (onConnect != null)
                     {
                         onConnect(ok);
@@ -99,7 +103,11 @@ namespace obneto.iosocket
                     UnityEngine.Debug.LogError("socket read failed: " + e.Message);
                 }
             }
-            _events.Enqueue(() => isConnected = false);
+            _events.Enqueue(() =>
+            {
+                isConnected = false;
+                isFailed = true;
+            });
         }
 
         // 主线程每帧调用

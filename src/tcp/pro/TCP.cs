@@ -73,14 +73,6 @@ namespace obneto.game.tcp.pro
                 if (!ok)
                 {
                     Debug.LogError("connect failed: " + TCPConfig.server);
-                    // 连不上: 已发出的请求不会有回复, 下一帧按超时处理
-                    foreach (GTCPMessage request in _waiting)
-                    {
-                        if (request.cs != null)
-                        {
-                            request.deadline = 0;
-                        }
-                    }
                     if (onConnected != null)
                     {
                         Manager.ShowMessage(LanguageUtil.GetText("网络连接失败提示"));
@@ -182,10 +174,12 @@ namespace obneto.game.tcp.pro
                 _socket.Update();
             }
             float now = Time.realtimeSinceStartup;
+            bool failed = _socket != null && _socket.isFailed;
             for (int i = 0; i < _waiting.Count; i++)
             {
                 GTCPMessage request = _waiting[i];
-                if (request.deadline <= now)
+                // 连接断了或连不上: 发出的请求不会再有回复
+                if (request.deadline <= now || failed && request.cs != null)
                 {
                     _waiting.RemoveAt(i--);
                     request.OnTimeout();

@@ -5,9 +5,11 @@ public class UIWidget : UIRect
 {
     public Color color = Color.white;
     public int depth;
-    public Material material;
+    private Material _material;
     private int _width = 100;
     private int _height = 100;
+
+    public virtual Material material { get => _material; set => _material = value; }
 
     public override float alpha { get => color.a; set => color.a = value; }
 
