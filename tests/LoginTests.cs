@@ -7,14 +7,7 @@ using Xunit;
 
 public class LoginTests : IDisposable
 {
-    private readonly GameServer _server = new GameServer(0);
-
-    public LoginTests()
-    {
-        _server.Start();
-        TCPConfig.server = "127.0.0.1:" + _server.port;
-        UserManager.Clear();
-    }
+    private readonly GameServer _server = Play.Serve();
 
     public void Dispose()
     {

@@ -1,8 +1,11 @@
 using System;
 using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using obneto.game;
 using obneto.game.tcp.pro;
+using Server;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +23,23 @@ public static class Play
         PlayerPrefs.DeleteAll();
         App.isDebug = debug;
         new GameObject("App").AddComponent<App>();
+    }
+
+    // The server stand-in on a free port, the game pointed at it; a new user starts with this guideVar.
+    public static GameServer Serve(int guideVar = 0)
+    {
+        string file = null;
+        if (guideVar > 0)
+        {
+            file = Path.GetTempFileName();
+            string json = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "new_user.json"));
+            File.WriteAllText(file, Regex.Replace(json, "\"guideVar\": *\\d+", "\"guideVar\": " + guideVar));
+        }
+        var server = new GameServer(0, file);
+        server.Start();
+        TCPConfig.server = "127.0.0.1:" + server.port;
+        UserManager.Clear();
+        return server;
     }
 
     // Runs frames until the condition holds; paced at real time, so replies of a server can come.

@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using msgmodel;
 using obneto.game;
 using obneto.game.tcp.pro;
@@ -5,8 +7,13 @@ using Xunit;
 
 public class StartTests
 {
+    // a server that takes the connection and never answers: the cover's login waits, and no failure dialog comes
+    private static readonly TcpListener _silent = new TcpListener(IPAddress.Loopback, 0);
+
     private static void Cover()
     {
+        _silent.Start();
+        TCPConfig.server = "127.0.0.1:" + ((IPEndPoint) _silent.LocalEndpoint).Port;
         Play.Start();
         Assert.True(Play.Until(() => Manager.curType == SceneType.COVER && Play.Find("uiroot_loading_fengmian(Clone)/loading/jindu") != null, 5f, false));
     }

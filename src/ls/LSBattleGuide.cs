@@ -1,35 +1,167 @@
+using System.Collections;
+using Lockstep;
 using UnityEngine;
 
 namespace obneto.game.ls
 {
     /// <summary>
-    /// 新手引导战斗
+    /// 新手引导战斗: 按步骤打开管理器的开关 (移动, 吃魂, 战斗, 技能, 死亡复活), 结束后提升引导量
     /// </summary>
     public class LSBattleGuide : MonoBehaviour
     {
         public enum GuideType
         {
+            移动,
+            吃魂,
+            战斗,
+            技能,
             弹出战斗死亡界面,
+            引导结束,
         }
 
         public static LSBattleGuide instance;
 
+        public GuideType step;
+        bool _uploaded;
+
         void Awake()
         {
             instance = this;
-            // 引导战斗: 可以战斗, 但自己不会死
+            // 开始时只能移动: 不刷魂, 不攻击, 不受伤
             var manager = LSBattleManager.instance;
-            manager.guideManagerRunSimulate = true;
-            manager.guideCanAttack = true;
-            manager.canDamage = true;
-            manager.inCtrlCanBeHurt = true;
-            manager.inCtrlDamageToOneBlood = true;
+            manager.guideManagerRunSimulate = false;
+            manager.guideCanAttack = false;
+            manager.guideSimulateCaptainSkill = false;
+            manager.canDamage = false;
+            manager.inCtrlCanBeHurt = false;
+            manager.inCtrlDamageToOneBlood = false;
         }
 
         void OnDestroy()
         {
             if (instance == this)
                 instance = null;
+        }
+
+        void Update()
+        {
+            if (Time.frameCount % 30 == 0 && LSBattleManager.instance && LSBattleManager.instance.groupCtrlInCtrl != null) { var m = LSBattleManager.instance; var me = m.groupCtrlInCtrl; var en = FindEnemy(m, me); System.Console.WriteLine("DBG " + step + " me=" + (me.captain ? me.captain.Body.Position.ToString() + " hp " + me.captain.heroData.__hpCur : "-") + " n=" + me.heroCount + " en=" + (en != null ? en.captain.Body.Position.ToString() + " hp " + en.captain.heroData.__hpCur + " n=" + en.heroCount : "-") + " kill=" + me.killHeroCount); }
+            // 引导战斗结束 (引导走完或时间到): 进入主界面引导
+            if (!_uploaded && LSBattleManager.instance && LSBattleManager.instance.isGameFinish)
+            {
+                _uploaded = true;
+                UIMainGuide.ActionUploadGuidevar(UIMainGuide.Var_FirstSetname);
+            }
+        }
+
+        IEnumerator Start()
+        {
+            var m = LSBattleManager.instance;
+            while (m.groupCtrlInCtrl == null || !m.groupCtrlInCtrl.captain)
+                yield return null;
+            var self = m.groupCtrlInCtrl;
+            m.uiZhandou.SetJinengVisible(false);
+
+            ShowStep(GuideType.移动);
+            var start = self.captain.Body.Position;
+            long moveDist = FixedMath.Create(1);
+            while (self.captain.Body.Position.FastDistance(start) < moveDist * moveDist)
+                yield return null;
+
+            ShowStep(GuideType.吃魂);
+            m.guideManagerRunSimulate = true;
+            // 在队长右边放几个魂
+            for (int i = 1; i <= 3; i++)
+                HunCreator.Create(self.captain.Body.Position, new Vector2d(i * 1.5f, 0f));
+            while (self.eatHunCount < 1)
+                yield return null;
+
+            ShowStep(GuideType.战斗);
+            m.guideCanAttack = true;
+            m.canDamage = true;
+            m.inCtrlCanBeHurt = true;
+            m.inCtrlDamageToOneBlood = true;
+            m.AutoSpawn();
+            GroupCtrl enemy;
+            while ((enemy = FindEnemy(m, self)) == null)
+                yield return null;
+            PlaceNear(m, enemy, self);
+            while (self.killHeroCount < 1)
+                yield return null;
+
+            ShowStep(GuideType.技能);
+            m.uiZhandou.SetJinengVisible(true);
+            while (!self.captainSkillCDFinish)
+                yield return null;
+            while (self.captainSkillCDFinish)
+                yield return null;
+
+            // 模拟一次敌人放技能杀死自己, 弹出死亡界面
+            yield return new WaitForSeconds(1);
+            step = GuideType.弹出战斗死亡界面;
+            m.inCtrlDamageToOneBlood = false;
+            m.guideSimulateCaptainSkill = true;
+            enemy = FindEnemy(m, self);
+            if (enemy != null && self.captain)
+            {
+                PlaceNear(m, enemy, self);
+                m.SendCaptainSkill(enemy, self.captain.Body.Position - enemy.captain.Body.Position, true);
+                yield return new WaitForSeconds(0.5f);
+            }
+            if (self.isActive && self.captain)
+                self.DeadFromForce(self.captain);
+            m.guideSimulateCaptainSkill = false;
+            while (!self.isActive || !self.captain)
+                yield return null;
+
+            ShowStep(GuideType.引导结束);
+            yield return new WaitForSeconds(2);
+            if (!m.isGameFinish)
+            {
+                var cmd = new Command();
+                cmd.uid = self.uid;
+                cmd.SetCommand(new CommandGroupOperation { type = CommandGroupOperation.Type.End });
+                LSNetwork.instance.SendCommand(cmd);
+            }
+        }
+
+        void ShowStep(GuideType type)
+        {
+            step = type;
+            LSBattleManager.instance.uiZhandou.ShowMessage(LSData.Local(type + "_提示语"));
+        }
+
+        static GroupCtrl FindEnemy(LSBattleManager m, GroupCtrl self)
+        {
+            for (int i = 0; i < m.groupCtrls.PeakCount; i++)
+            {
+                if (m.groupCtrls.arrayAllocation[i])
+                {
+                    var g = m.groupCtrls[i];
+                    if (g != self && g.isActive && g.captain)
+                        return g;
+                }
+            }
+            return null;
+        }
+
+        // 敌人出现在玩家身边
+        static void PlaceNear(LSBattleManager m, GroupCtrl enemy, GroupCtrl self)
+        {
+            var center = self.captain.Body.Position;
+            var dirs = new[] { new Vector2d(2f, 0f), new Vector2d(-2f, 0f), new Vector2d(0f, 2f), new Vector2d(0f, -2f) };
+            foreach (var d in dirs)
+            {
+                var p = center + d;
+                if (!m.IsWalkable(p))
+                    continue;
+                for (int i = 0; i < enemy.heroAgents.PeakCount; i++)
+                {
+                    if (enemy.heroAgents.arrayAllocation[i])
+                        enemy.heroAgents[i].Body.Position = p;
+                }
+                return;
+            }
         }
 
         /// <summary>
@@ -42,7 +174,8 @@ namespace obneto.game.ls
                 return;
             Save.SetBool(key, true);
             Save.SaveNow();
-            Manager.ShowNewmessage(LSData.Local(type.ToString() + "_提示语"));
+            step = type;
+            Manager.ShowNewmessage(LSData.Local(type + "_提示语"));
         }
     }
 }

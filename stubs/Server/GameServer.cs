@@ -30,6 +30,8 @@ namespace Server
             AddLoginHandlers();
             AddBattleHandlers();
             AddD2aHandlers();
+            AddRoomHandlers();
+            AddGuideHandlers();
         }
 
         private void On<T>(Action<Session, T> handler) where T : IProtoObject
@@ -55,6 +57,9 @@ namespace Server
                 {
                 }
                 catch (ObjectDisposedException)
+                {
+                }
+                catch (InvalidOperationException)
                 {
                 }
             });

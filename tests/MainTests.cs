@@ -1,0 +1,61 @@
+using System;
+using obneto.game;
+using Server;
+using Xunit;
+
+public class MainTests : IDisposable
+{
+    private readonly GameServer _server = Play.Serve(3);
+
+    public MainTests()
+    {
+        Play.Start();
+        Assert.True(Play.Until(() => Manager.curType == SceneType.MAIN && Play.Find("ui_main/top/userinfo/name") != null, 15f));
+    }
+
+    public void Dispose()
+    {
+        _server.Stop();
+    }
+
+    private class CountingView : MainView
+    {
+        public int inits, shows;
+        public override void MVFinishInit() { inits++; }
+        public override void DoMVShow() { shows++; }
+    }
+
+    [Fact]
+    public void MainSceneShowsTheNameAndResources()
+    {
+        UserProfile user = UserManager.GetUserProfile();
+        Assert.Equal(user.name, Play.Text("ui_main/top/userinfo/name"));
+        Assert.Equal(NumberUtil.GetNumSWithK(user.gold), Play.Text("ziyuan/jinbi/shu"));
+        Assert.Equal(NumberUtil.GetNumSWithK(user.diamond), Play.Text("ziyuan/zuan/shu"));
+        Assert.NotNull(Play.Find("ui_main/top/userinfo/duanwei/icon"));
+    }
+
+    [Fact]
+    public void AMainViewIsInitialisedOnceAndShownEachTime()
+    {
+        UIMain main = UIMain.GetUIMain();
+        var view = MainView.Create<CountingView>("counting", "ui/activity/ui_activity");
+        main.UpdateCenterShow(UIMain.CenterOP.showClickview, view);
+        main.UpdateCenterShow(UIMain.CenterOP.back, null);
+        main.UpdateCenterShow(UIMain.CenterOP.showClickview, view);
+        Assert.Equal((1, 2), (view.inits, view.shows));
+    }
+
+    [Fact]
+    public void AButtonOpensItsScreenAndBackReturns()
+    {
+        Play.Click("ui_main/bottom/anniu_shezhi");
+        Play.Frames(0.5f);
+        Assert.True(MainView.MainViewDic["setting"].gameObject.activeSelf);
+        Assert.False(MainView.MainViewDic[UIMain.HomeView].gameObject.activeSelf);
+        Play.Click("ui_main/top/an_fanhui");
+        Play.Frames(0.5f);
+        Assert.False(MainView.MainViewDic["setting"].gameObject.activeSelf);
+        Assert.True(MainView.MainViewDic[UIMain.HomeView].gameObject.activeSelf);
+    }
+}
