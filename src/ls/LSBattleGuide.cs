@@ -1,5 +1,6 @@
 using System.Collections;
 using Lockstep;
+using obneto.game.model;
 using UnityEngine;
 
 namespace obneto.game.ls
@@ -85,8 +86,10 @@ namespace obneto.game.ls
             GroupCtrl enemy;
             while ((enemy = FindEnemy(m, self)) == null)
                 yield return null;
+            // 引导敌人站在玩家身边不跑, 等玩家打到它
+            enemy.DeactivateAi();
             PlaceNear(m, enemy, self);
-            while (self.killHeroCount < 1)
+            while (enemy.captain && enemy.captain.heroData.hpFull)
                 yield return null;
 
             ShowStep(GuideType.技能);
@@ -95,21 +98,17 @@ namespace obneto.game.ls
                 yield return null;
             while (self.captainSkillCDFinish)
                 yield return null;
+            // 引导中队长技能一次击杀敌方队长
+            if (enemy.captain)
+                Kill(enemy.captain, self, self.captainSkill);
+            yield return new WaitForSeconds(2);
 
             // 模拟一次敌人放技能杀死自己, 弹出死亡界面
-            yield return new WaitForSeconds(1);
             step = GuideType.弹出战斗死亡界面;
             m.inCtrlDamageToOneBlood = false;
             m.guideSimulateCaptainSkill = true;
-            enemy = FindEnemy(m, self);
-            if (enemy != null && self.captain)
-            {
-                PlaceNear(m, enemy, self);
-                m.SendCaptainSkill(enemy, self.captain.Body.Position - enemy.captain.Body.Position, true);
-                yield return new WaitForSeconds(0.5f);
-            }
             if (self.isActive && self.captain)
-                self.DeadFromForce(self.captain);
+                Kill(self.captain, enemy, enemy.captainSkill);
             m.guideSimulateCaptainSkill = false;
             while (!self.isActive || !self.captain)
                 yield return null;
@@ -129,6 +128,14 @@ namespace obneto.game.ls
         {
             step = type;
             LSBattleManager.instance.uiZhandou.ShowMessage(LSData.Local(type + "_提示语"));
+        }
+
+        static void Kill(HeroAgent target, GroupCtrl attacker, ISkill skill)
+        {
+            var damage = new HeroDamage { attackGroupCtrl = attacker, percent = FixedMath.One };
+            if (skill != null)
+                damage.attackName = LSData.Local(skill.name);
+            target.OnDamage(ref damage);
         }
 
         static GroupCtrl FindEnemy(LSBattleManager m, GroupCtrl self)
