@@ -56,6 +56,9 @@ namespace obneto.game
                     if (ResponseCodeUtil.ResponseCodeMes(scMsg, rev.code, out showMes))
                     {
                         ButtonCloseClick(null);
+                        UIReward uiReward = UIReward.Create();
+                        uiReward.InsertData(0, 0, 0, null, new System.Collections.Generic.List<Reward> { rev.reward });
+                        uiReward.Show();
                     }else
                     {
                         Manager.ShowNewmessage(showMes);

@@ -73,7 +73,7 @@ namespace obneto.game
             UpdateCenterShow(CenterOP.showClickview, MainView.MainViewDic[HomeView]);
             UpdateRedpoint();
             UpdateFriend();
-            UIMainGuide.OnEvent(MainGuideEventType.OpenPanel);
+            UIMainGuide.OnEvent(UIMainGuide.Event_EnterMainScenes);
         }
 
         void InitViewButton(string path, string key, string lockName)

@@ -616,7 +616,7 @@ namespace obneto.game
         /// </summary>
         public static void ActionUploadGuidevar(int guide)
         {
-            if (user == null)
+            if (user == null || user != UserManager.GetUserProfile())
             {
                 user = UserManager.GetUserProfile();
             }

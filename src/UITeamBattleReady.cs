@@ -17,5 +17,12 @@ namespace obneto.game
             UIEventListener.Get(kaishi).onClick = go => LSBattle.LeaderRequestStart();
             UIEventListener.Get(center.Find("anniu_yaoqing").gameObject).onClick = go => Manager.ShowNewmessage(LanguageUtil.GetText("功能未开放_提示语"));
         }
+
+        // 在团战页的玩家等队长开始
+        public override void DoMVShow()
+        {
+            base.DoMVShow();
+            LSBattle.MemberWaitStart();
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
+using msgmodel;
 using obneto.game;
 using obneto.game.tcp.pro;
 using Server;
@@ -61,17 +62,28 @@ public static class Play
         Until(() => false, seconds, false);
     }
 
-    // An active object by the end of its hierarchy path, as the Player's click finds it.
-    public static GameObject Find(string path)
+    // An active object by the end of its hierarchy path, as the Player's click finds it ("#n": the n-th such);
+    // with text, one whose UILabel shows it.
+    public static GameObject Find(string path, string text = null)
     {
+        int n = 1, hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n)) path = path.Substring(0, hash);
         foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
         {
             if (!go.activeInHierarchy) continue;
             string full = go.name;
             for (Transform t = go.transform.parent; t != null; t = t.parent) full = t.name + "/" + full;
-            if (full == path || full.EndsWith("/" + path)) return go;
+            if ((full == path || full.EndsWith("/" + path)) && (text == null || go.GetComponent<UILabel>()?.text == text) && --n == 0) return go;
         }
         return null;
+    }
+
+    // The same change to the user on the server and in the game's profile, as if the server had pushed it.
+    public static void Change(GameServer server, Action<User> change)
+    {
+        User mine = UserManager.GetUserProfile().user;
+        lock (server.sync) change(server.FindAccount(mine.player_guid).user);
+        change(mine);
     }
 
     public static void Click(string path)

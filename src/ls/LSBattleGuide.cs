@@ -46,7 +46,6 @@ namespace obneto.game.ls
 
         void Update()
         {
-            if (Time.frameCount % 30 == 0 && LSBattleManager.instance && LSBattleManager.instance.groupCtrlInCtrl != null) { var m = LSBattleManager.instance; var me = m.groupCtrlInCtrl; var en = FindEnemy(m, me); System.Console.WriteLine("DBG " + step + " me=" + (me.captain ? me.captain.Body.Position.ToString() + " hp " + me.captain.heroData.__hpCur : "-") + " n=" + me.heroCount + " en=" + (en != null ? en.captain.Body.Position.ToString() + " hp " + en.captain.heroData.__hpCur + " n=" + en.heroCount : "-") + " kill=" + me.killHeroCount); }
             // 引导战斗结束 (引导走完或时间到): 进入主界面引导
             if (!_uploaded && LSBattleManager.instance && LSBattleManager.instance.isGameFinish)
             {
@@ -89,27 +88,27 @@ namespace obneto.game.ls
             // 引导敌人站在玩家身边不跑, 等玩家打到它
             enemy.DeactivateAi();
             PlaceNear(m, enemy, self);
-            while (enemy.captain && enemy.captain.heroData.hpFull)
+            while (self.killHeroCount == 0 && enemy.captain && enemy.captain.heroData.hpFull)
                 yield return null;
 
             ShowStep(GuideType.技能);
             m.uiZhandou.SetJinengVisible(true);
             while (!self.captainSkillCDFinish)
                 yield return null;
+            // 模拟一次放技能杀人: 这次队长技能击杀敌方队长
+            m.guideSimulateCaptainSkill = true;
             while (self.captainSkillCDFinish)
                 yield return null;
-            // 引导中队长技能一次击杀敌方队长
-            if (enemy.captain)
+            if (m.guideSimulateCaptainSkill && enemy.captain)
                 Kill(enemy.captain, self, self.captainSkill);
+            m.guideSimulateCaptainSkill = false;
             yield return new WaitForSeconds(2);
 
-            // 模拟一次敌人放技能杀死自己, 弹出死亡界面
+            // 敌人反击, 自己阵亡, 弹出死亡界面
             step = GuideType.弹出战斗死亡界面;
             m.inCtrlDamageToOneBlood = false;
-            m.guideSimulateCaptainSkill = true;
             if (self.isActive && self.captain)
                 Kill(self.captain, enemy, enemy.captainSkill);
-            m.guideSimulateCaptainSkill = false;
             while (!self.isActive || !self.captain)
                 yield return null;
 
@@ -167,6 +166,7 @@ namespace obneto.game.ls
                     if (enemy.heroAgents.arrayAllocation[i])
                         enemy.heroAgents[i].Body.Position = p;
                 }
+                m.SendCommandPos(enemy, p, CommandPos.Type.Click, true);
                 return;
             }
         }

@@ -46,7 +46,11 @@ namespace Server
                 int[] award = ShareAward(s.account.user.player_guid);
                 s.Send(new SCShareReward { todayAward = award[0], allAward = award[1] });
             });
-            On<CSPlayerExchangeGift>((s, m) => s.Send(new SCPlayerExchangeGift { code = ExchangeGift(s, m.gift_code) }));
+            On<CSPlayerExchangeGift>((s, m) =>
+            {
+                ResponseCode code = ExchangeGift(s, m.gift_code);
+                s.Send(new SCPlayerExchangeGift { code = code, reward = code == ResponseCode.success ? GiftCodes[m.gift_code] : null });
+            });
             On<CSUpdateLanguage>((s, m) =>
             {
                 s.account.user.lang = m.lang;

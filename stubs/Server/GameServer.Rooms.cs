@@ -91,7 +91,7 @@ namespace Server
             return p.matchRobotTime + (long) (p.matchRobotOffsetTime * _random.NextDouble());
         }
 
-        // 自由模式: 进一个还没来机器人的房间 (或新开), 马上开始; 组队: 队长带上在线的空闲玩家, 匹配等待后开始;
+        // 自由模式: 进一个还没来机器人的房间 (或新开), 马上开始; 组队: 队长带上队员, 匹配等待后开始;
         // 生存模式: 客户端本地运行
         private void ReqFight(Session s, CSReqFight m)
         {
@@ -109,7 +109,7 @@ namespace Server
             long now = Environment.TickCount64;
             foreach (Room old in _rooms.Values.Where(r => r.players.Contains(s))) old.gone.Add(s);
             Room room = m.fight_type == CSReqFight.Type.SingleMode
-                ? _rooms.Values.FirstOrDefault(r => r.type == m.fight_type && r.started && !r.robotsAdded && r.players.Count < scene.playerMax)
+                ? _rooms.Values.FirstOrDefault(r => r.type == m.fight_type && r.started && !r.robotsAdded && r.players.Count < scene.playerMax && !r.players.Contains(s))
                 : null;
             if (room == null)
             {
@@ -122,7 +122,9 @@ namespace Server
             if (m.fight_type == CSReqFight.Type.TeamMode)
             {
                 var busy = new HashSet<Session>(_rooms.Values.Where(r => !r.finished).SelectMany(r => r.players.Where(p => !r.gone.Contains(p))));
-                foreach (Session member in Sessions.Where(x => x.account != null && x.account != s.account && !busy.Contains(x)).Take(scene.playerMax / Room.TeamCount - 1).ToList())
+                // 队员: 在线且不在战斗中的玩家, 好友优先
+                foreach (Session member in Sessions.Where(x => x.account != null && x.account != s.account && !busy.Contains(x))
+                    .OrderBy(x => s.account.user.friends.Exists(f => f.uid == x.account.user.player_guid) ? 0 : 1).Take(scene.playerMax / Room.TeamCount - 1).ToList())
                 {
                     room.players.Add(member);
                     member.Send(new DSCLeaderKickMember { player_guid = s.account.user.player_guid });

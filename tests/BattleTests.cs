@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using Lockstep;
+using msgmodel;
+using obneto.game;
+using obneto.game.ls;
+using obneto.game.model;
+using obneto.game.tcp.pro;
+using UnityEngine;
+using Xunit;
+
+// A train battle on the real config and views, run headless: frames unpaced, no server.
+public class BattleTests : IDisposable
+{
+    private readonly (int, uint, bool) _settings = (LSSetting.DebugGroupCount, LSSetting.DebugSeed, LSSetting.DebugCloseEnemyAi);
+
+    public void Dispose()
+    {
+        (LSSetting.DebugGroupCount, LSSetting.DebugSeed, LSSetting.DebugCloseEnemyAi) = _settings;
+        Engine.Reset();
+    }
+
+    private static LSBattleManager Enter(int groups, bool enemyAi = true)
+    {
+        Engine.Reset();
+        UserManager.Clear();
+        ProtoItemManager.LoadAll();
+        LSSetting.DebugGroupCount = groups;
+        LSSetting.DebugSeed = 1234;
+        LSSetting.DebugCloseEnemyAi = !enemyAi;
+        LSBattleManager.EnterTrainMode();
+        Assert.True(Play.Until(() => LSBattleManager.instance && LSBattleManager.instance.groupCtrlInCtrl != null
+            && LSBattleManager.instance.groupCtrls._Count == groups, 5f, false));
+        return LSBattleManager.instance;
+    }
+
+    private static void Ticks(int ticks)
+    {
+        int end = LockstepManager.FrameCount + ticks;
+        Assert.True(Play.Until(() => LockstepManager.FrameCount >= end, ticks, false));
+    }
+
+    private static int Hash(LSBattleManager m)
+    {
+        int h = 17;
+        foreach (GroupCtrl g in m.groupCtrlsSorts)
+        {
+            h = h * 31 + g.scoreCur;
+            foreach (HeroAgent hero in Heroes(g)) h = h * 31 + hero.GetStateHash();
+        }
+        return h;
+    }
+
+    private static List<HeroAgent> Heroes(GroupCtrl g)
+    {
+        var list = new List<HeroAgent>();
+        for (int i = 0; i < g.heroAgents.PeakCount; i++)
+            if (g.heroAgents.arrayAllocation[i]) list.Add(g.heroAgents[i]);
+        return list;
+    }
+
+    private static float Distance(Vector2d a, Vector2d b)
+    {
+        return Vector3.Distance(a.ToVector3(0), b.ToVector3(0));
+    }
+
+    private static void Kill(HeroAgent hero, GroupCtrl killer)
+    {
+        HeroDamage d;
+        HeroDamage.Create(out d, killer, hero.heroData.hpMax);
+        hero.OnDamage(ref d);
+    }
+
+    [Fact]
+    public void ATrainBattleWithOneSeedEndsInTheSameState()
+    {
+        var hashes = new List<int>();
+        for (int run = 0; run < 2; run++)
+        {
+            LSBattleManager m = Enter(4);
+            Ticks(30);
+            hashes.Add(Hash(m));
+            Ticks(300);
+            hashes.Add(Hash(m));
+        }
+        Assert.Equal(hashes[0], hashes[2]);
+        Assert.Equal(hashes[1], hashes[3]);
+        Assert.NotEqual(hashes[0], hashes[1]);
+    }
+
+    [Fact]
+    public void AClickMovesTheGroupThere()
+    {
+        LSBattleManager m = Enter(1);
+        GroupCtrl g = m.groupCtrlInCtrl;
+        Vector2d start = g.captain.Body.Position, toCentre = Vector2d.zero - start;
+        toCentre.Normalize();
+        Vector2d target = start + toCentre * FixedMath.Create(4);
+        m.SendCommandPos(g, target, CommandPos.Type.Click);
+        Ticks(60);
+        Assert.True(Distance(g.captain.Body.Position, target) < 0.5f);
+    }
+
+    [Fact]
+    public void EatingASoulGrowsTheGroupAndItsScore()
+    {
+        LSBattleManager m = Enter(1);
+        GroupCtrl g = m.groupCtrlInCtrl;
+        HunAgent nearest = null;
+        for (int i = 0; i < m.allHun.PeakCount; i++)
+            if (m.allHun.arrayAllocation[i] && (nearest == null || Distance(m.allHun[i].Body.Position, g.captain.Body.Position) < Distance(nearest.Body.Position, g.captain.Body.Position)))
+                nearest = m.allHun[i];
+        Assert.Equal((1, 0), (g.heroCount, g.scoreCur));
+        m.SendCommandPos(g, nearest.Body.Position, CommandPos.Type.Click);
+        Assert.True(Play.Until(() => g.eatHunCount > 0, 10f, false));
+        Assert.Equal(1 + g.eatHunCount, g.heroCount);
+        Assert.True(g.scoreCur >= g.eatHunCount * LSBattleManager.iScene.soulScoreAdd);
+    }
+
+    [Fact]
+    public void TwoGroupsFightAndADeadCaptainsGroupRevives()
+    {
+        LSBattleManager m = Enter(2, false);
+        GroupCtrl me = m.groupCtrlInCtrl, enemy = m.groupCtrlsSorts.Find(x => x != me);
+        int enemyScore = enemy.scoreCur;
+        m.SendCommandPos(me, enemy.captain.Body.Position, CommandPos.Type.Click);
+        Assert.True(Play.Until(() => !enemy.isActive, 30f, false));
+        Assert.Equal((1, 1, 1, 0), (me.killHeroCount, me.killCount, enemy.beKillCount, enemy.scoreCur));
+        Assert.Equal(LSData.captainUnit.killScore + enemyScore / 2, me.scoreCur);
+        Assert.True(me.damageValue > 0 && enemy.beDamagedValue == me.damageValue);
+        Ticks(2);
+        Assert.Equal(0, enemy.heroCount);
+        m.SendRevive(enemy, false);
+        Ticks(2);
+        Assert.True(enemy.isActive && enemy.captain && enemy.buff_wudi);
+
+        // the player's own captain: the death screen's revive button brings the group back
+        Kill(me.captain, enemy);
+        Assert.Equal((false, 1), (me.isActive, enemy.killCount));
+        Play.Frames(1f);
+        Play.Click("anim/fuhuo");
+        Ticks(2);
+        Assert.True(me.isActive && me.captain);
+    }
+
+    [Fact]
+    public void ASlowBuffSlowsTheHeroUntilItEnds()
+    {
+        LSBattleManager m = Enter(1);
+        HeroAgent captain = m.groupCtrlInCtrl.captain;
+        long speed = captain.move.Speed;
+        ISkill blizzard = ProtoItemManager.getIItem<ISkill>("暴雪术");
+        captain.AddBuffs(blizzard, 1);
+        Assert.Equal(speed.Mul(FixedMath.One - blizzard.hitBuffParam), captain.move.Speed);
+        Ticks(blizzard.hitBuffTime.ToFrame() - 1);
+        Assert.NotNull(captain.GetBuff(BuffType.huansu));
+        Ticks(1);
+        Assert.Null(captain.GetBuff(BuffType.huansu));
+        Assert.Equal(speed, captain.move.Speed);
+    }
+
+    [Fact]
+    public void WhenTimeRunsOutTheResultScreenShows()
+    {
+        LSBattleManager m = Enter(2);
+        LSBattleManager.curParam.roomTime = LockstepManager.FrameCount + 15;
+        Assert.True(Play.Until(() => Play.Find("battlels/ui/ui_zhandoujieshu") != null, 3f, false));
+        Assert.True(m.isGameFinish);
+        int tick = LockstepManager.FrameCount;
+        Play.Frames(1f);
+        Assert.Equal(tick, LockstepManager.FrameCount);
+    }
+}
