@@ -1,15 +1,19 @@
 namespace obneto.game
 {
-    // 屏蔽字库
+    // 屏蔽字库: res/textfiltra.txt, 一行一个
     public static class TextFiltra
     {
-        static readonly string[] _words = { "fuck", "shit", "bitch", "傻逼", "操你", "妈的", "法轮" };
+        static string[] _words;
 
         public static bool IsIillegalS(string str)
         {
             if (string.IsNullOrEmpty(str))
             {
                 return false;
+            }
+            if (_words == null)
+            {
+                _words = UnityEngine.Resources.Load<UnityEngine.TextAsset>("textfiltra").text.Split('\n', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries);
             }
             string lower = str.ToLowerInvariant();
             for (int i = 0; i < _words.Length; i++)

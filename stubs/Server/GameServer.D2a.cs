@@ -49,7 +49,7 @@ namespace Server
             On<CSPlayerExchangeGift>((s, m) =>
             {
                 ResponseCode code = ExchangeGift(s, m.gift_code);
-                s.Send(new SCPlayerExchangeGift { code = code, reward = code == ResponseCode.success ? GiftCodes[m.gift_code] : null });
+                s.Send(new SCPlayerExchangeGift { code = code, reward = code == ResponseCode.success ? GiftCodes[m.gift_code.Trim().ToUpperInvariant()] : null });
             });
             On<CSUpdateLanguage>((s, m) =>
             {

@@ -1,5 +1,6 @@
 // Stand-in for the game server: one battle room: its players, the lockstep frames it sends 15 times
 // a second with the commands they sent, and the robot groups it adds. Callers hold the server's lock.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using msgmodel;
@@ -79,7 +80,7 @@ namespace Server
         public void Resend(Session s, int start, int end)
         {
             var msg = new DSCBattleFrame();
-            for (int i = System.Math.Max(0, start); i <= end && i < frames.Count; i++)
+            for (int i = Math.Max(0, start); i <= end && i < frames.Count; i++)
             {
                 msg.frames.Add(frames[i]);
             }
@@ -97,7 +98,7 @@ namespace Server
                 var create = new CommandGroupCreate { aiId = LSData.RandomAI(scene, false).shortId };
                 if (type == CSReqFight.Type.TeamMode)
                 {
-                    create.teamId = System.Array.IndexOf(teams, teams.Min());
+                    create.teamId = Array.IndexOf(teams, teams.Min());
                     teams[create.teamId]++;
                 }
                 Add(uid, create);
