@@ -28,7 +28,7 @@ public class BattleRuleTests
 
     private static IUnit Unit(int hp, int attack, string target = "Enemy")
     {
-        return new IUnit { id = target, hp = hp, attack = attack, hpUpgrade = FixedMath.One, attackUpgrade = FixedMath.One, attackSpeed = FixedMath.One, target = target };
+        return new IUnit { hp = hp, attack = attack, hpUpgrade = FixedMath.One, attackUpgrade = FixedMath.One, attackSpeed = FixedMath.One, target = target };
     }
 
     private static long Fixed(int n)

@@ -46,29 +46,15 @@ public class BattleTests : IDisposable
         foreach (GroupCtrl g in m.groupCtrlsSorts)
         {
             h = h * 31 + g.scoreCur;
-            foreach (HeroAgent hero in Heroes(g)) h = h * 31 + hero.GetStateHash();
+            for (int i = 0; i < g.heroAgents.PeakCount; i++)
+                if (g.heroAgents.arrayAllocation[i]) h = h * 31 + g.heroAgents[i].GetStateHash();
         }
         return h;
-    }
-
-    private static List<HeroAgent> Heroes(GroupCtrl g)
-    {
-        var list = new List<HeroAgent>();
-        for (int i = 0; i < g.heroAgents.PeakCount; i++)
-            if (g.heroAgents.arrayAllocation[i]) list.Add(g.heroAgents[i]);
-        return list;
     }
 
     private static float Distance(Vector2d a, Vector2d b)
     {
         return Vector3.Distance(a.ToVector3(0), b.ToVector3(0));
-    }
-
-    private static void Kill(HeroAgent hero, GroupCtrl killer)
-    {
-        HeroDamage d;
-        HeroDamage.Create(out d, killer, hero.heroData.hpMax);
-        hero.OnDamage(ref d);
     }
 
     [Fact]
@@ -135,7 +121,9 @@ public class BattleTests : IDisposable
         Assert.True(enemy.isActive && enemy.captain && enemy.buff_wudi);
 
         // the player's own captain: the death screen's revive button brings the group back
-        Kill(me.captain, enemy);
+        HeroDamage hit;
+        HeroDamage.Create(out hit, enemy, me.captain.heroData.hpMax);
+        me.captain.OnDamage(ref hit);
         Assert.Equal((false, 1), (me.isActive, enemy.killCount));
         Play.Frames(1f);
         Play.Click("anim/fuhuo");
@@ -157,6 +145,18 @@ public class BattleTests : IDisposable
         Ticks(1);
         Assert.Null(captain.GetBuff(BuffType.huansu));
         Assert.Equal(speed, captain.move.Speed);
+    }
+
+    [Fact]
+    public void TheSkillButtonCastsAndItsCooldownShows()
+    {
+        Enter(1);
+        UISprite fill = Play.Find("bottomRight/skill/fill").GetComponent<UISprite>();
+        Assert.Equal(0f, fill.fillAmount);
+        Play.Click("bottomRight/skill/button");
+        Ticks(2);
+        Assert.True(fill.fillAmount > 0f);
+        Assert.True(Play.Until(() => fill.fillAmount == 0f, 30f, false));
     }
 
     [Fact]

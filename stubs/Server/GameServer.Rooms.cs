@@ -24,9 +24,11 @@ namespace Server
             On<CSReqFight>(ReqFight);
             On<CSCancelReqFight>((s, m) =>
             {
-                foreach (Room r in _rooms.Values.Where(r => !r.started && r.players[0] == s).ToList())
+                // 队长取消: 房间解散; 队员取消: 退出房间
+                foreach (Room r in _rooms.Values.Where(r => !r.started && r.players.Contains(s)).ToList())
                 {
-                    _rooms.Remove(r.id);
+                    if (r.players[0] == s) _rooms.Remove(r.id);
+                    else r.players.Remove(s);
                 }
             });
             On<CSLoadMapDataOver>((s, m) =>
