@@ -1,0 +1,98 @@
+using System;
+using Lockstep;
+using msgmodel;
+using obneto.game;
+using obneto.game.ls;
+using Server;
+using Xunit;
+
+// The battle modes against the server stand-in, from the main scene of a user past the guide; paced in real time.
+public class ModeTests : IDisposable
+{
+    private readonly GameServer _server = Play.Serve(3);
+
+    public ModeTests()
+    {
+        Play.Start();
+        Assert.True(Play.Until(() => Manager.curType == SceneType.MAIN && Play.Find("ui_main/top/userinfo/name") != null, 15f));
+    }
+
+    public void Dispose()
+    {
+        _server.Stop();
+        // a replay plays on until the battle is left
+        ReplayManager.Stop();
+    }
+
+    private static LSBattleManager EnterSingle()
+    {
+        LSBattle.EnterSingleMode();
+        Assert.True(Play.Until(() => LSBattleManager.instance && LSBattleManager.instance.groupCtrlInCtrl != null, 10f));
+        return LSBattleManager.instance;
+    }
+
+    private static int Hash(LSBattleManager m)
+    {
+        int h = 17;
+        foreach (GroupCtrl g in m.groupCtrlsSorts)
+        {
+            h = h * 31 + g.scoreCur;
+            for (int i = 0; i < g.heroAgents.PeakCount; i++)
+                if (g.heroAgents.arrayAllocation[i]) h = h * 31 + g.heroAgents[i].GetStateHash();
+        }
+        return h;
+    }
+
+    [Fact]
+    public void ASingleBattleGetsFramesAndRobotsThatFight()
+    {
+        LSBattleManager m = EnterSingle();
+        Assert.False(LSBattleManager.curParam.isLocalBattle);
+        Assert.True(Play.Until(() => m.groupCtrlsSorts.Count == LSBattleManager.iScene.playerMax, 8f), "robots");
+        Assert.True(Play.Until(() => m.groupCtrlsSorts.Exists(g => g.hasAi && g.damageValue > 0), 15f), "robots fight");
+    }
+
+    [Fact]
+    public void AFirstPlaceRaisesTheLadderStars()
+    {
+        LSBattleManager m = EnterSingle();
+        UserProfile user = UserManager.GetUserProfile();
+        int star = user.ladderStar;
+        // the server's time-up (battleTime 180 s) comes early; no robots yet, so the player is first
+        var end = new Command { uid = m.groupCtrlInCtrl.uid };
+        end.SetCommand(new CommandGroupOperation { type = CommandGroupOperation.Type.End });
+        LSNetwork.instance.SendCommand(end);
+        Assert.True(Play.Until(() => Play.Find("battlels/ui/ui_zhandoujieshu") != null && user.ladderStar != star, 5f), "result");
+        Assert.Equal(m.groupCtrlInCtrl, m.groupCtrlsSorts[0]);
+        Assert.Equal(star + 2, user.ladderStar);
+    }
+
+    [Fact]
+    public void SurvivalEndsWithARankWhenTheOwnGroupDies()
+    {
+        LSBattle.EnterSurvivalMode();
+        Assert.True(Play.Until(() => LSBattleManager.instance && LSBattleManager.instance.groupCtrlInCtrl != null
+            && LSBattleManager.instance.groupCtrlsSorts.Count == LSBattleManager.iScene.playerMax, 10f), "survival battle");
+        LSBattleManager m = LSBattleManager.instance;
+        GroupCtrl me = m.groupCtrlInCtrl, enemy = m.groupCtrlsSorts.Find(g => g != me);
+        Assert.True(Play.Until(() => !me.buff_wudi, 10f), "birth ends");
+        HeroDamage hit;
+        HeroDamage.Create(out hit, enemy, me.captain.heroData.hpMax);
+        me.captain.OnDamage(ref hit);
+        Assert.True(Play.Until(() => Play.Find("ui_zhandoujieshu_chiji/anim/mingci") != null, 5f), "rank screen");
+        // the first of playerMax groups to die
+        Assert.Equal(LSData.Local("第   {0}   名", LSBattleManager.iScene.playerMax), Play.Text("ui_zhandoujieshu_chiji/anim/mingci"));
+    }
+
+    [Fact]
+    public void AReplayEndsInTheSameStateAsTheBattle()
+    {
+        LSBattleManager m = EnterSingle();
+        Assert.True(Play.Until(() => m.groupCtrlsSorts.Count > 1 && LockstepManager.FrameCount > 120, 10f), "robots");
+        int tick = LockstepManager.FrameCount, hash = Hash(m);
+        LSBattleManager.Replay();
+        Assert.True(Play.Until(() => LSBattleManager.isReplay && LSBattleManager.instance != m && LSBattleManager.instance
+            && LockstepManager.GameStarted && LockstepManager.FrameCount == tick, 20f, false));
+        Assert.Equal(hash, Hash(LSBattleManager.instance));
+    }
+}
