@@ -37,8 +37,7 @@ namespace obneto.game.ls
         {
             LSBattleManager.CancelLocalBattle();
             MemberWaitStop();
-            if (request != null)
-                LSMessage.Send(new CSCancelReqFight { player_guid = request.player_guid, fight_type = type });
+            LSMessage.Send(new CSCancelReqFight { player_guid = UserManager.GetUserProfile().player_guid, fight_type = type });
             if (onMatchCancel != null)
                 onMatchCancel(this);
         }
