@@ -36,6 +36,7 @@ namespace obneto.game
             {
                 _header = value;
                 UpdateHeader();
+                Save(false);
             }
         }
 
@@ -51,7 +52,7 @@ namespace obneto.game
                 _sex = _sex == 2 ? 1 : 2;
                 UpdateHeader();
             };
-            UIEventListener.Get(Find("anim/ban/an_baocun").gameObject).onClick = ButtonSaveClick;
+            UIEventListener.Get(Find("anim/ban/an_baocun").gameObject).onClick = go => Save(true);
             UIEventListener.Get(Find("anim/ban/an_quxiao").gameObject).onClick = go => Hide();
         }
 
@@ -62,7 +63,8 @@ namespace obneto.game
             Find("anim/ban/xingbie").GetComponent<UISprite>().spriteName = GetSexIcon(_sex);
         }
 
-        void ButtonSaveClick(GameObject go)
+        // 保存到服务器; 选头像时不关闭界面, 头像立即生效
+        void Save(bool close)
         {
             string name = Find("anim/ban/name").GetComponent<UIInput>().value.Trim();
             string description = Find("anim/ban/jieshao").GetComponent<UIInput>().value;
@@ -94,7 +96,10 @@ namespace obneto.game
                     {
                         UIMain.GetUIMain().UpdateUserInfo();
                     }
-                    Hide();
+                    if (close)
+                    {
+                        Hide();
+                    }
                 }
                 Manager.ShowNewmessage(mes);
             }).SendMessage();

@@ -58,4 +58,17 @@ public class MainTests : IDisposable
         Assert.False(MainView.MainViewDic["setting"].gameObject.activeSelf);
         Assert.True(MainView.MainViewDic[UIMain.HomeView].gameObject.activeSelf);
     }
+
+    [Fact]
+    public void APickedAvatarShowsInOwnInfoAndOnTheMainScene()
+    {
+        Play.Click("ui_main/top/userinfo/touxiang");
+        Play.Frames(0.5f);
+        Play.Click("ui_xiugaixinxi/anim/ban/touxiang");
+        Play.Frames(0.5f);
+        Play.Click("ui_tanchu_xiugaitouxiang/anim/ban/touxiang/3");
+        Assert.True(Play.Until(() => Play.Find("ui_main/top/userinfo/touxiang").GetComponent<UISprite>().spriteName == "touxiang_3", 5f));
+        Assert.Equal("touxiang_3", Play.Find("ui_xiugaixinxi/anim/ban/touxiang").GetComponent<UISprite>().spriteName);
+        lock (_server.sync) Assert.Equal("touxiang_3", _server.FindAccount(UserManager.GetUserProfile().player_guid).user.header);
+    }
 }
