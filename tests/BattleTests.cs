@@ -40,18 +40,6 @@ public class BattleTests : IDisposable
         Assert.True(Play.Until(() => LockstepManager.FrameCount >= end, ticks, false));
     }
 
-    private static int Hash(LSBattleManager m)
-    {
-        int h = 17;
-        foreach (GroupCtrl g in m.groupCtrlsSorts)
-        {
-            h = h * 31 + g.scoreCur;
-            for (int i = 0; i < g.heroAgents.PeakCount; i++)
-                if (g.heroAgents.arrayAllocation[i]) h = h * 31 + g.heroAgents[i].GetStateHash();
-        }
-        return h;
-    }
-
     private static float Distance(Vector2d a, Vector2d b)
     {
         return Vector3.Distance(a.ToVector3(0), b.ToVector3(0));
@@ -65,9 +53,9 @@ public class BattleTests : IDisposable
         {
             LSBattleManager m = Enter(4);
             Ticks(30);
-            hashes.Add(Hash(m));
+            hashes.Add(Play.StateHash(m));
             Ticks(300);
-            hashes.Add(Hash(m));
+            hashes.Add(Play.StateHash(m));
         }
         Assert.Equal(hashes[0], hashes[2]);
         Assert.Equal(hashes[1], hashes[3]);

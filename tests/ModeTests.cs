@@ -31,18 +31,6 @@ public class ModeTests : IDisposable
         return LSBattleManager.instance;
     }
 
-    private static int Hash(LSBattleManager m)
-    {
-        int h = 17;
-        foreach (GroupCtrl g in m.groupCtrlsSorts)
-        {
-            h = h * 31 + g.scoreCur;
-            for (int i = 0; i < g.heroAgents.PeakCount; i++)
-                if (g.heroAgents.arrayAllocation[i]) h = h * 31 + g.heroAgents[i].GetStateHash();
-        }
-        return h;
-    }
-
     [Fact]
     public void ASingleBattleGetsFramesAndRobotsThatFight()
     {
@@ -89,10 +77,10 @@ public class ModeTests : IDisposable
     {
         LSBattleManager m = EnterSingle();
         Assert.True(Play.Until(() => m.groupCtrlsSorts.Count > 1 && LockstepManager.FrameCount > 120, 10f), "robots");
-        int tick = LockstepManager.FrameCount, hash = Hash(m);
+        int tick = LockstepManager.FrameCount, hash = Play.StateHash(m);
         LSBattleManager.Replay();
         Assert.True(Play.Until(() => LSBattleManager.isReplay && LSBattleManager.instance != m && LSBattleManager.instance
             && LockstepManager.GameStarted && LockstepManager.FrameCount == tick, 20f, false));
-        Assert.Equal(hash, Hash(LSBattleManager.instance));
+        Assert.Equal(hash, Play.StateHash(LSBattleManager.instance));
     }
 }

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using msgmodel;
 using obneto.game;
+using obneto.game.ls;
 using obneto.game.tcp.pro;
 using Server;
 using UnityEngine;
@@ -55,6 +56,19 @@ public static class Play
             if (paced && ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
         }
         return false;
+    }
+
+    // The battle's state: each group's score and its heroes' state hashes.
+    public static int StateHash(LSBattleManager m)
+    {
+        int h = 17;
+        foreach (GroupCtrl g in m.groupCtrlsSorts)
+        {
+            h = h * 31 + g.scoreCur;
+            for (int i = 0; i < g.heroAgents.PeakCount; i++)
+                if (g.heroAgents.arrayAllocation[i]) h = h * 31 + g.heroAgents[i].GetStateHash();
+        }
+        return h;
     }
 
     public static void Frames(float seconds)
