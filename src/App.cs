@@ -4,7 +4,7 @@ using obneto.game.tcp.pro;
 
 namespace obneto.game
 {
-    // the start object: config, language, gateway, then the cover scene
+    // 启动对象: 配置, 语言, 网关, 然后进封面场景
     public class App : MonoBehaviour
     {
         public static bool isDebug;

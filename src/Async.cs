@@ -7,7 +7,7 @@ namespace obneto.game
 {
     public static class Async
     {
-        // loads the assets of a bundle and gives them to the callback in the next frame
+        // 加载一个包的资源, 下一帧交给回调
         public static void LoadAssets(string bundle, List<string> assets, Action<UnityEngine.Object[]> callback)
         {
             var names = new List<string>(assets);

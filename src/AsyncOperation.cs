@@ -2,7 +2,7 @@ using System.Collections;
 
 namespace obneto.game
 {
-    // yield return op: the coroutine waits until SetDone()
+    // yield return op: 协程等到 SetDone()
     public class AsyncOperation : IEnumerator
     {
         public bool isDone { get; private set; }

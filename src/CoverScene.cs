@@ -3,7 +3,7 @@ using obneto.game.tcp.pro;
 
 namespace obneto.game
 {
-    // the cover: loading screen and login with the saved account (a new one on the first start); a tap retries after a failure
+    // 封面: 加载界面, 用保存的账号登录 (第一次启动用新账号); 失败后点击重试
     public class CoverScene : Scene
     {
         public const string music = "music/bg_fengmian";

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // frame rate check: a frame longer than 1/15 s means the device is too slow for optional effects
+    // 帧率检测: 一帧超过 1/15 秒说明设备太慢, 可选特效不播
     public static class FPSCounter
     {
         public static bool isOK

@@ -1,6 +1,6 @@
 namespace obneto.game
 {
-    // a pooled line object (Pools.pools.lines); nothing in the game spawns one yet
+    // 池里的线对象 (Pools.pools.lines); 游戏里还没有地方生成
     public class Line
     {
     }

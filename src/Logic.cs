@@ -1,6 +1,6 @@
 namespace obneto.game
 {
-    // the logic part of a scene: OnSteup after the scene's, then OnStart
+    // 场景的逻辑部分: 在场景的 OnSteup 之后调用 OnSteup, 然后 OnStart
     public class Logic
     {
         public Scene scene;

@@ -1,6 +1,6 @@
 namespace obneto.game
 {
-    // the main scene: music and UIMain
+    // 主场景: 音乐和 UIMain
     public class MainScene : Scene
     {
         public override void OnSteup()

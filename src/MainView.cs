@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace obneto.game
 {
-    // a page in the centre of UIMain: made once by UIMain, shown by UIMain.UpdateCenterShow, only hidden when left
+    // UIMain 中间的页面: UIMain 只创建一次, 由 UIMain.UpdateCenterShow 显示, 离开时只隐藏
     public class MainView : UICtrl
     {
         public static Dictionary<string, MainView> MainViewDic = new Dictionary<string, MainView>();
@@ -31,7 +31,7 @@ namespace obneto.game
             swallowTouch = false;
         }
 
-        // ViewDidLoad (first time), MVFinishInit (first time), DoMVShow (each time)
+        // ViewDidLoad (第一次), MVFinishInit (第一次), DoMVShow (每次)
         public void MVShow()
         {
             user = UserManager.GetUserProfile();

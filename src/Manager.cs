@@ -6,7 +6,7 @@ using obneto.game.tcp.pro;
 
 namespace obneto.game
 {
-    // scenes (LoadLevel) and the common dialogs
+    // 场景 (LoadLevel) 和通用对话框
     public static class Manager
     {
         static Scene _curScene;
@@ -22,7 +22,7 @@ namespace obneto.game
             get { return _curScene ? _curScene.ui : null; }
         }
 
-        // the scene is built from the view scene/<type> (its UI and camera), the map asset if given, and its scene class
+        // 场景由界面 scene/<type> (它的 UI 和相机), 有的话加地图资源, 以及场景类组成
         public static void LoadLevel(SceneType type, AssetName asset = null)
         {
             if (type != SceneType.COVER && !loadingObj)
@@ -160,7 +160,7 @@ namespace obneto.game
             _waiting = null;
         }
 
-        // a toast that goes by itself
+        // 自己消失的提示
         public static void ShowNewmessage(string text)
         {
             var msg = UIMessage.Create();
@@ -179,12 +179,6 @@ namespace obneto.game
         public static UIConfirm ShowMessage(string text, Action ok, Action cancel)
         {
             return Show(UIConfirm.Create(text, null, ok, cancel));
-        }
-
-        // above the waiting layer
-        public static UIConfirm ShowMessageFront(string text, Action ok, Action cancel = null)
-        {
-            return Show(UIConfirmFront.Create(text, null, ok, cancel));
         }
 
         static UIConfirm Show(UIConfirm confirm)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // like ParticleAuto, for effects played by an Animation: the effect lasts as long as its clip
+    // 同 ParticleAuto, 用于 Animation 播放的特效: 特效时长就是动画片段的长度
     public class ParticleAnimAuto : ParticleAuto
     {
         protected override float GetDuration(ParticleFields fields)

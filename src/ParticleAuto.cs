@@ -4,7 +4,7 @@ using PathologicalGames;
 
 namespace obneto.game
 {
-    // gives effects back to their pool when their duration is over
+    // 特效时长到了就还回它的池
     public class ParticleAuto : MonoBehaviour
     {
         struct Entry

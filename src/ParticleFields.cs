@@ -3,7 +3,7 @@ using obneto.game.ls;
 
 namespace obneto.game
 {
-    // root component of an effect prefab; duration: seconds before an auto effect goes back to its pool
+    // 特效预制体的根组件; duration: 自动特效还回池之前的秒数
     public class ParticleFields : MonoBehaviour
     {
         public float duration = 1f;

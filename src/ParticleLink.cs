@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // a line effect between two points: placed at the middle, turned and stretched to the distance
+    // 两点之间的连线特效: 放在中点, 转向并拉伸到两点的距离
     public class ParticleLink : MonoBehaviour
     {
         Transform _from;

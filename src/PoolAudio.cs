@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // AudioSources for music and sounds; SpawnAuto ones go back when they stop playing
+    // 音乐和音效的 AudioSource; SpawnAuto 出来的播完就还回去
     public class PoolAudio : MonoBehaviour
     {
         readonly Stack<AudioSource> _free = new Stack<AudioSource>();

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // packs are kept for the log; single assets are loaded so a missing one shows up before the scene runs
+    // 包只记日志; 单个资源先加载, 缺的在场景运行前就能看出来
     public class Preload
     {
         readonly List<string> _packs = new List<string>();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // a scene class: made by Manager.LoadLevel on the scene's root object
+    // 场景类: Manager.LoadLevel 创建在场景根对象上
     public class Scene : MonoBehaviour
     {
         public static Camera cameraMain;

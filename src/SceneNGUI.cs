@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // a scene whose TInfo component is in the scene view or in its map
+    // TInfo 组件在场景界面或地图里的场景
     public class SceneNGUI<TInfo> : Scene where TInfo : MonoBehaviour
     {
         public TInfo sceneInfo;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // runs coroutines for code that is not a MonoBehaviour; lives across scenes
+    // 给不是 MonoBehaviour 的代码跑协程; 跨场景保留
     public class Scheduler : MonoBehaviour
     {
         static Scheduler _instance;
@@ -23,7 +23,7 @@ namespace obneto.game
             }
         }
 
-        // a GameObject of the current scene (goes with it)
+        // 当前场景的 GameObject (随场景销毁)
         public static GameObject gameObjectInScene
         {
             get

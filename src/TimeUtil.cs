@@ -9,7 +9,7 @@ namespace obneto.game
             return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         }
 
-        // time: unix milliseconds
+        // 时间: unix 毫秒
         public static DateTime GetDataTime(long time)
         {
             return DateTimeOffset.FromUnixTimeMilliseconds(time).LocalDateTime;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // the UI root of a scene: screens are made under uitrans; keeps the shown ones
+    // 场景的 UI 根: 界面创建在 uitrans 下; 记录显示中的界面
     public class UI : MonoBehaviour
     {
         public const int screenWidth = 1334;
@@ -35,7 +35,7 @@ namespace obneto.game
             _ctrls.Remove(ctrl);
         }
 
-        // hides every shown screen but the kept ones
+        // 隐藏除保留的以外所有显示中的界面
         public void RemoveAllChildren(List<UICtrl> keep)
         {
             var all = _ctrls.ToArray();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // a screen whose view root carries its TInfo component (the bound nodes)
+    // 界面的根节点带 TInfo 组件 (绑定的节点)
     public class UICtrl<TInfo> : UICtrl where TInfo : MonoBehaviour
     {
         protected TInfo _info;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace obneto.game
 {
-    // a screen: component on the root of its view, made under Manager.curUI by Create, loaded on the first Show
+    // 界面: 挂在界面根节点上的组件, Create 创建在 Manager.curUI 下, 第一次 Show 时加载
     public class UICtrl : MonoBehaviour
     {
         public enum DepthType

@@ -17,7 +17,7 @@ namespace obneto.game
             get { return Save.GetString(KeyPassword, string.Empty); }
         }
 
-        // null clears the saved account
+        // null 清除保存的账号
         public static void SetUsername(string name, string pwd)
         {
             Save.SetString(KeyName, name ?? string.Empty);
@@ -25,7 +25,7 @@ namespace obneto.game
             Save.SaveNow();
         }
 
-        // a new account for a first start: the server makes it at the first login
+        // 第一次启动的新账号: 服务器在第一次登录时创建
         public static void CreateAccount(out string name, out string pwd)
         {
             string id = Guid.NewGuid().ToString("N");

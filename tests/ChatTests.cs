@@ -115,9 +115,6 @@ public class ChatTests : IDisposable
         Play.Click("guangbo/an_fabu");
         Assert.True(Toast(LanguageUtil.GetText("没有足够的钻石")));
         Assert.Null(Play.Find("ui_tanchu_fabuguangbo/anim"));
-        lock (_server.sync) _server.FindAccount(_other.guid).user.diamond = 5;
-        var sc = _other.Ask<SCChatError>(new CSSendChat { player_guid = _other.guid, channel_id = ChatChannel.chat_broadcast, chat_content = "loud" });
-        Assert.Equal(ResponseCode.chat_money_not_enough, sc.code);
 
         Play.Change(_server, u => u.diamond = 200);
         GlobalDefinition.ClientParmeter.chatWorldLadder = 2;

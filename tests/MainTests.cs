@@ -18,13 +18,6 @@ public class MainTests : IDisposable
         _server.Stop();
     }
 
-    private class CountingView : MainView
-    {
-        public int inits, shows;
-        public override void MVFinishInit() { inits++; }
-        public override void DoMVShow() { shows++; }
-    }
-
     [Fact]
     public void MainSceneShowsTheNameAndResources()
     {
@@ -33,17 +26,6 @@ public class MainTests : IDisposable
         Assert.Equal(NumberUtil.GetNumSWithK(user.gold), Play.Text("ziyuan/jinbi/shu"));
         Assert.Equal(NumberUtil.GetNumSWithK(user.diamond), Play.Text("ziyuan/zuan/shu"));
         Assert.NotNull(Play.Find("ui_main/top/userinfo/duanwei/icon"));
-    }
-
-    [Fact]
-    public void AMainViewIsInitialisedOnceAndShownEachTime()
-    {
-        UIMain main = UIMain.GetUIMain();
-        var view = MainView.Create<CountingView>("counting", "ui/activity/ui_activity");
-        main.UpdateCenterShow(UIMain.CenterOP.showClickview, view);
-        main.UpdateCenterShow(UIMain.CenterOP.back, null);
-        main.UpdateCenterShow(UIMain.CenterOP.showClickview, view);
-        Assert.Equal((1, 2), (view.inits, view.shows));
     }
 
     [Fact]

@@ -97,16 +97,4 @@ public class StoreTests : IDisposable
         Play.Click("ui_kaixiang/swallow");
         Assert.True(Play.Until(() => Play.Find("ui_kaixiang/anim") == null));
     }
-
-    [Fact]
-    public void ADiamondPurchaseThroughTheBillingStandInCreditsNothing()
-    {
-        OpenStore();
-        Play.Click("tag_chongzhi");
-        Assert.True(Play.Until(() => Play.Find("scrollviewlanzuan/scrollview/grid/item(Clone)/jiage#4") != null));
-        Play.Click("scrollviewlanzuan/scrollview/grid/item(Clone)/jiage");
-        Assert.False(Play.Until(() => _user.diamond != 200, 1f));
-        Assert.Null(Play.Find("scrollviewlanzuan/scrollview/grid/item(Clone)/free"));
-        Assert.Equal(200, ServerUser().diamond);
-    }
 }

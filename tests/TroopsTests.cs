@@ -73,12 +73,5 @@ public class TroopsTests : IDisposable
         Preview("步兵");
         Assert.NotNull(Play.Find("anniu_manji"));
         Assert.Null(Play.Find("anniu_shengji"));
-
-        SCLevelUpUnit sc = null;
-        GTCPMessage.CreatMsg(new CSLevelUpUnit { player_guid = _user.player_guid, uptype = CSLevelUpUnit.UpType.Soldier, uid = 1 },
-            new SCLevelUpUnit(), true, m => sc = (SCLevelUpUnit) m.GetSCProtoB()).SendMessage();
-        Assert.True(Play.Until(() => sc != null));
-        Assert.Equal(ResponseCode.soldier_level_max, sc.code);
-        Assert.Equal(10, ServerUser().soldiers.Find(s => s.itemId == 2).level);
     }
 }

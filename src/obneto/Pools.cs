@@ -4,7 +4,7 @@ using PathologicalGames;
 
 namespace obneto
 {
-    // named SpawnPools, made on first use (they go with the scene)
+    // 有名字的 SpawnPool, 第一次用时创建 (随场景销毁)
     public static class Pools
     {
         static readonly Dictionary<string, SpawnPool> _pools = new Dictionary<string, SpawnPool>();

@@ -224,52 +224,45 @@ namespace Server
                 case CSBuy.Type.skin:
                 {
                     IUnitSkin skin = ProtoItemManager.getIItem<IUnitSkin>(m.buyId);
-                    if (skin == null) return ResponseCode.buy_type_err;
-                    if (u.unitSkins.Exists(k => k.itemId == skin.shortId)) return ResponseCode.buy_num_err;
-                    ResponseCode code = Pay(s, skin.type, skin.coin, skin.diamond, skin.medal, skin.chipItem, skin.chipNum, ResponseCode.no_skin_chip, ResponseCode.not_enough_skin_chip);
-                    if (code != ResponseCode.success) return code;
-                    var owned = new UnitSkin { uid = _nextUid++, itemId = skin.shortId };
-                    u.unitSkins.Add(owned);
-                    PushPItem(s.account, UserProfile.UnitSkins_Type, owned.uid, owned);
-                    return code;
+                    return skin == null ? ResponseCode.buy_type_err : Own(s, u.unitSkins, k => k.itemId == skin.shortId, ResponseCode.buy_num_err,
+                        () => Pay(s, skin.type, skin.coin, skin.diamond, skin.medal, skin.chipItem, skin.chipNum, ResponseCode.no_skin_chip, ResponseCode.not_enough_skin_chip),
+                        uid => new UnitSkin { uid = uid, itemId = skin.shortId }, UserProfile.UnitSkins_Type);
                 }
                 case CSBuy.Type.emoji:
                 {
                     IEmoji emoji = ProtoItemManager.getIItem<IEmoji>(m.buyId);
-                    if (emoji == null) return ResponseCode.buy_type_err;
-                    if (u.phizs.Exists(p => p.itemId == emoji.shortId)) return ResponseCode.buy_num_err;
-                    ResponseCode code = Pay(s, emoji.type, emoji.coin, emoji.diamond, emoji.medal, emoji.chipItem, emoji.chipNum, ResponseCode.no_phiz_chip, ResponseCode.not_enough_phiz_chip);
-                    if (code != ResponseCode.success) return code;
-                    var owned = new Phiz { uid = _nextUid++, itemId = emoji.shortId };
-                    u.phizs.Add(owned);
-                    PushPItem(s.account, UserProfile.Phizs_Type, owned.uid, owned);
-                    return code;
+                    return emoji == null ? ResponseCode.buy_type_err : Own(s, u.phizs, p => p.itemId == emoji.shortId, ResponseCode.buy_num_err,
+                        () => Pay(s, emoji.type, emoji.coin, emoji.diamond, emoji.medal, emoji.chipItem, emoji.chipNum, ResponseCode.no_phiz_chip, ResponseCode.not_enough_phiz_chip),
+                        uid => new Phiz { uid = uid, itemId = emoji.shortId }, UserProfile.Phizs_Type);
                 }
                 case CSBuy.Type.king:
                 {
                     IKing king = ProtoItemManager.getIItem<IKing>(m.buyId);
-                    if (king == null) return ResponseCode.buy_type_err;
-                    if (u.kings.Exists(k => k.itemId == king.shortId)) return ResponseCode.has_king;
-                    ResponseCode code = Pay(s, 3, 0, 0, 0, king.chipItem, king.chipNum, ResponseCode.no_king_chip, ResponseCode.king_not_enough);
-                    if (code != ResponseCode.success) return code;
-                    var owned = new King { uid = _nextUid++, itemId = king.shortId, level = 1 };
-                    u.kings.Add(owned);
-                    PushPItem(s.account, UserProfile.Kings_Type, owned.uid, owned);
-                    return code;
+                    return king == null ? ResponseCode.buy_type_err : Own(s, u.kings, k => k.itemId == king.shortId, ResponseCode.has_king,
+                        () => Pay(s, 3, 0, 0, 0, king.chipItem, king.chipNum, ResponseCode.no_king_chip, ResponseCode.king_not_enough),
+                        uid => new King { uid = uid, itemId = king.shortId, level = 1 }, UserProfile.Kings_Type);
                 }
                 default:
                 {
                     IUnit unit = ProtoItemManager.getIItem<IUnit>(m.buyId);
-                    if (unit == null) return ResponseCode.buy_type_err;
-                    if (u.soldiers.Exists(k => k.itemId == unit.shortId)) return ResponseCode.has_soldier;
-                    ResponseCode code = Pay(s, 3, 0, 0, 0, unit.chipItem, unit.chipNum, ResponseCode.no_soldier_chip, ResponseCode.soldier_not_enough);
-                    if (code != ResponseCode.success) return code;
-                    var owned = new Soldier { uid = _nextUid++, itemId = unit.shortId, level = 1 };
-                    u.soldiers.Add(owned);
-                    PushPItem(s.account, UserProfile.Soldiers_Type, owned.uid, owned);
-                    return code;
+                    return unit == null ? ResponseCode.buy_type_err : Own(s, u.soldiers, k => k.itemId == unit.shortId, ResponseCode.has_soldier,
+                        () => Pay(s, 3, 0, 0, 0, unit.chipItem, unit.chipNum, ResponseCode.no_soldier_chip, ResponseCode.soldier_not_enough),
+                        uid => new Soldier { uid = uid, itemId = unit.shortId, level = 1 }, UserProfile.Soldiers_Type);
                 }
             }
+        }
+
+        // 已有的不再买; 付款后加进列表, 推给客户端
+        private ResponseCode Own<T>(Session s, List<T> list, Predicate<T> has, ResponseCode hasCode, Func<ResponseCode> pay, Func<ulong, T> make, uint type)
+        {
+            if (list.Exists(has)) return hasCode;
+            ResponseCode code = pay();
+            if (code != ResponseCode.success) return code;
+            ulong uid = _nextUid++;
+            T owned = make(uid);
+            list.Add(owned);
+            PushPItem(s.account, type, uid, owned);
+            return code;
         }
 
         // 升级: 扣当前等级的 upgradeChip 碎片和 upgradeCoin 金币

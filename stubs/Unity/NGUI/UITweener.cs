@@ -73,10 +73,6 @@ public abstract class UITweener : MonoBehaviour
         else Sample(_factor, false);
     }
 
-    public void SetOnFinished(EventDelegate.Callback del) => EventDelegate.Set(onFinished, del);
-
-    public void AddOnFinished(EventDelegate.Callback del) => EventDelegate.Add(onFinished, del);
-
     // the game's NGUI: play again from the start
     public void Begin()
     {
@@ -84,10 +80,6 @@ public abstract class UITweener : MonoBehaviour
         ResetToBeginning();
         Play(true);
     }
-
-    public void PlayForward() => Play(true);
-
-    public void PlayReverse() => Play(false);
 
     public void Play(bool forward)
     {

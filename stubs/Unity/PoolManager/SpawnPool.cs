@@ -36,8 +36,6 @@ namespace PathologicalGames
             return inst;
         }
 
-        public bool IsSpawned(Transform instance) => instance != null && _spawned.Contains(instance);
-
         public void Despawn(Transform instance) => Despawn(instance, transform);
 
         public void Despawn(Transform instance, Transform parent)

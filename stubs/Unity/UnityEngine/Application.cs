@@ -1,14 +1,11 @@
-// Stand-in for Unity's Application: a desktop (Linux) player; data folders sit beside the program.
-using System;
+// Stand-in for Unity's Application: a desktop (Linux) player.
 using System.Globalization;
-using System.IO;
 
 namespace UnityEngine
 {
     public static class Application
     {
         public static bool isPlaying = true;
-        public static int targetFrameRate = -1;
         public static string version = "1.0";
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 
@@ -21,21 +18,6 @@ namespace UnityEngine
                 return n.Length == 0 || n.StartsWith("en") ? SystemLanguage.English : SystemLanguage.Unknown;
             }
         }
-
-        private static string Dir(string name)
-        {
-            string d = Path.Combine(AppContext.BaseDirectory, name);
-            Directory.CreateDirectory(d);
-            return d;
-        }
-
-        public static string dataPath => Dir("Data");
-        public static string persistentDataPath => Dir("persistent");
-        public static string streamingAssetsPath => Resources.Root();
-
-        public static void Quit() => quitting?.Invoke();
-
-        public static event Action quitting;
 
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }

@@ -80,8 +80,6 @@ namespace UnityEngine
 
         internal static void RemoveRoot(GameObject go) => _roots.Remove(go);
 
-        internal static int RootIndex(GameObject go) => _roots.IndexOf(go);
-
         internal static Transform[] Roots()
         {
             Transform[] res = new Transform[_roots.Count];

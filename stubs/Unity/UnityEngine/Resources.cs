@@ -1,4 +1,4 @@
-// Stand-in for Unity's Resources: views are built from res/<path>.txt (format in DESIGN.md "Views"); loaded prefabs stay templates.
+// Stand-in for Unity's Resources: views are built from res/<path>.txt (format in README.md, "Views"); loaded prefabs stay templates.
 using System;
 using System.Collections;
 using System.Collections.Generic;

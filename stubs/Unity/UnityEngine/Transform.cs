@@ -94,10 +94,6 @@ namespace UnityEngine
             return new Vector3(Div(q.x, _localScale.x), Div(q.y, _localScale.y), Div(q.z, _localScale.z));
         }
 
-        public void Translate(Vector3 translation) => position += rotation * translation;
-
-        public int GetSiblingIndex() => _parent != null ? _parent._children.IndexOf(this) : Engine.RootIndex(_gameObject);
-
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
@@ -107,12 +103,6 @@ namespace UnityEngine
         }
 
         public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in _children.ToArray()) c.SetParent(null);
-        }
 
         public Transform Find(string n)
         {
@@ -131,13 +121,6 @@ namespace UnityEngine
                 t = found;
             }
             return t;
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t._parent)
-                if (t == p) return true;
-            return false;
         }
 
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
