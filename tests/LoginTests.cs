@@ -63,4 +63,26 @@ public class LoginTests : IDisposable
         Assert.True(Play.Until(() => Play.Find("anim/ban/neirong") != null, 30f));
         Assert.Null(UserManager.GetUserProfile());
     }
+
+    [Fact]
+    public void AfterTheServerComesBackOneTapOnTheCoverLogsIn()
+    {
+        int port = _server.port;
+        _server.Stop();
+        Play.Start();
+        Assert.True(Play.Until(() => Play.Find("anim/ban/neirong") != null, 30f));
+        Play.Until(() => false, 1f); // the failure's own reconnect fails while the server is still down
+        GameServer server = new GameServer(port);
+        server.Start();
+        try
+        {
+            Play.Click("anim/ban/anniu_1/anniu_queren");
+            Play.Click("bg");
+            Assert.True(LoggedIn());
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
 }

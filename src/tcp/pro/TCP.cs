@@ -122,7 +122,7 @@ namespace obneto.game.tcp.pro
         {
             if (msg.cs != null)
             {
-                if (_socket == null || !_updater)
+                if (_socket == null || _socket.isFailed || !_updater)
                 {
                     Connect(null);
                 }
