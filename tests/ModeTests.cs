@@ -83,4 +83,14 @@ public class ModeTests : IDisposable
             && LockstepManager.GameStarted && LockstepManager.FrameCount == tick, 20f, false));
         Assert.Equal(hash, Play.StateHash(LSBattleManager.instance));
     }
+
+    [Fact]
+    public void AfterACancelledTeamMatchASingleBattleLoadsAsSingle()
+    {
+        LSBattle.LeaderRequestStart();
+        Assert.True(Play.Until(() => Play.Find("ui_pipeizhong/anim/an_quxiao") != null, 5f), "matching");
+        Play.Click("ui_pipeizhong/anim/an_quxiao");
+        EnterSingle();
+        Assert.Equal(CSReqFight.Type.SingleMode, LSBattleManager.curParam.fightType);
+    }
 }

@@ -37,6 +37,7 @@ namespace obneto.game.ls
         {
             LSBattleManager.CancelLocalBattle();
             MemberWaitStop();
+            TCP.StopListen(new DSCStartBattle().p_msgId);
             LSMessage.Send(new CSCancelReqFight { player_guid = UserManager.GetUserProfile().player_guid, fight_type = type });
             if (onMatchCancel != null)
                 onMatchCancel(this);

@@ -118,6 +118,12 @@ namespace obneto.game.tcp.pro
             }
         }
 
+        // 不再等这种推送 (ListenOnce 的等待)
+        public static void StopListen(uint msgId)
+        {
+            _waiting.RemoveAll(msg => msg.cs == null && msg.sc.p_msgId == msgId);
+        }
+
         internal static void Send(GTCPMessage msg)
         {
             if (msg.cs != null)
