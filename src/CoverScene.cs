@@ -20,7 +20,10 @@ namespace obneto.game
 
             TCP.ConnectAccountServer(false);
             _login = new UserLoginLogic();
-            StartLogin(uitrans.Find("fengmian"));
+            if (!App.isDebug) // 调试版等点封面再登录, 先可选服
+            {
+                StartLogin(uitrans.Find("fengmian"));
+            }
         }
 
         void StartLogin(Transform coverNode)

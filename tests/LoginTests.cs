@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using msgmodel;
 using obneto.game;
 using obneto.game.tcp.pro;
@@ -8,10 +10,14 @@ using Xunit;
 public class LoginTests : IDisposable
 {
     private readonly GameServer _server = Play.Serve();
+    // a debug start (LSSetting.SetDebug) changes the battle settings; the tests after it get them back
+    private static readonly FieldInfo[] _settings = typeof(LSSetting).GetFields().Where(f => f.IsStatic && !f.IsLiteral && !f.IsInitOnly).ToArray();
+    private readonly object[] _settingValues = _settings.Select(f => f.GetValue(null)).ToArray();
 
     public void Dispose()
     {
         _server.Stop();
+        for (int i = 0; i < _settings.Length; i++) _settings[i].SetValue(null, _settingValues[i]);
     }
 
     private static bool LoggedIn()
@@ -84,5 +90,24 @@ public class LoginTests : IDisposable
         {
             server.Stop();
         }
+    }
+
+    [Fact]
+    public void DebugCoverOpensTheServerListWithOneRowMarkedAndLogsInAfterThePick()
+    {
+        Play.Start(debug: true);
+        Assert.True(Play.Until(() => Play.Find("gateway") != null && Play.Find("ui_lock") == null));
+        Play.Click("gateway");
+        Assert.True(Play.Until(() => Play.Find("ui_gateway") != null, 2f));
+        Assert.Null(UserManager.GetUserProfile());
+        Assert.NotNull(Play.Find("select"));
+        Assert.Null(Play.Find("select#2"));
+        Play.Click("item(Clone)#2");
+        Assert.Null(Play.Find("select#2"));
+        Play.Click("buttonSelect");
+        Assert.True(Play.Until(() => Play.Find("ui_gateway") == null && Play.Find("ui_lock") == null, 2f));
+        Play.Click("bg");
+        Assert.True(LoggedIn());
+        Assert.Same(GatewayUtil.GetGateways()[1], GatewayUtil.GetGateway());
     }
 }
