@@ -65,6 +65,24 @@ public class TroopsTests : IDisposable
         Assert.Equal((2, 0, 900), (server.soldiers.Find(s => s.itemId == 7).level, server.items.Find(i => i.itemId == 107).num, server.gold));
     }
 
+    // 步兵 (soldier uid 1, chip item 102) 1 -> 2 takes 10 chips; the celebration's count shows have/next cost (0/20)
+    [Fact]
+    public void TheUpgradeCelebrationPlaysAndATapSkipsItThenTheNextClosesIt()
+    {
+        Play.Change(_server, u => (u.items[0].itemId, u.items[0].num) = (102, 10));
+        Preview("步兵");
+        Play.Click("anniu_shengji");
+        Assert.True(Play.Until(() => Play.Text("anim/tiao/shu") == "0/20"));
+        // the first tap ends the clip and leaves the screen up
+        Play.Click("bgbutton");
+        Assert.False(Play.Find("ui_bingzhong_shengji_anim").GetComponent<Animation>().isPlaying);
+        Assert.Equal("0/20", Play.Text("anim/tiao/shu"));
+        Play.Frames(0.6f);
+        Play.Click("bgbutton");
+        Play.Frames(0.1f);
+        Assert.Null(Play.Find("bgbutton"));
+    }
+
     // 步兵 (soldier uid 1) at levelMax 10
     [Fact]
     public void AtTheTopLevelTheUpgradeIsRefused()
