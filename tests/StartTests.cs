@@ -61,6 +61,23 @@ public class StartTests
     }
 
     [Fact]
+    public void LockTakesTapsMeantForTheScreenBelowUntilItGoes()
+    {
+        Cover();
+        int ok = 0;
+        UIConfirm confirm = Manager.ShowMessage("锁", () => ok++);
+        UILock lockUI = UILock.Create();
+        lockUI.Show();
+        Play.Frames(0.1f);
+        Click(confirm, "anim/ban/anniu_1/anniu_queren");
+        Assert.Equal(0, ok);
+        lockUI.Hide();
+        Play.Frames(0.1f);
+        Click(confirm, "anim/ban/anniu_1/anniu_queren");
+        Assert.Equal(1, ok);
+    }
+
+    [Fact]
     public void ToastShowsItsTextAndGoesByItself()
     {
         Cover();
