@@ -105,7 +105,7 @@ namespace obneto.game.ls
             yield return new WaitForSeconds(2);
 
             // 敌人反击, 自己阵亡, 弹出死亡界面
-            step = GuideType.弹出战斗死亡界面;
+            ShowStep(GuideType.弹出战斗死亡界面);
             m.inCtrlDamageToOneBlood = false;
             if (self.isActive && self.captain)
                 Kill(self.captain, enemy, enemy.captainSkill);
@@ -183,6 +183,13 @@ namespace obneto.game.ls
             Save.SaveNow();
             step = type;
             Manager.ShowNewmessage(LSData.Local(type + "_提示语"));
+            // 箭头指向第一个阵容的国王
+            var guideName = "列表_" + LSBattleManager.instance.groupCtrlInCtrl.lineup.lineups[0].iKingLv.id;
+            foreach (var button in FindObjectsOfType<UIGuideButton>())
+            {
+                if (button.guideName == guideName)
+                    Pools.InstantiateUI(BattleLSScene.ui_yindao_jiantou, button.transform);
+            }
         }
     }
 }
