@@ -148,6 +148,18 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
+    public void ATapOnTheFormationButtonFormsTheNextTypeAndItsIconShows()
+    {
+        LSBattleManager m = Enter(1);
+        Assert.Equal(FormationType.Circle, m.groupCtrlInCtrl.formationType);
+        Play.Click("bottomRight/zhenxing/touch");
+        Ticks(2);
+        Assert.Equal(FormationType.Line, m.groupCtrlInCtrl.formationType);
+        Assert.Null(Play.Find("zhenxing/touch/0"));
+        Assert.Equal("zhenxing_xian", Play.Find("zhenxing/touch/1")?.GetComponent<UISprite>().spriteName);
+    }
+
+    [Fact]
     public void WhenTimeRunsOutTheResultScreenShows()
     {
         LSBattleManager m = Enter(2);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace obneto.game.ls
 {
-    // 阵型按钮触摸：点击=一次阵型；按住(或拖动)=保持阵型，松开结束
+    // 阵型按钮触摸：点击=换下一个阵型；按住(或拖动)=保持阵型，松开结束
     public class UILSZhenxing : MonoBehaviour
     {
         public Action<FormationType> onUIPanelClick;
@@ -54,7 +54,7 @@ namespace obneto.game.ls
                 }
                 else if (onUIPanelClick != null)
                 {
-                    onUIPanelClick(_type);
+                    onUIPanelClick(_type == FormationType.Triangle ? FormationType.Circle : _type + 1);
                 }
             }
         }
