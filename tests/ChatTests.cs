@@ -1,5 +1,4 @@
 using System;
-using System.Net.Sockets;
 using msgmodel;
 using obneto.game;
 using obneto.game.model;
@@ -14,40 +13,6 @@ public class ChatTests : IDisposable
     private readonly GameServer _server = Play.Serve(3);
     private readonly Other _other;
     private readonly UserProfile _user;
-
-    // the other player: a bare connection that logs in and enters the game as the client does
-    private sealed class Other : IDisposable
-    {
-        private readonly TcpClient _tcp;
-        public readonly ulong guid;
-
-        public Other(GameServer server)
-        {
-            _tcp = new TcpClient("127.0.0.1", server.port) { ReceiveTimeout = 10000 };
-            guid = Ask<SCLoginVerify>(new CSLoginVerify { account = "other", password = "p" }).player_guid;
-            Ask<SCEnterGame>(new CSEnterGame { player_guid = guid });
-        }
-
-        public T Ask<T>(IProtoObject msg) where T : class
-        {
-            byte[] frame = TCPPacket.Pack(msg);
-            _tcp.GetStream().Write(frame, 0, frame.Length);
-            return Next<T>();
-        }
-
-        public T Next<T>() where T : class
-        {
-            IProtoObject msg;
-            while ((msg = TCPPacket.Read(_tcp.GetStream())) != null)
-                if (msg is T t) return t;
-            return null;
-        }
-
-        public void Dispose()
-        {
-            _tcp.Close();
-        }
-    }
 
     public ChatTests()
     {
@@ -152,5 +117,14 @@ public class ChatTests : IDisposable
         Assert.Equal("0", Play.Text("xinxi/fensi/shu"));
         Assert.False(UIFriend.HasFollow(_user, _other.guid));
         lock (_server.sync) Assert.Equal(0, _server.FindAccount(_other.guid).user.fansNum);
+    }
+
+    [Fact]
+    public void AFriendsLineShowsOnTheFriendsTab()
+    {
+        lock (_server.sync) _server.FindAccount(_other.guid).user.friends.Add(new Friend { uid = _user.player_guid });
+        Play.Click("toptag/anniu_haoyou");
+        _other.Ask<SCChatError>(new CSSendChat { player_guid = _other.guid, channel_id = ChatChannel.chat_friend, chat_content = "hi friend" });
+        Assert.True(Play.Until(() => Play.Find("haoyou/scrollview/scrollview/grid/item(Clone)/other/txt", "hi friend") != null));
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Lockstep;
 using msgmodel;
 using obneto.game;
@@ -92,5 +93,54 @@ public class ModeTests : IDisposable
         Play.Click("ui_pipeizhong/anim/an_quxiao");
         EnterSingle();
         Assert.Equal(CSReqFight.Type.SingleMode, LSBattleManager.curParam.fightType);
+    }
+
+    [Fact]
+    public void ALineupChangedOnTheLineupScreenComesBackAtTheNextLogin()
+    {
+        static void Open()
+        {
+            Play.Click("ui_main/bottom/anniu_duizhan");
+            Assert.True(Play.Until(() => Play.Find("anim_center/anniu_ziyou") != null));
+            Play.Click("anim_center/anniu_ziyou");
+            Assert.True(Play.Until(() => Play.Find("ui_peibing/Center/anim_Center/anniu_kaishi") != null));
+        }
+        Open();
+        Play.Click("duiwu_touxiang/tags/tag2");
+        // the units list by viewSort: 步兵, 弓手, 牧师; a unit picked goes to the first slot
+        Play.Click("Right/anim_Right/scrollview/scrollview/grid/item(Clone)#3");
+        Manager.QuitGame();
+        Assert.True(Play.Until(() => UserManager.GetUserProfile() != null && Play.Find("ui_main/bottom/anniu_duizhan") != null, 15f));
+        Open();
+        Assert.Equal("bing_3_s", Play.Find("bing_grid/bing_icon1").GetComponent<UISprite>().spriteName);
+    }
+
+    [Fact]
+    public void ATeamBattleTakesTheMemberIntoTheLeadersRoomAndShowsTeamScores()
+    {
+        using var member = new Other(_server);
+        // no battle box, so the result goes straight on to the team table
+        Play.Change(_server, u => u.boxCDTime = long.MaxValue);
+        Play.Click("ui_main/bottom/anniu_duizhan");
+        Assert.True(Play.Until(() => Play.Find("anim_center/anniu_tuanzhan") != null));
+        Play.Click("anim_center/anniu_tuanzhan");
+        Assert.True(Play.Until(() => Play.Find("center/anim_center/anniu_kaishi") != null));
+        Play.Click("center/anim_center/anniu_kaishi");
+        DSCStartBattle start = member.Next<DSCStartBattle>();
+        member.Ask<SCLoadMapDataOver>(new CSLoadMapDataOver { roomId = start.roomId, uid = start.uid });
+        Assert.True(Play.Until(() => LSBattleManager.instance && LSBattleManager.instance.groupCtrlsSorts.Count == LSBattleManager.iScene.playerMax, 10f), "battle");
+        LSBattleManager m = LSBattleManager.instance;
+        GroupCtrl me = m.groupCtrlInCtrl;
+        Assert.True(Play.Until(() => m.groupCtrlsSorts.Count(g => g.scoreCur > 0) >= 4, 20f), "robots score");
+        var end = new Command { uid = me.uid };
+        end.SetCommand(new CommandGroupOperation { type = CommandGroupOperation.Type.End });
+        LSNetwork.instance.SendCommand(end);
+        Assert.True(Play.Until(() => Play.Find("battlels/ui/ui_zhandoujieshu/anim/jixu") != null, 5f), "result");
+        Play.Click("anim/jixu");
+        // the leader and the member on one team's row
+        Assert.True(Play.Until(() => Play.Find("ui_zhandoujieshu_tuanduizhanji/anim/list/item(Clone)/name", me.name + " other") != null, 10f), "team table");
+        // a row a team, in the order of the teams' places, with the sum of its groups' scores
+        foreach (GroupCtrl g in m.groupCtrlsSorts)
+            Assert.Equal(g.team.groups.Sum(x => x.scoreCur).ToString(), Play.Text("list/item(Clone)/fenshu#" + (g.team.num + 1)));
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using msgmodel;
@@ -111,5 +112,39 @@ public static class Play
     {
         GameObject go = Find(path);
         return go == null ? null : go.GetComponent<UILabel>().text;
+    }
+}
+
+// the other player: a bare connection that logs in and enters the game as the client does
+public sealed class Other : IDisposable
+{
+    private readonly TcpClient _tcp;
+    public readonly ulong guid;
+
+    public Other(GameServer server)
+    {
+        _tcp = new TcpClient("127.0.0.1", server.port) { ReceiveTimeout = 10000 };
+        guid = Ask<SCLoginVerify>(new CSLoginVerify { account = "other", password = "p" }).player_guid;
+        Ask<SCEnterGame>(new CSEnterGame { player_guid = guid });
+    }
+
+    public T Ask<T>(IProtoObject msg) where T : class
+    {
+        byte[] frame = TCPPacket.Pack(msg);
+        _tcp.GetStream().Write(frame, 0, frame.Length);
+        return Next<T>();
+    }
+
+    public T Next<T>() where T : class
+    {
+        IProtoObject msg;
+        while ((msg = TCPPacket.Read(_tcp.GetStream())) != null)
+            if (msg is T t) return t;
+        return null;
+    }
+
+    public void Dispose()
+    {
+        _tcp.Close();
     }
 }

@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using msgmodel;
 using obneto.game;
 using obneto.game.tcp.pro;
 using Server;
+using UnityEngine;
 using Xunit;
 
 public class SettingsTests : IDisposable
@@ -85,5 +87,23 @@ public class SettingsTests : IDisposable
         Assert.True(Toast(ResponseCode.gift_code_used));
         Assert.Equal(300, user.diamond);
         lock (_server.sync) Assert.Equal(300, _server.FindAccount(user.player_guid).user.diamond);
+    }
+
+    [Fact]
+    public void TheSharePageShowsTheLinkAndCountsAndTheSeasonRowsFollowTheTable()
+    {
+        Play.Click("ui_main/top/an_fanhui");
+        Assert.True(Play.Until(() => Play.Find("ui_main/bottom/anniu_huodong") != null));
+        Play.Click("ui_main/bottom/anniu_huodong");
+        Assert.True(Play.Until(() => Play.Text("jiangli/jinri/jiangli/shu") == "x0" && Play.Text("jiangli/leiji/jiangli/shu") == "x0"));
+        Assert.Contains("guid=" + UserManager.GetUserProfile().player_guid, Play.Text("anim_center/http/txt"));
+        Play.Click("ui_main/bottom/anniu_duizhan");
+        Assert.True(Play.Until(() => Play.Find("anim_center/anniu_saiji") != null));
+        Play.Click("anim_center/anniu_saiji");
+        Transform grid = Play.Find("ui_duanweisaijijiangli/anim/center/scrollview/scrollview/grid").transform;
+        Assert.Equal(8, grid.childCount);
+        // 白银: 600 gold, 30 diamonds, 15 shards
+        Transform silver = grid.GetChild(2);
+        Assert.Equal("x600 x30 x15", string.Join(" ", new[] { 0, 1, 2 }.Select(i => silver.Find("reward" + i + "/nums").GetComponent<UILabel>().text)));
     }
 }
