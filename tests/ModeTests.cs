@@ -139,8 +139,10 @@ public class ModeTests : IDisposable
         Play.Click("anim/jixu");
         // the leader and the member on one team's row
         Assert.True(Play.Until(() => Play.Find("ui_zhandoujieshu_tuanduizhanji/anim/list/item(Clone)/name", me.name + " other") != null, 10f), "team table");
-        // a row a team, in the order of the teams' places, with the sum of its groups' scores
-        foreach (GroupCtrl g in m.groupCtrlsSorts)
-            Assert.Equal(g.team.groups.Sum(x => x.scoreCur).ToString(), Play.Text("list/item(Clone)/fenshu#" + (g.team.num + 1)));
+        // a row a team, in the order of the teams' places, with the sum of its groups' scores in the result
+        SCBattleResult result = Play.Find("ui_zhandoujieshu_tuanduizhanji").GetComponent<UILSZhanliyilanTuanzhan>().result;
+        Assert.Equal(m.groupCtrlsSorts.Count, result.groups.Count);
+        foreach (var g in result.groups)
+            Assert.Equal(result.groups.Where(x => x.teamIndex == g.teamIndex).Sum(x => x.scoreCur).ToString(), Play.Text("list/item(Clone)/fenshu#" + (g.teamIndex + 1)));
     }
 }
