@@ -106,4 +106,23 @@ public class SettingsTests : IDisposable
         Transform silver = grid.GetChild(2);
         Assert.Equal("x600 x30 x15", string.Join(" ", new[] { 0, 1, 2 }.Select(i => silver.Find("reward" + i + "/nums").GetComponent<UILabel>().text)));
     }
+
+    [Fact]
+    public void InEnglishTheMainBottomBarAndATwoButtonConfirmShowEnglish()
+    {
+        Play.Click("yuyan/anniu_yuyan");
+        Play.Click("item(Clone)/butn#2");
+        Assert.True(Play.Until(() => Manager.curType == SceneType.COVER));
+        Assert.True(Play.Until(() => Manager.curType == SceneType.MAIN && Play.Text("ui_main/bottom/anniu_shezhi") == "Settings", 15f));
+        Assert.Equal("Battle", Play.Text("ui_main/bottom/anniu_duizhan"));
+        Assert.Equal("Army", Play.Text("ui_main/bottom/anniu_budui"));
+        Assert.Equal("Store", Play.Text("ui_main/bottom/anniu_shangcheng"));
+        Assert.Equal("Friends", Play.Text("ui_main/bottom/anniu_haoyou"));
+        Assert.Equal("Chat", Play.Text("ui_main/bottom/anniu_liaotian"));
+        Assert.Equal("Events", Play.Text("ui_main/bottom/anniu_huodong"));
+
+        Manager.ShowMessage(LanguageUtil.GetText("网络连接失败提示"), () => { }, () => { });
+        Assert.True(Play.Until(() => Play.Text("anniu_2/anniu_queren") == "OK"));
+        Assert.Equal("Cancel", Play.Text("anniu_3/anniu_quxiao"));
+    }
 }
