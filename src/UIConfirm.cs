@@ -76,6 +76,9 @@ public class UIConfirm : UICtrl
 			var cancelTrans = node_three.transform.Find ("anniu_quxiao");
 			UIEventListener.Get (cancelTrans.gameObject, true).onClick = ButtonCancleClick;
 		}
+		if (!string.IsNullOrEmpty (_buttonText)) {
+			(_confirmNOCB == null ? node_one : node_two).transform.Find ("anniu_queren").GetComponentInChildren<UILabel> ().text = _buttonText;
+		}
     }
 
 	void ButtonCancleClick(GameObject go){

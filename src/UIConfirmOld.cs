@@ -80,7 +80,7 @@ public class UIConfirmOld : UICtrl
 
     public override void ButtonSideClick(GameObject go)
     {
-        Finish(1);
+        Finish(0);
     }
 
     public void ButtonClick(GameObject go)

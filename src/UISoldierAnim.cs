@@ -146,7 +146,7 @@ public class UISoldierAnim : UICtrl {
 		UserProfile user = UserManager.GetUserProfile();
 		IItem i_item = obneto.game.tcp.pro.ProtoItemManager.getIItem<IItem>(isoldier.chipItem);
 		Item itemNum = user.GetPItembyItemid(i_item.shortId);
-		if (!string.IsNullOrEmpty(i_item.icon))
+		if (!string.IsNullOrEmpty(i_item.smallIcon))
         {
         	this.Find("anim/tiao/icon").GetComponent<UISprite>().spriteName=i_item.smallIcon;
 		}
@@ -160,8 +160,8 @@ public class UISoldierAnim : UICtrl {
 		else if (animType == UnityAnimType.LevelUp)
 		{
  			psoldier = user.GetPSoldierbyItemid(isoldier.shortId);
-			tiaoMax = isoldier.upgradeChip[psoldier.level - 1];
-			tiaoNum = itemNum != null ? itemNum.num : 0;
+			tiaoMax = isoldier.upgradeChip[psoldier.level - 2];
+			tiaoNum = (itemNum != null ? itemNum.num : 0) + tiaoMax;
 			
 			txtTf.Find("level_old").GetComponent<UILabel>().text = string.Format("{0} {1}", LanguageUtil.GetText("等级"), (psoldier.level - 1));
 			txtTf.Find("level_new").GetComponent<UILabel>().text = string.Format("{0} {1}", LanguageUtil.GetText("等级"), psoldier.level);

@@ -129,7 +129,7 @@ namespace obneto.game
                             pking.level = 1;
                         }
                         lv = pking.level;
-                        if (lv <= ikingBase.levelMax)
+                        if (lv <= ikingBase.upgradeChip.Count)
                         {
                             lvChipNumCurrent = ikingBase.upgradeChip[lv - 1];
                             state = string.Format("{0}/{1}", pSoldierChipNum, lvChipNumCurrent);

@@ -238,7 +238,7 @@ namespace obneto.game
 			if (x.payment < y.payment) {
 				return -1;
 			} else {
-				return 1;
+				return x.payment > y.payment ? 1 : 0;
 			}
 		}
 

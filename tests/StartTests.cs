@@ -61,6 +61,22 @@ public class StartTests
     }
 
     [Fact]
+    public void OldConfirmGivesTheTappedButtonsIndexAndATapOutsideCancels()
+    {
+        Cover();
+        var picked = new System.Collections.Generic.List<int>();
+        foreach (string path in new[] { "node/grid/button2", "swallow" })
+        {
+            UIConfirmOld confirm = UIConfirmOld.Create();
+            confirm.callback = picked.Add;
+            confirm.Show();
+            Play.Frames(0.1f);
+            Click(confirm, path);
+        }
+        Assert.Equal(new[] { 1, 0 }, picked);
+    }
+
+    [Fact]
     public void LockTakesTapsMeantForTheScreenBelowUntilItGoes()
     {
         Cover();

@@ -65,29 +65,35 @@ public class TroopsTests : IDisposable
         Assert.Equal((2, 0, 900), (server.soldiers.Find(s => s.itemId == 7).level, server.items.Find(i => i.itemId == 107).num, server.gold));
     }
 
-    // 步兵 (soldier uid 1, chip item 102) 1 -> 2 takes 10 chips; the celebration's count shows have/next cost (0/20)
+    // 步兵 (soldier uid 1, chip item 102) 1 -> 2 takes 10 chips; the celebration counts from the chips before (10/10)
+    // to the chips left (0/10), as a commander's does
     [Fact]
     public void TheUpgradeCelebrationPlaysAndATapSkipsItThenTheNextClosesIt()
     {
         Play.Change(_server, u => (u.items[0].itemId, u.items[0].num) = (102, 10));
         Preview("步兵");
         Play.Click("anniu_shengji");
-        Assert.True(Play.Until(() => Play.Text("anim/tiao/shu") == "0/20"));
+        Assert.True(Play.Until(() => Play.Text("anim/tiao/shu") == "10/10"));
         // the first tap ends the clip and leaves the screen up
         Play.Click("bgbutton");
         Assert.False(Play.Find("ui_bingzhong_shengji_anim").GetComponent<Animation>().isPlaying);
-        Assert.Equal("0/20", Play.Text("anim/tiao/shu"));
+        Assert.Equal("0/10", Play.Text("anim/tiao/shu"));
         Play.Frames(0.6f);
         Play.Click("bgbutton");
         Play.Frames(0.1f);
         Assert.Null(Play.Find("bgbutton"));
     }
 
-    // 步兵 (soldier uid 1) at levelMax 10
+    // a commander at levelMax 10 (its upgrade table has 9 entries) shows its top level in the list; 步兵 (soldier uid 1) at levelMax 10
     [Fact]
     public void AtTheTopLevelTheUpgradeIsRefused()
     {
+        Play.Change(_server, u => u.kings[0].level = 10);
+        Play.Click("tag_guowang");
+        Assert.NotNull(Play.Find("soldier/shuliang", LanguageUtil.GetText("最高等级")));
+
         Play.Change(_server, u => u.soldiers.Find(s => s.itemId == 2).level = 10);
+        Play.Click("tag_bingzhong");
         Preview("步兵");
         Assert.NotNull(Play.Find("anniu_manji"));
         Assert.Null(Play.Find("anniu_shengji"));
