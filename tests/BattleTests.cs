@@ -98,7 +98,17 @@ public class BattleTests : IDisposable
         GroupCtrl me = m.groupCtrlInCtrl, enemy = m.groupCtrlsSorts.Find(x => x != me);
         int enemyScore = enemy.scoreCur;
         m.SendCommandPos(me, enemy.captain.Body.Position, CommandPos.Type.Click);
-        Assert.True(Play.Until(() => !enemy.isActive, 30f, false));
+        var hits = new List<int>();
+        long hp = enemy.captain.heroData.hpCur;
+        Assert.True(Play.Until(() =>
+        {
+            if (enemy.isActive && enemy.captain.heroData.hpCur < hp) hits.Add(LockstepManager.FrameCount);
+            hp = enemy.isActive ? enemy.captain.heroData.hpCur : 0;
+            return !enemy.isActive;
+        }, 30f, false));
+        // after the first, each hit comes one attack interval after the last
+        Assert.True(hits.Count > 3);
+        for (int i = 2; i < hits.Count; i++) Assert.Equal(me.captain.heroData.curAttackInterval, hits[i] - hits[i - 1]);
         Assert.Equal((1, 1, 1, 0), (me.killHeroCount, me.killCount, enemy.beKillCount, enemy.scoreCur));
         Assert.Equal(LSData.captainUnit.killScore + enemyScore / 2, me.scoreCur);
         Assert.True(me.damageValue > 0 && enemy.beDamagedValue == me.damageValue);
@@ -114,6 +124,9 @@ public class BattleTests : IDisposable
         me.captain.OnDamage(ref hit);
         Assert.Equal((false, 1), (me.isActive, enemy.killCount));
         Play.Frames(1f);
+        // a lineup tab picks the lineup the group comes back with
+        Play.Click("anim/tabs/1");
+        Assert.Same(me.lineup.lineups[1].iUnitsLv, me.lineup.unitsCur);
         Play.Click("anim/fuhuo");
         Ticks(2);
         Assert.True(me.isActive && me.captain);
@@ -133,6 +146,15 @@ public class BattleTests : IDisposable
         Ticks(1);
         Assert.Null(captain.GetBuff(BuffType.huansu));
         Assert.Equal(speed, captain.move.Speed);
+
+        // an air hero that a hook lets go still flies over the ground layer
+        captain.iUnit.amType = (int) obneto.game.ls.AmType.Air;
+        BuffUserData hook = BuffUserData.Spawn();
+        hook.heroData = captain.heroData;
+        captain.AddBuffs(ProtoItemManager.getIItem<ISkill>("飞钩术"), 1, hook);
+        captain.RemoveBuff(BuffType.goudaoshenbian);
+        captain.iUnit.amType = (int) obneto.game.ls.AmType.Ground;
+        Assert.True(captain.Body.ignoreLayer0);
     }
 
     [Fact]
@@ -166,6 +188,7 @@ public class BattleTests : IDisposable
         LSBattleManager.curParam.roomTime = LockstepManager.FrameCount + 15;
         Assert.True(Play.Until(() => Play.Find("battlels/ui/ui_zhandoujieshu") != null, 3f, false));
         Assert.True(m.isGameFinish);
+        Assert.Equal(0, LSNetwork.instance.localCommand.Count);
         int tick = LockstepManager.FrameCount;
         Play.Frames(1f);
         Assert.Equal(tick, LockstepManager.FrameCount);

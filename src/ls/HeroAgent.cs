@@ -584,7 +584,8 @@ namespace obneto.game.ls
                         if (add)
                         {
                             heroData.buff_chixujiagongCount++;
-                            heroData.buff_chixujiagong += sender.curAttack;
+                            buff.userData.attackValue = sender.curAttack;
+                            heroData.buff_chixujiagong += buff.userData.attackValue;
                         }
                         else
                         {
@@ -597,7 +598,7 @@ namespace obneto.game.ls
                             {
                                 if (sender != null)
                                 {
-                                    heroData.buff_chixujiagong -= sender.curAttack;
+                                    heroData.buff_chixujiagong -= buff.userData.attackValue;
                                 }
                                 else
                                 {
@@ -649,7 +650,7 @@ namespace obneto.game.ls
                         else
                         {
                             heroData.buff_goudaoshenbianAgent = null;
-                            Body.ignoreLayer0 = false;
+                            Body.ignoreLayer0 = iUnit.amTypeEnum == AmType.Air;
                         }
                         if (add && groupCtrl.inControl && isCaptain)
                         {

@@ -121,6 +121,7 @@ namespace obneto.game.ls
         Transform _duwu_top;
         Transform _duwu_bottom;
         Vector3 velocityPosition;
+        Vector3 velocityRight, velocityBottom, velocityTop;
         #endregion
 
         //===================static=========================
@@ -454,7 +455,7 @@ namespace obneto.game.ls
             }
 
             int leftFrame = LSBattleManager.leftFrame;
-            if (leftFrame <= 0)
+            if (leftFrame <= 0 && !isGameFinish)
             {
                 Command cmd = new Command();
                 cmd.uid = groupCtrlInCtrl.uid;
@@ -1643,13 +1644,13 @@ namespace obneto.game.ls
                 new Vector3(_fogLeft.ToFloat(), 0, 0), ref velocityPosition, PhysicsManager.LerpTime);
 
             _duwu_right.localPosition = Vector3.SmoothDamp(_duwu_right.localPosition,
-                new Vector3(_fogRight.ToFloat(), 0, 0), ref velocityPosition, PhysicsManager.LerpTime);
+                new Vector3(_fogRight.ToFloat(), 0, 0), ref velocityRight, PhysicsManager.LerpTime);
 
             _duwu_bottom.localPosition = Vector3.SmoothDamp(_duwu_bottom.localPosition,
-                new Vector3(0, _fogBottom.ToFloat(), 0), ref velocityPosition, PhysicsManager.LerpTime);
+                new Vector3(0, _fogBottom.ToFloat(), 0), ref velocityBottom, PhysicsManager.LerpTime);
 
             _duwu_top.localPosition = Vector3.SmoothDamp(_duwu_top.localPosition,
-                new Vector3(0, _fogTop.ToFloat(), 0), ref velocityPosition, PhysicsManager.LerpTime);
+                new Vector3(0, _fogTop.ToFloat(), 0), ref velocityTop, PhysicsManager.LerpTime);
         }
 
         void OnSimulateDuwu()
@@ -2046,8 +2047,8 @@ namespace obneto.game.ls
                 if (startReqFight) Manager.HideWaiting();
                 if (response == null || response.code != 0)
                 {
-                    string error = string.Empty;
-                    ResponseCodeUtil.ResponseCodeMes(null, response.code, out error);
+                    string error = LSData.Local("操作失败");
+                    if (response != null) ResponseCodeUtil.ResponseCodeMes(null, response.code, out error);
                     Manager.ShowNewmessage(error);
                 }
                 else

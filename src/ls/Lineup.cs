@@ -263,6 +263,7 @@ namespace obneto.game.ls {
         public bool SetLineupSelectChange(int index) {
             if (_lineupIndex != index) {
                 _lineupIndex = index;
+                Refresh();
                 return true;
             }
             return false;

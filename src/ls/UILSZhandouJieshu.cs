@@ -440,7 +440,7 @@ namespace obneto.game.ls
                 if (iHonor != null)
                 {
                     rewards.Add(r);
-                    Transform item = i == 0 ? _info.transUnit : Pools.InstantiateUI(_info.transUnit, _info.transUnit.parent);
+                    Transform item = rewards.Count == 1 ? _info.transUnit : Pools.InstantiateUI(_info.transUnit, _info.transUnit.parent);
                     item.gameObject.SetActive(false);
                     Transform transIcon = item.Find("icon");
                     transIcon.GetComponent<UISprite>().spriteName = iHonor.icon;

@@ -109,7 +109,7 @@ namespace obneto.game.ls.bt
             }
 
             // 首先令怪旋转到当前对象方向上
-            if (_stayTime <= 0)
+            if (_stayTime <= 0 && _initAttack)
             {
                 // 没有攻击了
                 if (_attackTime < 0)
