@@ -27,7 +27,7 @@ namespace obneto.game
 
         public static void Login(VerfiyType verfiyType, int loginType, Action<string, string> onSuccess, Action<string> onFail)
         {
-            ChannelLogin.Login(loginType, onSuccess);
+            ChannelLogin.Login(loginType, onSuccess, onFail);
         }
 
         public static void PayLJ(ICharge charge, Action<bool> callback)

@@ -40,9 +40,17 @@ namespace obneto.iosocket
                     lock (_lock)
                     {
                         _stream = _client.GetStream();
-                        foreach (byte[] frame in _pending)
+                        try
                         {
-                            _stream.Write(frame, 0, frame.Length);
+                            foreach (byte[] frame in _pending)
+                            {
+                                _stream.Write(frame, 0, frame.Length);
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            UnityEngine.Debug.LogError("socket send failed: " + e.Message);
+                            ok = false;
                         }
                         _pending.Clear();
                     }

@@ -84,7 +84,7 @@ public class PingLogic
 	private static void SendCallbackTimeout(){
 		_sending = false;
 		ping = 1000;
-		if(ping != 0){
+		if(pingAverage != 0){
 			pingAverage = (int)((pingAverage + ping) * 0.5f);
 		}else{
 			pingAverage = ping;
@@ -96,7 +96,7 @@ public class PingLogic
 	{
 		_sending = false;
 		ping = Mathf.FloorToInt((Time.realtimeSinceStartup - _sendTime) * 1000f);
-		if(ping != 0){
+		if(pingAverage != 0){
 			pingAverage = (int)((pingAverage + ping) * 0.5f);
 		}else{
 			pingAverage = ping;
@@ -136,6 +136,10 @@ public class PingLogic
 			desc = "200-300ms";
 		}
 		else if (ping <= 400)
+		{
+			desc = "300-400ms";
+		}
+		else if (ping <= 500)
 		{
 			desc = "400-500ms";
 		}

@@ -16,8 +16,9 @@ public static class ChannelLogin
     // a stable id for this device, made once and kept in PlayerPrefs
     public static string deviceId => Kept(DeviceKey);
 
-    // the account of this device: onSuccess(userId, token)
-    public static void Login(int loginType, Action<string, string> onSuccess)
+    // the account of this device: onSuccess(userId, token); onFail(message) is for a failed or cancelled sign-in,
+    // which this device's account never has
+    public static void Login(int loginType, Action<string, string> onSuccess, Action<string> onFail)
     {
         accountType = loginType;
         session = Kept(TokenKey);
