@@ -29,7 +29,7 @@ namespace Server
             _userFile = userFile ?? Path.Combine(AppContext.BaseDirectory, "data", "new_user.json");
             AddLoginHandlers();
             AddBattleHandlers();
-            AddD2aHandlers();
+            AddUserHandlers();
             AddRoomHandlers();
             AddGuideHandlers();
         }

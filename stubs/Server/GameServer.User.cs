@@ -25,7 +25,7 @@ namespace Server
         private readonly Random _random = new Random();
         private ulong _nextUid = 5000001;
 
-        private void AddD2aHandlers()
+        private void AddUserHandlers()
         {
             On<CSBuy>((s, m) => s.Send(new SCBuy { code = Buy(s, m) }));
             On<CSLevelUpUnit>((s, m) => s.Send(new SCLevelUpUnit { code = LevelUp(s, m) }));
