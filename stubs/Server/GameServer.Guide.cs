@@ -19,7 +19,7 @@ namespace Server
                 if (u.guideVar == 0)
                 {
                     IBox box = ProtoItemManager.getIItem<IBox>("新手引导_宝箱");
-                    AddChips(s, box.openItem, (int)box.openItemMin);
+                    AddChips(s, box.openItem, box.openItemMin);
                 }
                 u.guideVar = m.guideVar;
             });
