@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using Lockstep;
 using msgmodel;
 using obneto.game.ls;
 using obneto.game.model;
@@ -60,7 +61,7 @@ namespace Server
                 double next = 0;
                 while (true)
                 {
-                    next += 1000.0 / 15;
+                    next += 1000.0 / LockstepManager.FrameRate;
                     int sleep = (int) (next - watch.Elapsed.TotalMilliseconds);
                     if (sleep > 0) Thread.Sleep(sleep);
                     lock (sync)

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Lockstep;
 using msgmodel;
 using obneto.game;
 using obneto.game.ls;
@@ -125,7 +126,7 @@ namespace Server
             {
                 AddRobots();
             }
-            int roomTime = scene.battleTime > 0 ? scene.battleTime * 15 : int.MaxValue;
+            int roomTime = scene.battleTime > 0 ? scene.battleTime * LockstepManager.FrameRate : int.MaxValue;
             if (frames.Count == roomTime)
             {
                 Add(0, new CommandGroupOperation { type = CommandGroupOperation.Type.End });
