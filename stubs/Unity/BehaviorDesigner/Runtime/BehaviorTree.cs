@@ -17,31 +17,31 @@ namespace BehaviorDesigner.Runtime
 
         public string behaviorName;
         private Task _root;
-        [NonSerialized] private bool _started;
+        [NonSerialized] private bool _behaviorEnabled;
 
         public void EnableBehavior()
         {
-            if (_started) return;
+            if (_behaviorEnabled) return;
             if (_root == null)
             {
                 _root = Build();
                 _root.Awake();
             }
-            _started = true;
+            _behaviorEnabled = true;
             BehaviorManager.Register(this);
         }
 
         public void DisableBehavior()
         {
-            if (!_started) return;
-            _started = false;
+            if (!_behaviorEnabled) return;
+            _behaviorEnabled = false;
             _root.Abort();
             BehaviorManager.Unregister(this);
         }
 
         internal void Tick()
         {
-            if (_started && enabled)
+            if (_behaviorEnabled && enabled)
                 _root.Run();
         }
 
