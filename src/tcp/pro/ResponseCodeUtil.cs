@@ -7,7 +7,7 @@ namespace obneto.game.tcp.pro
     {
         public static bool ResponseCodeMes(this GTCPMessage tcpMsg, ResponseCode code, out string msg)
         {
-            bool flag = false;
+            bool isSuccess = false;
             if (code == ResponseCode.success)
             {
                 msg = LanguageUtil.GetText("操作成功");
@@ -19,7 +19,7 @@ namespace obneto.game.tcp.pro
             switch (code)
             {
                 case ResponseCode.success:
-                    flag = true;
+                    isSuccess = true;
                     msg = LanguageUtil.GetText("操作成功");
                     break;
 
@@ -279,7 +279,7 @@ namespace obneto.game.tcp.pro
                     msg = LanguageUtil.GetText("操作失败");
                     break;
             }
-            return flag;
+            return isSuccess;
         }
     }
 }
