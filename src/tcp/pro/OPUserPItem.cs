@@ -31,19 +31,19 @@ public class OPUserPItem {
 		if (Manager.curType != SceneType.MAIN) {
 			return;
 		}
-		bool exists = false;	
+		bool isNew = false;	
 
 		if (type == UserProfile.Mails_Type) {
 			if (user.GetPMailsItem(key) == null) {
-				exists = true;
+				isNew = true;
 			}
 		}
 		if (type == UserProfile.Tasks_Type) {
 			if (user.GetPTasksItem(key)==null) {
-				exists = true;
+				isNew = true;
 			}
 		}
-		if (exists && UIMain.GetUIMain () != null) {
+		if (isNew && UIMain.GetUIMain () != null) {
 
 			Scheduler.StartCoroutin (DoFrameLater (() => {
 				UIMain.GetUIMain ().UpdateRedpoint ();
