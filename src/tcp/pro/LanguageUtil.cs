@@ -153,15 +153,15 @@ namespace obneto.game.tcp.pro
         public static void UpdateLocallangdata()
         {
             Const.Language = UserManager.GetUserProfile().lang;
-            Save.SetInt("g6-lang", (int) Const.Language);
+            Save.SetInt(LangKey, (int) Const.Language);
             Save.SaveNow();
         }
 
         public static void LoadLocallangdata()
         {
-            if (Save.HasKey("g6-lang"))
+            if (Save.HasKey(LangKey))
             {
-                int num = Save.GetInt("g6-lang", 0);
+                int num = Save.GetInt(LangKey, 0);
                 Const.Language = (GMLanguageType) num;
             }
             else
