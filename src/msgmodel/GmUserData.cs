@@ -22,8 +22,7 @@ namespace msgmodel
 			get { return _gold  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_gold  == null))
+			    if (value == (_gold  == null))
 			    {
 			        _gold  = value ? gold : (int?)null;
 			    }
@@ -45,8 +44,7 @@ namespace msgmodel
 			get { return _diamond  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_diamond  == null))
+			    if (value == (_diamond  == null))
 			    {
 			        _diamond  = value ? diamond : (int?)null;
 			    }
@@ -68,8 +66,7 @@ namespace msgmodel
 			get { return _cup  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_cup  == null))
+			    if (value == (_cup  == null))
 			    {
 			        _cup  = value ? cup : (int?)null;
 			    }
@@ -91,8 +88,7 @@ namespace msgmodel
 			get { return _ladderId  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_ladderId  == null))
+			    if (value == (_ladderId  == null))
 			    {
 			        _ladderId  = value ? ladderId : (int?)null;
 			    }
@@ -114,8 +110,7 @@ namespace msgmodel
 			get { return _ladderLv  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_ladderLv  == null))
+			    if (value == (_ladderLv  == null))
 			    {
 			        _ladderLv  = value ? ladderLv : (int?)null;
 			    }
@@ -137,8 +132,7 @@ namespace msgmodel
 			get { return _ladderStar  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_ladderStar  == null))
+			    if (value == (_ladderStar  == null))
 			    {
 			        _ladderStar  = value ? ladderStar : (int?)null;
 			    }
@@ -160,8 +154,7 @@ namespace msgmodel
 			get { return _ladderHighestId  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_ladderHighestId  == null))
+			    if (value == (_ladderHighestId  == null))
 			    {
 			        _ladderHighestId  = value ? ladderHighestId : (int?)null;
 			    }
@@ -183,8 +176,7 @@ namespace msgmodel
 			get { return _ladderHighestStar  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_ladderHighestStar  == null))
+			    if (value == (_ladderHighestStar  == null))
 			    {
 			        _ladderHighestStar  = value ? ladderHighestStar : (int?)null;
 			    }
@@ -206,8 +198,7 @@ namespace msgmodel
 			get { return _fiveKill  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_fiveKill  == null))
+			    if (value == (_fiveKill  == null))
 			    {
 			        _fiveKill  = value ? fiveKill : (int?)null;
 			    }
@@ -229,8 +220,7 @@ namespace msgmodel
 			get { return _legendary  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_legendary  == null))
+			    if (value == (_legendary  == null))
 			    {
 			        _legendary  = value ? legendary : (int?)null;
 			    }
@@ -252,8 +242,7 @@ namespace msgmodel
 			get { return _pvpTimes  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_pvpTimes  == null))
+			    if (value == (_pvpTimes  == null))
 			    {
 			        _pvpTimes  = value ? pvpTimes : (int?)null;
 			    }
@@ -275,8 +264,7 @@ namespace msgmodel
 			get { return _pvpChampions  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_pvpChampions  == null))
+			    if (value == (_pvpChampions  == null))
 			    {
 			        _pvpChampions  = value ? pvpChampions : (int?)null;
 			    }
@@ -298,8 +286,7 @@ namespace msgmodel
 			get { return _pvpWins  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_pvpWins  == null))
+			    if (value == (_pvpWins  == null))
 			    {
 			        _pvpWins  = value ? pvpWins : (int?)null;
 			    }
@@ -321,8 +308,7 @@ namespace msgmodel
 			get { return _maxPvpKilledUsers  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_maxPvpKilledUsers  == null))
+			    if (value == (_maxPvpKilledUsers  == null))
 			    {
 			        _maxPvpKilledUsers  = value ? maxPvpKilledUsers : (int?)null;
 			    }
@@ -344,8 +330,7 @@ namespace msgmodel
 			get { return _pvpKilledUsers  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_pvpKilledUsers  == null))
+			    if (value == (_pvpKilledUsers  == null))
 			    {
 			        _pvpKilledUsers  = value ? pvpKilledUsers : (int?)null;
 			    }
@@ -367,8 +352,7 @@ namespace msgmodel
 			get { return _curPvpStraightNum  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_curPvpStraightNum  == null))
+			    if (value == (_curPvpStraightNum  == null))
 			    {
 			        _curPvpStraightNum  = value ? curPvpStraightNum : (int?)null;
 			    }
@@ -390,8 +374,7 @@ namespace msgmodel
 			get { return _maxPvpStraightNum  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_maxPvpStraightNum  == null))
+			    if (value == (_maxPvpStraightNum  == null))
 			    {
 			        _maxPvpStraightNum  = value ? maxPvpStraightNum : (int?)null;
 			    }
@@ -413,8 +396,7 @@ namespace msgmodel
 			get { return _maxPvpPoints  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_maxPvpPoints  == null))
+			    if (value == (_maxPvpPoints  == null))
 			    {
 			        _maxPvpPoints  = value ? maxPvpPoints : (int?)null;
 			    }
@@ -436,8 +418,7 @@ namespace msgmodel
 			get { return _pvpAccPoints  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_pvpAccPoints  == null))
+			    if (value == (_pvpAccPoints  == null))
 			    {
 			        _pvpAccPoints  = value ? pvpAccPoints : (int?)null;
 			    }
@@ -459,8 +440,7 @@ namespace msgmodel
 			get { return _survivalModeTimes  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_survivalModeTimes  == null))
+			    if (value == (_survivalModeTimes  == null))
 			    {
 			        _survivalModeTimes  = value ? survivalModeTimes : (int?)null;
 			    }
@@ -482,8 +462,7 @@ namespace msgmodel
 			get { return _eatChickenTimes  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_eatChickenTimes  == null))
+			    if (value == (_eatChickenTimes  == null))
 			    {
 			        _eatChickenTimes  = value ? eatChickenTimes : (int?)null;
 			    }
@@ -505,8 +484,7 @@ namespace msgmodel
 			get { return _curChickenScore  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_curChickenScore  == null))
+			    if (value == (_curChickenScore  == null))
 			    {
 			        _curChickenScore  = value ? curChickenScore : (int?)null;
 			    }
@@ -528,8 +506,7 @@ namespace msgmodel
 			get { return _maxChickenScore  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_maxChickenScore  == null))
+			    if (value == (_maxChickenScore  == null))
 			    {
 			        _maxChickenScore  = value ? maxChickenScore : (int?)null;
 			    }
@@ -551,8 +528,7 @@ namespace msgmodel
 			get { return _likesNum  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_likesNum  == null))
+			    if (value == (_likesNum  == null))
 			    {
 			        _likesNum  = value ? likesNum : (int?)null;
 			    }
@@ -574,8 +550,7 @@ namespace msgmodel
 			get { return _guideVar  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_guideVar  == null))
+			    if (value == (_guideVar  == null))
 			    {
 			        _guideVar  = value ? guideVar : (int?)null;
 			    }
@@ -597,8 +572,7 @@ namespace msgmodel
 			get { return _groupLadderId  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_groupLadderId  == null))
+			    if (value == (_groupLadderId  == null))
 			    {
 			        _groupLadderId  = value ? groupLadderId : (int?)null;
 			    }
@@ -620,8 +594,7 @@ namespace msgmodel
 			get { return _groupLadderLv  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_groupLadderLv  == null))
+			    if (value == (_groupLadderLv  == null))
 			    {
 			        _groupLadderLv  = value ? groupLadderLv : (int?)null;
 			    }
@@ -643,8 +616,7 @@ namespace msgmodel
 			get { return _groupLadderStar  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_groupLadderStar  == null))
+			    if (value == (_groupLadderStar  == null))
 			    {
 			        _groupLadderStar  = value ? groupLadderStar : (int?)null;
 			    }
@@ -666,8 +638,7 @@ namespace msgmodel
 			get { return _groupLadderHighestId  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_groupLadderHighestId  == null))
+			    if (value == (_groupLadderHighestId  == null))
 			    {
 			        _groupLadderHighestId  = value ? groupLadderHighestId : (int?)null;
 			    }
@@ -689,8 +660,7 @@ namespace msgmodel
 			get { return _groupLadderHighestStar  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_groupLadderHighestStar  == null))
+			    if (value == (_groupLadderHighestStar  == null))
 			    {
 			        _groupLadderHighestStar  = value ? groupLadderHighestStar : (int?)null;
 			    }
@@ -712,8 +682,7 @@ namespace msgmodel
 			get { return _curRedBagCount  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_curRedBagCount  == null))
+			    if (value == (_curRedBagCount  == null))
 			    {
 			        _curRedBagCount  = value ? curRedBagCount : (int?)null;
 			    }
@@ -735,8 +704,7 @@ namespace msgmodel
 			get { return _curRemainCount  != null; }
 			set
 			{
-			    bool val = value;
-			    if (val == (_curRemainCount  == null))
+			    if (value == (_curRemainCount  == null))
 			    {
 			        _curRemainCount  = value ? curRemainCount : (int?)null;
 			    }
