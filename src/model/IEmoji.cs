@@ -27,7 +27,7 @@ namespace obneto.game.model
         public override int GetChipid() { return ProtoItemManager.getIItem<IItem>(chipItem).shortId; }
 
         public override int GetShopgoodsNumIcon(out string icon) {
-            return IKing.ShopCost(type, coin, diamond, medal, chipNum, type == 3 ? GetChipid() : 0, out icon);
+            return IKing.ShopCost(type, coin, diamond, medal, chipNum, type == (int) ShoppingType.Chip ? GetChipid() : 0, out icon);
         }
 
         private IExtension extensionObject;

@@ -41,17 +41,17 @@ namespace obneto.game.model
         public override int GetChipid() { return ProtoItemManager.getIItem<IItem>(chipItem).shortId; }
 
         public override int GetShopgoodsNumIcon(out string icon) {
-            return ShopCost(type, coin, diamond, medal, chipNum, type == 3 ? GetChipid() : 0, out icon);
+            return ShopCost(type, coin, diamond, medal, chipNum, type == (int) ShoppingType.Chip ? GetChipid() : 0, out icon);
         }
 
         // type: 0 金币, 1 钻石, 2 奖章, 3 碎片 (同 IUnitSkin)
         internal static int ShopCost(int type, int coin, int diamond, int medal, int chipNum, int chipId, out string icon) {
             icon = null;
             switch (type) {
-                case 0: icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardGold); return coin;
-                case 1: icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardDiamond); return diamond;
-                case 2: icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardCup); return medal;
-                case 3: icon = ProtoItemManager.getIItem<IItem>(chipId).icon; return chipNum;
+                case (int) ShoppingType.Coin: icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardGold); return coin;
+                case (int) ShoppingType.Diamond: icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardDiamond); return diamond;
+                case (int) ShoppingType.Medal: icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardCup); return medal;
+                case (int) ShoppingType.Chip: icon = ProtoItemManager.getIItem<IItem>(chipId).icon; return chipNum;
             }
             return 0;
         }

@@ -160,19 +160,19 @@ namespace obneto.game.model {
             int costNum = 0;
             icon = null;
             switch (type) {
-                case 0:
+                case (int) ShoppingType.Coin:
                     costNum = coin;
                     icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardGold);
                     break;
-                case 1:
+                case (int) ShoppingType.Diamond:
                     costNum = diamond;
                     icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardDiamond);
                     break;
-                case 2:
+                case (int) ShoppingType.Medal:
                     costNum = medal;
                     icon = TopResoures.GetIconStr(msgmodel.RewardType.RewardCup);
                     break;
-                case 3:
+                case (int) ShoppingType.Chip:
                     costNum = chipNum;
                     var item = ProtoItemManager.getIItem<IItem>(GetChipid());
                     icon = item.icon;
