@@ -171,7 +171,7 @@ namespace obneto.game.ls
                 return item;
             }
 
-            return (GameObject)GameObject.Instantiate (prefab, pos, rot);
+            return GameObject.Instantiate (prefab, pos, rot);
         }
 
         public override IEnumerator OnLoad ()

@@ -155,7 +155,7 @@ namespace obneto.game.ls
                             for (int i = 0; i < findedEnemys.Count; ++i) {
                                 var enemy = findedEnemys [i];
                                 if (enemy.IsActive) {
-                                    var needRadius = (long)enemy.radius;
+                                    var needRadius = enemy.radius;
                                     if (posFixed.FastDistance (enemy.Body.Position) < needRadius * needRadius) {
                                         OnUIPanelClickCtrl (enemy);
                                         used = true;

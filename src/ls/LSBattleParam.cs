@@ -92,8 +92,8 @@ namespace obneto.game.ls
             var scene = GetScene(fightType);
             if (scene == null)
                 return null;
-            var param = Create(LSBattleType.Network, fightType, scene, (uint)obj.randomSeed);
-            param.roomId = (uint)obj.roomId;
+            var param = Create(LSBattleType.Network, fightType, scene, obj.randomSeed);
+            param.roomId = obj.roomId;
             param.roomGuid = obj.room_guid;
             param.ctrlUid = obj.uid;
             param.isLocalBattle = false;

@@ -482,7 +482,7 @@ namespace obneto.game.ls
 			if (_lastLeftTime != leftTime) {
 				if(LSBattleManager.iScene.typeEnum != ISceneType.Survival)
 				{
-					var min = (int)(leftTime / 60);
+					var min = leftTime / 60;
 					var sec = leftTime % 60;
 					
 					_sb.Remove (0, _sb.Length);
@@ -1109,7 +1109,7 @@ namespace obneto.game.ls
 				}
 				else
 				{
-					icon = UnityEngine.Object.Instantiate(_info.hanhuaTipIcon, _info.mapPool.transform, true) as HanhuaTipIcon;
+					icon = UnityEngine.Object.Instantiate(_info.hanhuaTipIcon, _info.mapPool.transform, true);
 				}
 				icon.uizhandou = this;
 				icon.Begin(LSData.ToVector3_2d(new Vector2d(value.x, value.y), 0) * _mapDistanceScale, id);
@@ -1122,7 +1122,7 @@ namespace obneto.game.ls
 				}
 				else
 				{
-					text = UnityEngine.Object.Instantiate(_info.hanhuaTipText, _info.hanhuaTipTextGrid.transform, true) as HanhuaTipText;
+					text = UnityEngine.Object.Instantiate(_info.hanhuaTipText, _info.hanhuaTipTextGrid.transform, true);
 				}
 				text.transform.SetAsFirstSibling();
 				text.uizhandou = this;

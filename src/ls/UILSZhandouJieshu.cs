@@ -194,7 +194,7 @@ namespace obneto.game.ls
                     result.boxReward.boxRewardList.Add(new Reward
                     {
                         type = RewardType.RewardItem,
-                        num = (int)iBox.openItemMin,
+                        num = iBox.openItemMin,
                         id = iItem.shortId
                     });
                 }
