@@ -552,8 +552,7 @@ namespace obneto.game.ls
 
 		public List<GroupCtrl> GetSortPlayers()
 		{
-			var list = _manager.groupCtrlsSorts;
-			return list;
+			return _manager.groupCtrlsSorts;
 		}
 
 		private int _lastLiveCount = -1;
