@@ -942,9 +942,9 @@ namespace obneto.game.ls
 
         public bool IsInBeAttackedRange(Vector2d pos, long distance)
         {
-            long temp = distance + radius;
+            long range = distance + radius;
             //自己的范围是否在 mSkillOwner的攻击范围内
-            return Body.Position.FastDistance(pos) < temp * temp;
+            return Body.Position.FastDistance(pos) < range * range;
         }
 
         public bool IsInAttackRange(HeroAgent enemy,out long fastdistance)

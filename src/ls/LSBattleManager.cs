@@ -253,8 +253,8 @@ namespace obneto.game.ls
                 var time = _noticeTimes[i];
                 if (LockstepManager.FrameCount == time)
                 {
-                    var no = _noticeContents[i];
-                    uiZhandou.ShowMessage(no);
+                    var notice = _noticeContents[i];
+                    uiZhandou.ShowMessage(notice);
 
                     _noticeTimes.RemoveAt(i);
                     _noticeContents.RemoveAt(i);
@@ -1716,12 +1716,12 @@ namespace obneto.game.ls
                         GroupCtrl group = groupCtrls[i];
                         if (group.isActive)
                         {
-                            var hs = group.heroAgents;
-                            for (int j = 0; j < hs.PeakCount; j++)
+                            var heroes = group.heroAgents;
+                            for (int j = 0; j < heroes.PeakCount; j++)
                             {
-                                if (hs.arrayAllocation[j])
+                                if (heroes.arrayAllocation[j])
                                 {
-                                    var hero = hs[j];
+                                    var hero = heroes[j];
                                     if (hero.IsActive && IsInFog(hero))
                                     {
                                         hero.OnDamage(ref _fogDamage);

@@ -13,25 +13,25 @@ namespace obneto.game.ls
 
         protected override void OnLateApply()
         {
-            Dictionary<BlockType, Dictionary<int, List<BlockAgent>>> dic1 = new Dictionary<BlockType, Dictionary<int, List<BlockAgent>>>();
+            Dictionary<BlockType, Dictionary<int, List<BlockAgent>>> blocksByType = new Dictionary<BlockType, Dictionary<int, List<BlockAgent>>>();
             for (int i = 0; i < agents.Length; i++)
             {
                 BlockAgent agent = (BlockAgent) agents[i].Agent;
                 if (agent.groupId > 0)
                 {
                     
-                    Dictionary<int, List<BlockAgent>> dic2;
-                    if (!dic1.TryGetValue(agent.type, out dic2))
+                    Dictionary<int, List<BlockAgent>> blocksByGroup;
+                    if (!blocksByType.TryGetValue(agent.type, out blocksByGroup))
                     {
-                        dic2 = new Dictionary<int, List<BlockAgent>>();
-                        dic1[agent.type] = dic2;
+                        blocksByGroup = new Dictionary<int, List<BlockAgent>>();
+                        blocksByType[agent.type] = blocksByGroup;
                     }
 
                     List<BlockAgent> list;
-                    if (!dic2.TryGetValue(agent.groupId, out list))
+                    if (!blocksByGroup.TryGetValue(agent.groupId, out list))
                     {
                         list = new List<BlockAgent>();
-                        dic2[agent.groupId] = list;
+                        blocksByGroup[agent.groupId] = list;
                     }
                     
                     list.Add(agent);
@@ -45,15 +45,15 @@ namespace obneto.game.ls
                 BlockAgent agent = (BlockAgent) agents[i].Agent;
                 if (agent.groupId > 0)
                 {
-                    Dictionary<int, List<BlockAgent>> dic2;
-                    if (!dic1.TryGetValue(agent.type, out dic2))
+                    Dictionary<int, List<BlockAgent>> blocksByGroup;
+                    if (!blocksByType.TryGetValue(agent.type, out blocksByGroup))
                     {
                         Debugger.Debugger.LogError("type not found. type = "+ agent.type);
                         continue;
                     }
 
                     List<BlockAgent> list;
-                    if (!dic2.TryGetValue(agent.groupId, out list))
+                    if (!blocksByGroup.TryGetValue(agent.groupId, out list))
                     {
                         Debugger.Debugger.LogError("groupId not found. groupId = " + agent.groupId);
                         continue;

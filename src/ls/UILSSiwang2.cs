@@ -247,8 +247,8 @@ namespace obneto.game.ls
             if (tran)
             {
                 tran.ResetParent(parent);    // 需要置零以便取得局部坐标
-                var hf = tran.GetComponent<HeroFields>();
-                hf.colorInUI = src.GetColor();
+                var heroFields = tran.GetComponent<HeroFields>();
+                heroFields.colorInUI = src.GetColor();
             }
         }
 

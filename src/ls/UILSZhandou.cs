@@ -513,19 +513,19 @@ namespace obneto.game.ls
 
 				if (LSBattleManager.curType != LSBattleType.Guide) {
 					int ping = obneto.game.tcp.pro.PingLogic.ping;
-					GameObject waiGo = null;
+					GameObject wifiGo = null;
 					if (ping <= 100) {
-						waiGo = _info.goWifi [0];
+						wifiGo = _info.goWifi [0];
 					} else if (ping <= 200) {
-						waiGo = _info.goWifi [1];
+						wifiGo = _info.goWifi [1];
 					} else {
-						waiGo = _info.goWifi [2];
+						wifiGo = _info.goWifi [2];
 					}
-					if (waiGo != _lastWifi) {
+					if (wifiGo != _lastWifi) {
 						if (_lastWifi) {
 							LSUtility.SetActiveIfNot (_lastWifi, false);
 						}
-						_lastWifi = waiGo;
+						_lastWifi = wifiGo;
 						if (_lastWifi) {
 							LSUtility.SetActiveIfNot (_lastWifi, true);
 						}
@@ -869,14 +869,14 @@ namespace obneto.game.ls
 		#region biaoqing
 		public void OnBiaoqingOpenClick(GameObject go)
 		{
-			GameObject oj = _biaoqingChuxian.gameObject;
-			if(oj.activeSelf)
+			GameObject chuxian = _biaoqingChuxian.gameObject;
+			if(chuxian.activeSelf)
 			{
-				oj.SetActive(false);
+				chuxian.SetActive(false);
 			}
 			else
 			{
-				oj.SetActive(true);
+				chuxian.SetActive(true);
 			}
 		}
 

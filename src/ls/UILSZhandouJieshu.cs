@@ -296,10 +296,10 @@ namespace obneto.game.ls
             int bei = -1;
             CSBattleResult.Group group = null;
             int groupCtrlInCtrlUid = _groupCtrlInCtrlUid;
-            List<CSBattleResult.Group> group2 = _result.groups != null ? _result.groups : new List<CSBattleResult.Group>();
-            for (int i = 0; i < group2.Count; i++)
+            List<CSBattleResult.Group> groups = _result.groups != null ? _result.groups : new List<CSBattleResult.Group>();
+            for (int i = 0; i < groups.Count; i++)
             {
-                if (group2[i].uid == groupCtrlInCtrlUid)
+                if (groups[i].uid == groupCtrlInCtrlUid)
                 {
                     bei = i + 1;
                     group = _result.groups[i];

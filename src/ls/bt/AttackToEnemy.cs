@@ -282,12 +282,12 @@ namespace obneto.game.ls.bt
             
             for (int i = 0; i < heroList.Count; i++)
             {
-                HeroAgent temp = heroList[i];
+                HeroAgent enemy = heroList[i];
                 HeroDamage hd;
-                temp.OnDamage(heroAgent, out hd);
-                if (!temp.isDead && temp.CanBeSeeFollowXffect())
+                enemy.OnDamage(heroAgent, out hd);
+                if (!enemy.isDead && enemy.CanBeSeeFollowXffect())
                 {
-                    HeroXffect.SendBeida(heroAgent, temp, ref hd);
+                    HeroXffect.SendBeida(heroAgent, enemy, ref hd);
                 }
             }
         }

@@ -113,22 +113,22 @@ namespace obneto.game.ls.bt
 
         public static HeroAgent FindEnemy(GroupCtrl groupCtrl, HeroAgent heroAgent)
         {
-            HeroAgent temp;
+            HeroAgent enemy;
 
-            temp = groupCtrl.convergeHero;
-            if (temp && temp.IsActive)
+            enemy = groupCtrl.convergeHero;
+            if (enemy && enemy.IsActive)
             {
                 long distance;
-                if (heroAgent.IsInAttackRange(temp, out distance))
+                if (heroAgent.IsInAttackRange(enemy, out distance))
                 {
-                    return temp;
+                    return enemy;
                 }
             }
 
-            temp = LSInfluenceManager.ScanEnemy(heroAgent);
-            if (temp)
+            enemy = LSInfluenceManager.ScanEnemy(heroAgent);
+            if (enemy)
             {
-                return temp;
+                return enemy;
             }
 
             return null;

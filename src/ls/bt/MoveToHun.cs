@@ -23,13 +23,13 @@ public class MoveToHun : AiAction
         if (_tickFrame++ >= _tickFrameMax)
         {
             //检查是否有魂
-            var temp = ai.GetNeedEatHun();
-            if (!temp)
+            var hun = ai.GetNeedEatHun();
+            if (!hun)
             {
                 return TaskStatus.Failure;
             }
 
-            manager.SendCommandPos(groupCtrl, temp.Body.Position);
+            manager.SendCommandPos(groupCtrl, hun.Body.Position);
 
             _tickFrame = 0;
         }

@@ -22,13 +22,13 @@ public class MoveToMustEatHun : AiAction
     {
         if (_tickFrame++ >= _tickFrameMax)
         {
-            var temp = ai.GetMustEatHun();
-            if (!temp)
+            var hun = ai.GetMustEatHun();
+            if (!hun)
             {
                 return TaskStatus.Failure;
             }
 
-            manager.SendCommandPos(groupCtrl, temp.Body.Position);
+            manager.SendCommandPos(groupCtrl, hun.Body.Position);
 
             _tickFrame = 0;
         }

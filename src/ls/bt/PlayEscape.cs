@@ -20,8 +20,8 @@ public class PlayEscape : AiAction
     {
         if (_tickFrame++ >= _tickFrameMax)
         {
-            var temp = ai.GetEscapeEnemy();
-            if (!temp)
+            var enemy = ai.GetEscapeEnemy();
+            if (!enemy)
             {
                 return TaskStatus.Failure;
             }
@@ -34,7 +34,7 @@ public class PlayEscape : AiAction
             ai.OnGroupEscaping();
 
             //目标方向
-            var dir = ai.captainPos - temp.Body.Position;
+            var dir = ai.captainPos - enemy.Body.Position;
             dir.Normalize();
 
             //角度旋转

@@ -46,8 +46,8 @@ public class PlayFight : AiAction
         if (_tickFrame++ >= _tickFrameMax)
         {
             //一组聚焦
-            var temp = ai.GetFightEnemy();
-            if (!temp)
+            var enemy = ai.GetFightEnemy();
+            if (!enemy)
             {
                 return TaskStatus.Failure;
             }
@@ -56,10 +56,10 @@ public class PlayFight : AiAction
 
             //锁王
             if (_needLockCaptain) {
-                manager.SendConverge(groupCtrl, temp.groupCtrl.captain);
+                manager.SendConverge(groupCtrl, enemy.groupCtrl.captain);
             }
             else {
-                Vector2d pos = temp.Body.Position;
+                Vector2d pos = enemy.Body.Position;
                 manager.SendCommandPos(groupCtrl, pos);
             }
 
