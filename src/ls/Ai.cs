@@ -43,7 +43,7 @@ namespace obneto.game.ls
             _nextFightFrame = 0;
             _nextEscapeFrame = 0;
             _lastNeedSeek = false;
-            _lastNeedSeedFrame = -1;
+            _lastNeedSeekFrame = -1;
             _lastNeedEscape = false;
             _lastNeedEscapeFrame = -1;
             _nextSkillRateFrame = -1;
@@ -241,14 +241,14 @@ namespace obneto.game.ls
         private int _nextSeekFrame;
         private bool _seekKing;
         private bool _lastNeedSeek;
-        private int _lastNeedSeedFrame = -1;
+        private int _lastNeedSeekFrame = -1;
 
         public bool NeedSeek()
         {
-            if (_lastNeedSeedFrame != LockstepManager.FrameCount)
+            if (_lastNeedSeekFrame != LockstepManager.FrameCount)
             {
                 _lastNeedSeek = _NeedSeek();
-                _lastNeedSeedFrame = LockstepManager.FrameCount;
+                _lastNeedSeekFrame = LockstepManager.FrameCount;
             }
             return _lastNeedSeek;
         }
