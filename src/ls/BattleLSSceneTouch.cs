@@ -151,7 +151,7 @@ namespace obneto.game.ls
                     {
                         var mainCtrl = LSBattleManager.instance.groupCtrlInCtrl;
                         if (mainCtrl != null) {
-                            var findedEnemys = obneto.game.ls.bt.EnemyInRange.FindEnemys (mainCtrl, ValidTarget.ToGroudAndAir, posFixed, 65536L);
+                            var findedEnemys = obneto.game.ls.bt.EnemyInRange.FindEnemys (mainCtrl, ValidTarget.ToGroudAndAir, posFixed, FixedMath.One);
                             for (int i = 0; i < findedEnemys.Count; ++i) {
                                 var enemy = findedEnemys [i];
                                 if (enemy.IsActive) {

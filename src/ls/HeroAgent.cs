@@ -52,7 +52,7 @@ namespace obneto.game.ls
         protected const string AnimAttack1 = "attack1";
         protected const string AnimStand = "stand";
         protected const string AnimRun = "run";
-        public const long turningSpeed = (65536 - 39322);
+        public const long turningSpeed = (FixedMath.One - 39322);
         public HeroAgent()
         {
         }

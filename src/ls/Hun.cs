@@ -43,7 +43,7 @@ namespace obneto.game.ls {
             _widgetVisible.ResetBounds();
             Refresh();
 
-            long lbiggerCount = 65536 + FixedMath.Mul(addHunRadius, biggerCount);
+            long lbiggerCount = FixedMath.One + FixedMath.Mul(addHunRadius, biggerCount);
             Body.SetRadius(FixedMath.Mul(initHunRadius, lbiggerCount));
 
 
