@@ -866,7 +866,7 @@ namespace obneto.game.ls
             if (skill == null)
                 return;
             int level = kingCur.level;
-            _skillCdMax = LSSetting.DebugCaptainSkillCD >= 0 ? LSSetting.DebugCaptainSkillCD * 15
+            _skillCdMax = LSSetting.DebugCaptainSkillCD >= 0 ? LSSetting.DebugCaptainSkillCD * LockstepManager.FrameRate
                 : Math.Max(1, (skill.cooldown + skill.cooldownUpgrade * (level - 1)).ToFrame());
             _skillStoreCount = Math.Max(1, skill.storeCount);
             _skillCount = _skillStoreCount;

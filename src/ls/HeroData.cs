@@ -174,7 +174,7 @@ namespace obneto.game.ls
         {
             if (isDead || hpFull || !LSBattleManager.iScene.isUnitRecovery)
                 return false;
-            long add = hpMax.Mul(iUnit.hpRecovery + buff_huifutisheng) / 15;
+            long add = hpMax.Mul(iUnit.hpRecovery + buff_huifutisheng) / LockstepManager.FrameRate;
             if (add <= 0)
                 return false;
             __hpCur = Math.Min(hpMax, __hpCur + add);

@@ -40,7 +40,7 @@ namespace obneto.game.ls
                 iScene = scene,
                 seed = seed,
                 ctrlUid = 0,
-                roomTime = scene.battleTime > 0 ? scene.battleTime * 15 : int.MaxValue / 2,
+                roomTime = scene.battleTime > 0 ? scene.battleTime * LockstepManager.FrameRate : int.MaxValue / 2,
                 isLocalBattle = true,
             };
         }

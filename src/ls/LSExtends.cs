@@ -9,13 +9,13 @@ namespace obneto.game.ls
     {
         public static int ToFrame(this long f1)
         {
-            return f1.Mul(15).ToInt();
+            return f1.Mul(LockstepManager.FrameRate).ToInt();
         }
 
 
         public static int ToFrame(this int f1)
         {
-           return f1*15;
+           return f1*LockstepManager.FrameRate;
         }
 
         

@@ -477,7 +477,7 @@ namespace obneto.game.ls
 		{
 			if (LSBattleManager.curParam == null)
 				return;
-			var leftTime = LSBattleManager.leftFrame / 15;
+			var leftTime = LSBattleManager.leftFrame / LockstepManager.FrameRate;
 			
 			if (_lastLeftTime != leftTime) {
 				if(LSBattleManager.iScene.typeEnum != ISceneType.Survival)
