@@ -134,7 +134,7 @@ namespace obneto.game.ls.bt
                     ISkill iSkill = heroData.iSkill;
 
                     // 连接类型的
-                    if (iSkill.bulletLinkTypeEnum == BulletLinkType.Link)
+                    if (iSkill.bulletLinkTypeEnum == SkillBulletLinkType.Link)
                     {
                         StartLinkAttack();
                     }

@@ -1,7 +1,0 @@
-namespace obneto.game.ls
-{
-    public static class BulletLinkType
-    {
-        public const SkillBulletLinkType Link = SkillBulletLinkType.Link;
-    }
-}
