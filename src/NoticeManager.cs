@@ -35,15 +35,15 @@ namespace obneto.game
                 {
                     bool flag = false;
                     NoticeClient current = enumerator.Current;
-                    if (readtype == 0)
+                    if (readtype == ALL)
                     {
                         flag = true;
                     }
-                    else if ((readtype == 1) && !current.hasRead)
+                    else if ((readtype == NoRead) && !current.hasRead)
                     {
                         flag = true;
                     }
-                    else if ((readtype == 2) && current.hasRead)
+                    else if ((readtype == Readed) && current.hasRead)
                     {
                         flag = true;
                     }
