@@ -33,29 +33,29 @@ namespace obneto.game
             {
                 while (enumerator.MoveNext())
                 {
-                    bool flag = false;
+                    bool matches = false;
                     NoticeClient current = enumerator.Current;
                     if (readtype == ALL)
                     {
-                        flag = true;
+                        matches = true;
                     }
                     else if ((readtype == NoRead) && !current.hasRead)
                     {
-                        flag = true;
+                        matches = true;
                     }
                     else if ((readtype == Readed) && current.hasRead)
                     {
-                        flag = true;
+                        matches = true;
                     }
-                    if (flag)
+                    if (matches)
                     {
-                        flag = false;
+                        matches = false;
                         if (current.notice.type == noticeType)
                         {
-                            flag = true;
+                            matches = true;
                         }
                     }
-                    if (flag)
+                    if (matches)
                     {
                         list.Add(current.notice);
                     }
