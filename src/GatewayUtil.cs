@@ -91,7 +91,7 @@ namespace obneto.game
             Gateway gateWay = null;
             if (App.isDebug)
             {
-                string str = Save.GetString("iu_gateway", string.Empty);
+                string str = Save.GetString(_key_gateway, string.Empty);
                 if (!string.IsNullOrEmpty(str))
                 {
                     gateWay = GetGatewayFromName(str);
@@ -119,7 +119,7 @@ namespace obneto.game
         public static void SetGateway(Gateway gateWay)
         {
             _gateway = gateWay;
-            Save.SetString("iu_gateway", gateWay.name);
+            Save.SetString(_key_gateway, gateWay.name);
             TCPConfig.SetGateWayAccount(gateWay);
             HttpConfig.SetGatewayGame(_gateway.settingURL);
         }
