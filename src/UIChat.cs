@@ -279,7 +279,7 @@ namespace obneto.game
 			var ladder = ProtoItemManager.getIItem<ILadder>(info.ladder_id);
 			LadderInfoLogic.InitLadderLabel(xinxi.Find("duanwei").gameObject,
                 ladder,
-                3);
+                LadderInfoLogic.Show_Level);
 
             xinxi.Find("name").GetComponent<UILabel>().text = info.name;
 
