@@ -702,7 +702,7 @@ namespace obneto.game
         /// <returns></returns>
         public static IEnumerator OnEventEnterMain()
         {
-            if (Var_MainGuide == 2)
+            if (Var_MainGuide == Var_FirstSetname)
             {
                 yield return new WaitForSeconds(0.4f);
                 IUMainGuideLocker[] lockers = GameObject.FindObjectsOfType<IUMainGuideLocker>();
@@ -721,7 +721,7 @@ namespace obneto.game
                 lockers =GameObject.FindObjectsOfType<IUMainGuideLocker>();
                 ActionCollectGameobject(lockers);
                 yield return ActionSetButtonLocker("招募", "招募导弹队长_主界面引导", Anchor.Horizontal_LeftR, Anchor.Vertical_Center, MsgType.Msg_Arrow_L);
-                Var_MainGuide = 3;
+                Var_MainGuide = Var_FirstBuyKing;
                 ActionUploadGuidevar(Var_MainGuide);
                 ActionHideBG();
                 yield return new WaitForSeconds(5);
@@ -743,7 +743,7 @@ namespace obneto.game
                 yield return ActionSetButtonLocker("国王-导弹", "上阵导弹队长_主界面引导", Anchor.Horizontal_LeftR, Anchor.Vertical_Center, MsgType.Msg_Arrow_L);
                 yield return ActionShowDescription("开始游戏", "开始游戏_主界面引导", Anchor.Horizontal_Left, Anchor.Vertical_Up, MsgType.Msg_Arrow_D);
             }
-            if (Var_MainGuide == 3 && Var_LadderStar >= 1)
+            if (Var_MainGuide == Var_FirstBuyKing && Var_LadderStar >= 1)
             {
                 yield return new WaitForSeconds(0.4f);
                 IUMainGuideLocker[] lockers = GameObject.FindObjectsOfType<IUMainGuideLocker>();
@@ -758,7 +758,7 @@ namespace obneto.game
                 ActionCollectGameobject(lockers);
                 yield return new WaitForSeconds(0.4f);
                 yield return ActionSetButtonLocker("招募", "招募法师兵种_主界面引导", Anchor.Horizontal_LeftR, Anchor.Vertical_Center, MsgType.Msg_Arrow_L);
-                Var_MainGuide = 4;
+                Var_MainGuide = Var_FirstBuyMage;
                 ActionUploadGuidevar(Var_MainGuide);
                 ActionHideBG();
                 yield return new WaitForSeconds(5);
@@ -776,7 +776,7 @@ namespace obneto.game
                 yield return ActionShowMesLock("招募引导结束_主界面引导");
                 yield return ActionShowDescription("法师", "上阵法师提示_主界面引导", Anchor.Horizontal_RightL, Anchor.Vertical_Center, MsgType.Msg_Arrow_R);
             }
-            if(Var_MainGuide ==4 && Var_Ladderlevel == 2)
+            if(Var_MainGuide ==Var_FirstBuyMage && Var_Ladderlevel == 2)
             {
                 yield return new WaitForSeconds(0.4f);
                 IUMainGuideLocker[] lockers = GameObject.FindObjectsOfType<IUMainGuideLocker>();
@@ -789,10 +789,10 @@ namespace obneto.game
                 yield return ActionShowMesLock("团战模式介绍_主界面引导");
                 yield return ActionShowMesLock("团战模式介绍2_主界面引导");
                 yield return ActionShowDescription("邀请好友", "邀请好友_主界面引导", Anchor.Horizontal_Left, Anchor.Vertical_Up, MsgType.Msg_Arrow_D);
-                Var_MainGuide = 5;
+                Var_MainGuide = Var_FirstTeamBattle;
                 ActionUploadGuidevar(Var_MainGuide);
             }
-            if (Var_MainGuide == 5 && Var_Ladderlevel == 3)
+            if (Var_MainGuide == Var_FirstTeamBattle && Var_Ladderlevel == 3)
             {
                 yield return new WaitForSeconds(0.4f);
                 IUMainGuideLocker[] lockers = GameObject.FindObjectsOfType<IUMainGuideLocker>();
@@ -801,7 +801,7 @@ namespace obneto.game
                 yield return ActionShowDescription("生存模式", "生存模式介绍_主界面引导", Anchor.Horizontal_RightL, Anchor.Vertical_Center, MsgType.Msg_Arrow_R);
                 yield return ActionShowDescription("生存模式", "生存模式介绍2_主界面引导", Anchor.Horizontal_RightL, Anchor.Vertical_Center, MsgType.Msg_Arrow_R);
                 yield return ActionSetButtonLocker("生存模式", "锁定生存模式_主界面引导", Anchor.Horizontal_RightL, Anchor.Vertical_Center, MsgType.Msg_Arrow_R);
-                Var_MainGuide = 6;
+                Var_MainGuide = Var_FirstSurvival;
                 ActionUploadGuidevar(Var_MainGuide);
             }
             ActionEndGuide();
