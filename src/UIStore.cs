@@ -268,7 +268,7 @@ namespace obneto.game
                 string icon;
                 int count = iShop.GetShopgoodsNumIcon(out icon);
 				itemTran.Find ("goumai/icon").GetComponent<UISprite> ().spriteName = icon;
-                if (iShop.GetRewardtype() == 3)
+                if (iShop.GetRewardtype() == (int)ShoppingType.Chip)
                 {
                     int hasCount = UserManager.GetUserItemNum(iShop.GetChipid());
                     itemTran.Find("goumai/num").GetComponent<UILabel>().text = string.Format("{0}/{1}", hasCount, count);
@@ -465,7 +465,7 @@ namespace obneto.game
                     string icon;
                     int count = iUnitSkin.GetShopgoodsNumIcon(out icon);
                     mban.Find("anniu_goumai/icon").GetComponent<UISprite>().spriteName = icon;
-                    if (iUnitSkin.type == 3)//碎片
+                    if (iUnitSkin.type == (int)ShoppingType.Chip)//碎片
                     {
                         int hasCount = UserManager.GetUserItemNum(ProtoItemManager.getIItem<IItem>(iUnitSkin.chipItem).shortId);
                         mban.Find("anniu_goumai/text").GetComponent<UILabel>().text = string.Format("{0}/{1}", hasCount, count);
