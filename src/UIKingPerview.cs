@@ -242,7 +242,7 @@ namespace obneto.game{
 			Transform soldierTf=Pools.InstantiateUI(soldierPb.transform,heroTransform);
 			NGUITools.SetChildLayer(soldierTf,5);
 			soldierTf.localPosition=new Vector3(0f,0f,0f);
-			soldierTf.gameObject.GetComponent<HeroFields>().colorInUI=LSData.ConvertColor(16729640);
+			soldierTf.gameObject.GetComponent<HeroFields>().colorInUI=LSData.ConvertColor(UIStore.UIPerview.Actorcolor);
 
 			
 			if(pKing==null){

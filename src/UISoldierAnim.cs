@@ -201,7 +201,7 @@ public class UISoldierAnim : UICtrl {
         Transform pbTransform = Pools.InstantiateUI(pb.transform, pos);
         NGUITools.SetChildLayer(pbTransform, 5);
         pbTransform.localPosition = new Vector3(0f, 0f, 0f);
-        pbTransform.gameObject.GetComponent<HeroFields>().colorInUI = LSData.ConvertColor(0xFF4628);
+        pbTransform.gameObject.GetComponent<HeroFields>().colorInUI = LSData.ConvertColor(UIStore.UIPerview.Actorcolor);
 
         {
             GameObject pb2 = Pools.Load(id) as GameObject;
@@ -211,7 +211,7 @@ public class UISoldierAnim : UICtrl {
             NGUITools.SetChildLayer(pbTransform2, 5);
             pbTransform2.localPosition = new Vector3(0f, 0f, 0f);
             HeroFields posHf2 = pbTransform2.gameObject.GetComponent<HeroFields>();
-            posHf2.colorInUI = LSData.ConvertColor(0xFF4628);
+            posHf2.colorInUI = LSData.ConvertColor(UIStore.UIPerview.Actorcolor);
             var ani = null as Material;
             for (var i = 0; i < posHf2.blinkSprites.Length; ++i)
             {

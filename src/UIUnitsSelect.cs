@@ -251,7 +251,7 @@ namespace obneto.game{
 			Transform selectModel = Pools.InstantiateUI (prefab.transform, parentTf);
 			NGUITools.SetChildLayer (selectModel, LayerMask.NameToLayer ("UI"));
 			selectModel.localPosition = new Vector3 (0f, 0f, 0f);
-			selectModel.gameObject.GetComponent<HeroFields> ().colorInUI = (Color)(LSData.ConvertColor (0xff4628));
+			selectModel.gameObject.GetComponent<HeroFields> ().colorInUI = (Color)(LSData.ConvertColor (UIStore.UIPerview.Actorcolor));
 		}
 		void UpdateIcons(){
 			BatConfig batConfig = user.config [user.CurBatConfigIndex];
