@@ -128,10 +128,10 @@ namespace obneto.game
                 notshengjia.gameObject.SetActive(false);
                 shengjia.gameObject.SetActive(true);
 
-                shengji.Find("shuxing_shu").GetComponent<UILabel>().text = iunit.GetLevelHp((int)psoldier.level) + string.Empty;
-                shengjia.Find("shuxing_shu").GetComponent<UILabel>().text = iunit.GetLevelAtk((int)psoldier.level) + string.Empty;
-                shengji.Find("jia_shu").GetComponent<UILabel>().text = string.Format("+{0}", iunit.GetLevelHp((int)psoldier.level + 1) - iunit.GetLevelHp((int)psoldier.level));
-                shengjia.Find("jia_shu").GetComponent<UILabel>().text = string.Format("+{0}", iunit.GetLevelAtk((int)psoldier.level + 1) - iunit.GetLevelAtk((int)psoldier.level));
+                shengji.Find("shuxing_shu").GetComponent<UILabel>().text = iunit.GetLevelHp(psoldier.level) + string.Empty;
+                shengjia.Find("shuxing_shu").GetComponent<UILabel>().text = iunit.GetLevelAtk(psoldier.level) + string.Empty;
+                shengji.Find("jia_shu").GetComponent<UILabel>().text = string.Format("+{0}", iunit.GetLevelHp(psoldier.level + 1) - iunit.GetLevelHp(psoldier.level));
+                shengjia.Find("jia_shu").GetComponent<UILabel>().text = string.Format("+{0}", iunit.GetLevelAtk(psoldier.level + 1) - iunit.GetLevelAtk(psoldier.level));
             }
             else 
             {
@@ -142,8 +142,8 @@ namespace obneto.game
 
                 if (psoldier != null)
                 {
-                    notshengji.Find("shuxing_shu").GetComponent<UILabel>().text = iunit.GetLevelHp((int)psoldier.level) + string.Empty;
-                    notshengjia.Find("shuxing_shu").GetComponent<UILabel>().text = iunit.GetLevelAtk((int)psoldier.level) + string.Empty;
+                    notshengji.Find("shuxing_shu").GetComponent<UILabel>().text = iunit.GetLevelHp(psoldier.level) + string.Empty;
+                    notshengjia.Find("shuxing_shu").GetComponent<UILabel>().text = iunit.GetLevelAtk(psoldier.level) + string.Empty;
                 }
                 else 
                 {

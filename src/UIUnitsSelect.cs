@@ -111,15 +111,15 @@ namespace obneto.game{
 		int sortKings(King x,King y){
 			IKing xkingClient = ProtoItemManager.getIItem<IKing> (x.itemId);
 			IKing ykingClient = ProtoItemManager.getIItem<IKing> (y.itemId);
-			int xsort = xkingClient.viewSort - 1000 * (int) x.level;
-			int ysort = ykingClient.viewSort - 1000 * (int) y.level;
+			int xsort = xkingClient.viewSort - 1000 * x.level;
+			int ysort = ykingClient.viewSort - 1000 * y.level;
 			return xsort - ysort;
 		}
 		int sortSoldiers(Soldier x,Soldier y){
 			IUnit xunitClient = ProtoItemManager.getIItem<IUnit> (x.itemId);
 			IUnit yunitClient = ProtoItemManager.getIItem<IUnit> (y.itemId);
-			int xsort = xunitClient.viewSort - 1000 * (int)x.level;
-			int ysort = yunitClient.viewSort - 1000 * (int)y.level;
+			int xsort = xunitClient.viewSort - 1000 * x.level;
+			int ysort = yunitClient.viewSort - 1000 * y.level;
 			return xsort - ysort;
 		}
 		bool InitIunitModel(System.Action callback){
@@ -159,7 +159,7 @@ namespace obneto.game{
 			UIKingPerview.Create (itemid, null, false,model).Show ();
 		}
 		void ButtonChangesoldierClick(GameObject go){
-			ulong uid = (ulong) go.GetComponent<UIDataCachedULong> ().ulongvalue;
+			ulong uid = go.GetComponent<UIDataCachedULong> ().ulongvalue;
 			SendServerData (uid, (ulong)_selectedIndex,_soldierSelindex + 1,SendMsgCB);
 			int newIndex = 0;
 			if (_soldierSelindex + 1 < 3) {
@@ -169,7 +169,7 @@ namespace obneto.game{
 		}
 		void ButtonChangekingClick(GameObject go){
 			
-			ulong uid =  (ulong) go.GetComponent<UIDataCachedULong> ().ulongvalue;
+			ulong uid =  go.GetComponent<UIDataCachedULong> ().ulongvalue;
 			SendServerData (uid, (ulong)_selectedIndex,0, SendMsgCB);
 		}
 
@@ -251,7 +251,7 @@ namespace obneto.game{
 			Transform selectModel = Pools.InstantiateUI (prefab.transform, parentTf);
 			NGUITools.SetChildLayer (selectModel, LayerMask.NameToLayer ("UI"));
 			selectModel.localPosition = new Vector3 (0f, 0f, 0f);
-			selectModel.gameObject.GetComponent<HeroFields> ().colorInUI = (Color)(LSData.ConvertColor (UIStore.UIPerview.Actorcolor));
+			selectModel.gameObject.GetComponent<HeroFields> ().colorInUI = LSData.ConvertColor (UIStore.UIPerview.Actorcolor);
 		}
 		void UpdateIcons(){
 			BatConfig batConfig = user.config [user.CurBatConfigIndex];

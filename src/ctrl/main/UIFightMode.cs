@@ -33,8 +33,7 @@ namespace obneto.game.ctrl.main
             IUMainGuideLocker.AddLocker(team, "团战模式");
             UIEventListener.Get(team).onClick = go =>
             {
-                UITeamBattleReady ready = (UITeamBattleReady)MainViewDic["teambattleready"];
-                UIMain.GetUIMain().UpdateCenterShow(UIMain.CenterOP.showClickview, ready);
+                UIMain.GetUIMain().UpdateCenterShow(UIMain.CenterOP.showClickview, MainViewDic["teambattleready"]);
             };
             UIEventListener.Get(center.Find("anniu_saiji").gameObject).onClick = go => ShowSeasonRewards();
             UpdateBoxTime();
