@@ -53,11 +53,11 @@ namespace obneto.game
                 player_guid = player_guid,
                 param2 = last_where
             }, new SCEnterGame(), false, delegate (GTCPMessage scMsg) {
-                SCEnterGame sCProtoB = (SCEnterGame) scMsg.GetSCProtoB();
+                SCEnterGame sc = (SCEnterGame) scMsg.GetSCProtoB();
                 string msg = string.Empty;
-                if (scMsg.ResponseCodeMes(sCProtoB.code, out msg))
+                if (scMsg.ResponseCodeMes(sc.code, out msg))
                 {
-                    this.LoadPlayerData(sCProtoB.player_guid);
+                    this.LoadPlayerData(sc.player_guid);
                 }
                 else
                 {
@@ -77,16 +77,16 @@ namespace obneto.game
                 load_type = 1,
                 lang = Const.Language
             }, new SCLoadPlayerData(), false, delegate (GTCPMessage scMsg) {
-                SCLoadPlayerData sCProtoB = (SCLoadPlayerData) scMsg.GetSCProtoB();
-                if (sCProtoB.user_data != null)
+                SCLoadPlayerData sc = (SCLoadPlayerData) scMsg.GetSCProtoB();
+                if (sc.user_data != null)
                 {
-                    User user_data = sCProtoB.user_data;
+                    User user_data = sc.user_data;
                     UserManager.SetUser(user_data);
                     LanguageUtil.UpdateLocallangdata();
                     Debug.Log("LoadPlayerData success. name: " + user_data.name + ", lang: " + Const.Language);
                     if ((SDKDefine.SDK_Type == VerfiyType.Cymevel_Guonei) || (SDKDefine.SDK_Type == VerfiyType.Cymevel_Guonei_WXQQ))
                     {
-                        if (sCProtoB.type == LoginAllType.first_login)
+                        if (sc.type == LoginAllType.first_login)
                         {
                             SDKScript.createRoleStat(user_data.player_guid + string.Empty, user_data.name, "1", Const.ServerId + string.Empty, Const.ServerId + string.Empty, TimeUtil.GetCurrentServerTimeMillis() + string.Empty);
                         }
@@ -107,30 +107,30 @@ namespace obneto.game
         private void LoginVerify(string name, string password)
         {
             this.SetProgress(0f, 0.2f, 0.1f);
-            OSType none = OSType.Win;
-            none = OSType.Android;
-            Debug.Log("os type =" + none);
-            CSLoginVerify cSProtoB = new CSLoginVerify {
+            OSType os = OSType.Win;
+            os = OSType.Android;
+            Debug.Log("os type =" + os);
+            CSLoginVerify cs = new CSLoginVerify {
                 account = name,
                 password = password,
                 verfiy_type = SDKDefine.SDK_Type,
-                osType = none
+                osType = os
             };
             if (SDKDefine.SDK_Type != VerfiyType.Standalone)
             {
-                cSProtoB.session = G6SDKManage.LJSession;
-                cSProtoB.deviceId = G6SDKManage.GetDeviceUniqueId();
-                cSProtoB.channelNum = G6SDKManage.LJChannelid;
+                cs.session = G6SDKManage.LJSession;
+                cs.deviceId = G6SDKManage.GetDeviceUniqueId();
+                cs.channelNum = G6SDKManage.LJChannelid;
             }
-            GTCPMessage.CreatMsg(cSProtoB, new SCLoginVerify(), false, delegate (GTCPMessage scMsg) {
-                SCLoginVerify sCProtoB = (SCLoginVerify) scMsg.GetSCProtoB();
+            GTCPMessage.CreatMsg(cs, new SCLoginVerify(), false, delegate (GTCPMessage scMsg) {
+                SCLoginVerify sc = (SCLoginVerify) scMsg.GetSCProtoB();
                 string msg = string.Empty;
-                if (scMsg.ResponseCodeMes(sCProtoB.code, out msg))
+                if (scMsg.ResponseCodeMes(sc.code, out msg))
                 {
                     UsernameUtil.SetUsername(name, password);
-                    GatewayUtil.SetGameway(sCProtoB.gateway_ip, sCProtoB.gateway_port);
+                    GatewayUtil.SetGameway(sc.gateway_ip, sc.gateway_port);
                     TCP.ConnectGameServer(false, delegate {
-                        this.EnterGame(sCProtoB.player_guid, sCProtoB.last_where);
+                        this.EnterGame(sc.player_guid, sc.last_where);
                         PingLogic.Start();
                     });
                 }
@@ -177,9 +177,9 @@ namespace obneto.game
             GTCPMessage.CreatMsg(new CSLogin {
                 version = "1.1.0.0"
             }, new SCLogin(), false, delegate (GTCPMessage scMsg) {
-                SCLogin sCProtoB = (SCLogin) scMsg.GetSCProtoB();
+                SCLogin sc = (SCLogin) scMsg.GetSCProtoB();
                 string msg = string.Empty;
-                if (scMsg.ResponseCodeMes(sCProtoB.code, out msg))
+                if (scMsg.ResponseCodeMes(sc.code, out msg))
                 {
                     LoginVerify(name, password);
                 }
