@@ -10,10 +10,10 @@ public class UIEditHeader : UICtrl
     }
     public static UIEditHeader Create()
     {
-        UIEditHeader uIEditHeader = UICtrl.Create<UIEditHeader>("ui/playerinfo/ui_tanchu_xiugaitouxiang");
-        uIEditHeader.touchSideRemoveSelf = true;
-        uIEditHeader.onAnimShowStart = new Action(uIEditHeader.AnimShow);
-        return uIEditHeader;
+        UIEditHeader ctrl = UICtrl.Create<UIEditHeader>("ui/playerinfo/ui_tanchu_xiugaitouxiang");
+        ctrl.touchSideRemoveSelf = true;
+        ctrl.onAnimShowStart = new Action(ctrl.AnimShow);
+        return ctrl;
     }
 
     public void AnimShow()
@@ -24,15 +24,15 @@ public class UIEditHeader : UICtrl
     public override void ViewDidLoad()
     {
         UIEventListener.Get(Find("anim/ban/an_quxiao").gameObject, true).onClick = ButtonCloseClick;
-        Transform transform = Find("anim/ban/touxiang");
-        for (int i = 0; i < transform.childCount; i++)
+        Transform headers = Find("anim/ban/touxiang");
+        for (int i = 0; i < headers.childCount; i++)
         {
-            Transform transform1 = transform.GetChild(i);
-            if (transform1.GetComponent<UISprite>().spriteName.Equals(UISelfInfoEdit.GetInstance().header))
+            Transform header = headers.GetChild(i);
+            if (header.GetComponent<UISprite>().spriteName.Equals(UISelfInfoEdit.GetInstance().header))
             {
-                transform1.Find("shiyongzhong").gameObject.SetActive(true);
+                header.Find("shiyongzhong").gameObject.SetActive(true);
             }
-            UIEventListener.Get(transform1.gameObject, true).onClick = ButtonChangeheaderClick;
+            UIEventListener.Get(header.gameObject, true).onClick = ButtonChangeheaderClick;
         }
     }
 
