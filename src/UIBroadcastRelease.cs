@@ -50,16 +50,16 @@ namespace obneto.game
 			}
 
             // 广播检测
-            string temp = UIChat.CheckStr(pannel.Find("input").GetComponent<UIInput>().value);
+            string content = UIChat.CheckStr(pannel.Find("input").GetComponent<UIInput>().value);
 
-            if (temp == null)
+            if (content == null)
             {
                 return;
             }
             CSSendChat sendmsg = new CSSendChat()
             {
                 player_guid = user.player_guid,
-                chat_content = temp,
+                chat_content = content,
 				channel_id = ChatChannel.chat_broadcast
             };
 			

@@ -94,20 +94,20 @@ namespace obneto.game
         private void InitScrollviewItems()
         {
             ItemsCached = new Dictionary<int,Transform[]>();
-            Transform[] transforms0 = new Transform[ChatManager.broadcastMax];
-            Transform[] transforms1 = new Transform[ChatManager.allMessageMax];
-            Transform[] transforms2 = new Transform[ChatManager.friendMessageMax];
+            Transform[] broadcastItems = new Transform[ChatManager.broadcastMax];
+            Transform[] allItems = new Transform[ChatManager.allMessageMax];
+            Transform[] friendItems = new Transform[ChatManager.friendMessageMax];
 
             // guangbo
             var tt = center.Find("guangbo/scrollview");
             var grid = tt.Find("scrollview/grid");
             var item = tt.Find("scrollview/grid/item");
 
-            for (int i = 0; i < transforms0.Length; i++)
+            for (int i = 0; i < broadcastItems.Length; i++)
             {
                 var newTransform = Pools.InstantiateUI(item,grid);
                 newTransform.gameObject.SetActive(false);
-                transforms0[i] = newTransform;
+                broadcastItems[i] = newTransform;
             }
 
             // world
@@ -115,26 +115,26 @@ namespace obneto.game
             tt = center.Find("shijie/scrollview");
             grid = tt.Find("scrollview/grid");
             item = tt.Find("scrollview/grid/item");
-            for (int i = 0; i < transforms1.Length; i++)
+            for (int i = 0; i < allItems.Length; i++)
             {
                 var newTransform = Pools.InstantiateUI(item,grid);
                 newTransform.gameObject.SetActive(false);
-                transforms1[i] = newTransform;
+                allItems[i] = newTransform;
             }
 
             tt = center.Find("haoyou/scrollview");
             grid = tt.Find("scrollview/grid");
             item = tt.Find("scrollview/grid/item");
-            for (int i = 0; i < transforms2.Length; i++)
+            for (int i = 0; i < friendItems.Length; i++)
             {
                 var newTransform = Pools.InstantiateUI(item,grid);
                 newTransform.gameObject.SetActive(false);
-                transforms2[i] = newTransform;
+                friendItems[i] = newTransform;
             }
 
-            ItemsCached.Add(Type_Broadcast,transforms0);
-            ItemsCached.Add(Type_All,transforms1);
-            ItemsCached.Add(Type_Friend,transforms2);
+            ItemsCached.Add(Type_Broadcast,broadcastItems);
+            ItemsCached.Add(Type_All,allItems);
+            ItemsCached.Add(Type_Friend,friendItems);
         }
 
         void UpdateItems(bool isForceData = false)
@@ -167,11 +167,11 @@ namespace obneto.game
             XLUIGrid uiGrid = parentTrans.Find("scrollview/grid").GetComponent<XLUIGrid>();
             activeScrollview = parentTrans.Find("scrollview").GetComponent<UIScrollView>();
 
-            Transform[] temp = ItemsCached[_lastIndex];
+            Transform[] items = ItemsCached[_lastIndex];
 
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < items.Length; i++)
             {
-                var item = temp[i];
+                var item = items[i];
                 if (i < array.Length)
                 {
                     var dc = array[i];
@@ -423,18 +423,18 @@ namespace obneto.game
                 return;
             }
 
-            string temp = CheckStr(center.Find("shijie/sendcontent").GetComponent<UIInput>().value);
+            string content = CheckStr(center.Find("shijie/sendcontent").GetComponent<UIInput>().value);
 
             CSSendChat sendmsg = new CSSendChat()
             {
                 player_guid = user.player_guid,
-                chat_content = temp,
+                chat_content = content,
                 channel_id = ChatChannel.chat_all
             };
             
             if (_lastIndex == Type_All)
             {
-                if (temp == null)
+                if (content == null)
                 {
                     return;
                 }
