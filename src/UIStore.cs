@@ -252,10 +252,10 @@ namespace obneto.game
 			}
 			itemTran.Find ("name").GetComponent<UILabel> ().text = iShop.GetName ();
 
-			IKing know = iShop as IKing;
-			if (know != null) {
-				itemTran.Find ("chenghao").GetComponent<UILabel>().text = LanguageUtil.GetText(know.nickName);
-				ISkill iSkill = ProtoItemManager.getIItem<ISkill> (know.skill);
+			IKing iking = iShop as IKing;
+			if (iking != null) {
+				itemTran.Find ("chenghao").GetComponent<UILabel>().text = LanguageUtil.GetText(iking.nickName);
+				ISkill iSkill = ProtoItemManager.getIItem<ISkill> (iking.skill);
 				itemTran.Find ("jn/icon").GetComponent<UISprite> ().spriteName = iSkill.icon;
 				itemTran.Find ("jn/name").GetComponent<UILabel> ().text = LanguageUtil.GetText(iSkill.name) + "：";
 				itemTran.Find ("jn/des").GetComponent<UILabel> ().text = LanguageUtil.GetText(iSkill.description);
