@@ -79,11 +79,11 @@ namespace obneto.game
         {
             switch (sc)
             {
-                case SCChatPlayerInfo a: return a.code;
-                case SCFollow b: return b.code;
-                case SCCancleFollow c: return c.code;
-                case SCSearchUser d: return d.code;
-                case SCLike e: return e.code;
+                case SCChatPlayerInfo info: return info.code;
+                case SCFollow follow: return follow.code;
+                case SCCancleFollow cancel: return cancel.code;
+                case SCSearchUser search: return search.code;
+                case SCLike like: return like.code;
             }
             return ResponseCode.fail;
         }
