@@ -216,9 +216,9 @@ namespace obneto.game
       }
     }
 
-    public static Transform SpawnBullet (AssetName bundleName)
+    public static Transform SpawnBullet (AssetName assetName)
     {
-      return Spawn(poolBullet, bundleName);
+      return Spawn(poolBullet, assetName);
     }
 
     public static Transform SpawnBullet (string bundleName)
@@ -253,9 +253,9 @@ namespace obneto.game
       return Spawn(poolBgAnim2, bundleName);
     }
 
-    public static Transform SpawnBgAnim2 (AssetName bundleName)
+    public static Transform SpawnBgAnim2 (AssetName assetName)
     {
-      return Spawn(poolBgAnim2, bundleName);
+      return Spawn(poolBgAnim2, assetName);
     }
 
     public static void DespawnBgAnim2 (Transform trans)
