@@ -79,14 +79,14 @@ public class UIRootLoading : MonoBehaviour
 
     public void SetProgressTimeLeft(float value, float time = 0)
     {
-        var temp = 1 - loadTimeLeft + value * loadTimeLeft;
+        var progress = 1 - loadTimeLeft + value * loadTimeLeft;
         if (_info.tweenProcess)
         {
-            _info.tweenProcess.Begin(time, temp);
+            _info.tweenProcess.Begin(time, progress);
         }
         else
         {
-            OnProcessUpdate(temp);
+            OnProcessUpdate(progress);
         }
     }
 

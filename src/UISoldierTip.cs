@@ -35,26 +35,26 @@ namespace obneto.game
             {
                 AtkTypeDes = new Dictionary<int, string>();
                 ArmorTypeDes = new Dictionary<int, string>();
-                string temp = LanguageUtil.GetText("普通攻击类型介绍");
-                AtkTypeDes.Add(0, temp);
-                temp = LanguageUtil.GetText("穿刺攻击类型介绍");
-                AtkTypeDes.Add(1, temp);
-                temp = LanguageUtil.GetText("魔法攻击类型介绍");
-                AtkTypeDes.Add(2, temp);
-                temp = LanguageUtil.GetText("攻城攻击类型介绍");
-                AtkTypeDes.Add(3, temp);
-                temp = LanguageUtil.GetText("神圣攻击类型介绍");
-                AtkTypeDes.Add(4, temp);
-                temp = LanguageUtil.GetText("无甲类型介绍");
-                ArmorTypeDes.Add(0, temp);
-                temp = LanguageUtil.GetText("轻甲类型介绍");
-                ArmorTypeDes.Add(1, temp);
-                temp = LanguageUtil.GetText("重甲类型介绍");
-                ArmorTypeDes.Add(2, temp);
-                temp = LanguageUtil.GetText("机械甲类型介绍");
-                ArmorTypeDes.Add(3, temp);
-                temp = LanguageUtil.GetText("神圣甲类型介绍");
-                ArmorTypeDes.Add(4, temp);
+                string desc = LanguageUtil.GetText("普通攻击类型介绍");
+                AtkTypeDes.Add(0, desc);
+                desc = LanguageUtil.GetText("穿刺攻击类型介绍");
+                AtkTypeDes.Add(1, desc);
+                desc = LanguageUtil.GetText("魔法攻击类型介绍");
+                AtkTypeDes.Add(2, desc);
+                desc = LanguageUtil.GetText("攻城攻击类型介绍");
+                AtkTypeDes.Add(3, desc);
+                desc = LanguageUtil.GetText("神圣攻击类型介绍");
+                AtkTypeDes.Add(4, desc);
+                desc = LanguageUtil.GetText("无甲类型介绍");
+                ArmorTypeDes.Add(0, desc);
+                desc = LanguageUtil.GetText("轻甲类型介绍");
+                ArmorTypeDes.Add(1, desc);
+                desc = LanguageUtil.GetText("重甲类型介绍");
+                ArmorTypeDes.Add(2, desc);
+                desc = LanguageUtil.GetText("机械甲类型介绍");
+                ArmorTypeDes.Add(3, desc);
+                desc = LanguageUtil.GetText("神圣甲类型介绍");
+                ArmorTypeDes.Add(4, desc);
             }
         }
     }
