@@ -114,7 +114,7 @@ namespace obneto.game
             Const.IsYinyueOn = swit.isOn;
             if (swit.isOn)
             {
-                Pools.SpawnMusic("music/bg_fengmian");
+                Pools.SpawnMusic(CoverScene.music);
             }
             else
             {
