@@ -577,7 +577,7 @@ namespace obneto.game
     #endregion
     
     #region spawn Music
-    static AudioSource prefab_music;
+    static AudioSource _music;
     
     public static AudioSource SpawnMusic (AssetName assetName, bool loop = true)
     {
@@ -596,31 +596,31 @@ namespace obneto.game
         return null;
       }
 
-      if (! prefab_music)
+      if (! _music)
       {
-        prefab_music = audioPool.Spawn(null);
+        _music = audioPool.Spawn(null);
       }
 
-      prefab_music.clip = clip;
-      prefab_music.loop = loop;
-      prefab_music.Play();
+      _music.clip = clip;
+      _music.loop = loop;
+      _music.Play();
       
-      return prefab_music;
+      return _music;
     }
 
     public static void PlayMusic ()
     {
-      if (prefab_music && ! prefab_music.isPlaying)
+      if (_music && ! _music.isPlaying)
       {
-        prefab_music.Play();
+        _music.Play();
       }
     }
 
     public static void StopMusic ()
     {
-      if (prefab_music && prefab_music.isPlaying)
+      if (_music && _music.isPlaying)
       {
-        prefab_music.Stop();
+        _music.Stop();
       }
     }
     #endregion
