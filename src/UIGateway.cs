@@ -21,9 +21,7 @@ namespace obneto.game
 		
 		public static UIGateway Create ()
 		{
-			var ui = UICtrl.Create<UIGateway> ("ui/gateway/ui_gateway");
-			
-			return ui;
+			return UICtrl.Create<UIGateway> ("ui/gateway/ui_gateway");
 		}
 		
 		public void ButtonSelectClick(GameObject go)

@@ -364,8 +364,7 @@ namespace obneto.game
 
         public static bool EventCheckFrist()
         {
-            var value = false;
-            return value;
+            return false;
         }
 
         /// <summary>

@@ -246,8 +246,7 @@ public class UISoldierAnim : UICtrl {
         if (type == Type_Soldier)
         {
             IUnitSkin i_skin = obneto.game.tcp.pro.ProtoItemManager.getIItem<IUnitSkin>("默认皮肤");
-            AssetName soldiername = isoldier.GetPrefabPath(i_skin);
-            return soldiername;
+            return isoldier.GetPrefabPath(i_skin);
         }
         else if (type == Type_King)
         {

@@ -363,8 +363,7 @@ namespace obneto.game
 
 		private static int GetShopgoodsNumIcon (IShop iItem, out string icon)
 		{
-			int count = iItem.GetShopgoodsNumIcon (out icon);
-			return count;
+			return iItem.GetShopgoodsNumIcon (out icon);
 		}
 
 		public override void AnimHideFinish ()
