@@ -81,7 +81,7 @@ namespace obneto.game
                 return null;
             }
             var ui = Manager.curUI;
-            var go = (GameObject)Instantiate(prefab, ui ? ui.uitrans : null);
+            var go = Instantiate(prefab, ui ? ui.uitrans : null);
             go.name = prefab.name;
             go.SetActive(false);
             var ctrl = go.AddComponent<T>();
