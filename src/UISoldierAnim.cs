@@ -212,7 +212,7 @@ public class UISoldierAnim : UICtrl {
             pbTransform2.localPosition = new Vector3(0f, 0f, 0f);
             HeroFields posHf2 = pbTransform2.gameObject.GetComponent<HeroFields>();
             posHf2.colorInUI = LSData.ConvertColor(UIStore.UIPerview.Actorcolor);
-            var ani = null as Material;
+            Material ani = null;
             for (var i = 0; i < posHf2.blinkSprites.Length; ++i)
             {
                 UISprite spr = posHf2.blinkSprites[i];
