@@ -13,10 +13,10 @@ namespace obneto.game
         public static Transform GetBoxIcon(BoxColor color,Transform parent)
         {
             UIBoxIcon instance = GetInstance;
-            Transform returnGo = null;
+            Transform boxGo = null;
             string goName = BoxUtil.GetBoxGoName(color);
-            returnGo = instance.transform.Find(goName);
-            Transform t = Pools.InstantiateUI(returnGo, parent);
+            boxGo = instance.transform.Find(goName);
+            Transform t = Pools.InstantiateUI(boxGo, parent);
             t.gameObject.SetActive(true);
             return t;
         }

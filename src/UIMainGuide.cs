@@ -116,11 +116,11 @@ namespace obneto.game
         }
         public override void ViewDidLoad()
         {
-            UIEventListener l = UIEventListener.Get(_swallowGo, true);
-            l.onClick = OnBgClick;
+            UIEventListener bgListener = UIEventListener.Get(_swallowGo, true);
+            bgListener.onClick = OnBgClick;
             var t = _info.buttonAssist;
-            UIEventListener l2 = UIEventListener.Get(t.gameObject, true);
-            l2.onClick = ButtonUIOnclick;
+            UIEventListener assistListener = UIEventListener.Get(t.gameObject, true);
+            assistListener.onClick = ButtonUIOnclick;
 
         }
 
