@@ -23,14 +23,14 @@ namespace obneto.game.tcp.pro
 
         public static string GetText(int id)
         {
-            int num;
-            return GetText(id, out num);
+            int size;
+            return GetText(id, out size);
         }
 
         public static string GetText(string id)
         {
-            int num = 0;
-            return GetText(id, out num);
+            int size;
+            return GetText(id, out size);
         }
 
         public static string GetText(string id, out int size)
@@ -62,15 +62,15 @@ namespace obneto.game.tcp.pro
 
         public static string GetText(int id, params string[] replace)
         {
-            int num;
-            string text = GetText(id, out num);
+            int size;
+            string text = GetText(id, out size);
             return string.Format(text, replace);
         }
 
         public static string GetText(string id, params string[] replace)
         {
-            int num;
-            string text = GetText(id, out num);
+            int size;
+            string text = GetText(id, out size);
             return string.Format(text, replace);
         }
 
@@ -140,14 +140,14 @@ namespace obneto.game.tcp.pro
 
         internal static void UpdateLadderText(UILabel labble, string id)
         {
-            int num = 10;
-            labble.text = GetText(id, out num);
+            int size;
+            labble.text = GetText(id, out size);
         }
 
         internal static void UpdateLadderText(UILabel labble, int id)
         {
-            int num = 10;
-            labble.text = GetText(id, out num);
+            int size;
+            labble.text = GetText(id, out size);
         }
 
         public static void UpdateLocallangdata()
