@@ -161,8 +161,7 @@ namespace obneto.game.tcp.pro
         {
             if (Save.HasKey(LangKey))
             {
-                int num = Save.GetInt(LangKey, 0);
-                Const.Language = (GMLanguageType) num;
+                Const.Language = (GMLanguageType) Save.GetInt(LangKey, 0);
             }
             else
             {
