@@ -121,7 +121,7 @@ public class PingLogic
 	
 	private static string GetPingDesc(int ping)
 	{
-		string desc = null;
+		string desc;
 		
 		if (ping <= 100)
 		{
