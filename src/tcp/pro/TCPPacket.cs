@@ -21,12 +21,12 @@ namespace obneto.game.tcp.pro
                     {
                         if (!type.IsAbstract && typeof(IProtoObject).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
                         {
-                            var obj = (IProtoObject) Activator.CreateInstance(type);
-                            if (types.ContainsKey(obj.p_msgId))
+                            var msg = (IProtoObject) Activator.CreateInstance(type);
+                            if (types.ContainsKey(msg.p_msgId))
                             {
-                                throw new InvalidOperationException("msgId " + obj.p_msgId + " used by " + types[obj.p_msgId].Name + " and " + type.Name);
+                                throw new InvalidOperationException("msgId " + msg.p_msgId + " used by " + types[msg.p_msgId].Name + " and " + type.Name);
                             }
-                            types[obj.p_msgId] = type;
+                            types[msg.p_msgId] = type;
                         }
                     }
                     _types = types;
