@@ -174,8 +174,7 @@ namespace obneto.game.model {
                     break;
                 case (int) ShoppingType.Chip:
                     costNum = chipNum;
-                    var item = ProtoItemManager.getIItem<IItem>(GetChipid());
-                    icon = item.icon;
+                    icon = ProtoItemManager.getIItem<IItem>(GetChipid()).icon;
                     break;
             }
 
