@@ -70,7 +70,7 @@ namespace obneto.game
 				{
 					Manager.HideWaiting();
 					SCChatError sc = scMsg.GetSCProtoB() as SCChatError;
-					string errorStr = string.Empty;
+					string errorStr;
 					if (ResponseCodeUtil.ResponseCodeMes(scMsg,sc.code,out errorStr))
 					{
 					}

@@ -56,7 +56,7 @@ namespace obneto.game
             (scMsg) =>
             {
                 SCOpenBoxlist m2c = (SCOpenBoxlist)scMsg.GetSCProtoB();
-                string mes = string.Empty;
+                string mes;
                 if (ResponseCodeUtil.ResponseCodeMes(scMsg, m2c.code, out mes))
                 {
                     Pools.SpawnSound("music/ui_kaixiang", false, null);

@@ -141,7 +141,7 @@ namespace obneto.game
         {
             // 设置滚动视图
             Transform parentTrans = center.Find("guangbo/scrollview");
-            bool isNew = false;
+            bool isNew;
             ChatContent[] array = ChatManager.GetAllHasNew(ChatChannel.chat_broadcast,out isNew);
             if (_lastIndex == Type_All)
             {
@@ -451,7 +451,7 @@ namespace obneto.game
                 {
                     Manager.HideWaiting();
                     SCChatError sc = scMsg.GetSCProtoB() as SCChatError;
-                    string errorStr = string.Empty;
+                    string errorStr;
                     if (ResponseCodeUtil.ResponseCodeMes(scMsg,
                         sc.code,
                         out errorStr))

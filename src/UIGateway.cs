@@ -31,7 +31,7 @@ namespace obneto.game
 			{
 				return;
 			}
-			Gateway gw = null;
+			Gateway gw;
 			dicSelect.TryGetValue(t, out gw);
 			GatewayUtil.SetGateway(gw);
 			HttpConfig.SetGatewayGame(gw.settingURL);
@@ -153,7 +153,7 @@ namespace obneto.game
 		
 		private Transform GetItemFromGateWay(Gateway gw)
 		{
-			Transform t = null;
+			Transform t;
 			dicItem.TryGetValue(gw.name, out t);
 			return t;
 		}

@@ -51,7 +51,7 @@ namespace obneto.game
                     gift_code = giftcode,
                 }, new SCPlayerExchangeGift(), true, (GTCPMessage scMsg) =>
                 {
-                    string showMes = string.Empty;
+                    string showMes;
                     SCPlayerExchangeGift rev = (SCPlayerExchangeGift)scMsg.GetSCProtoB();
                     if (ResponseCodeUtil.ResponseCodeMes(scMsg, rev.code, out showMes))
                     {

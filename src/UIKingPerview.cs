@@ -281,7 +281,7 @@ namespace obneto.game{
 				uid=pKing.uid
 			},new SCLevelUpUnit(),true,(scMsg)=>{
 				SCLevelUpUnit scLevelUpUnit=(SCLevelUpUnit)scMsg.GetSCProtoB();
-				string returnMes=string.Empty;
+				string returnMes;
 				if(ResponseCodeUtil.ResponseCodeMes(scMsg,scLevelUpUnit.code,out returnMes)==true){
 					Pools.SpawnSound("music/ui_shengji");
 					this.Hide();
@@ -305,7 +305,7 @@ namespace obneto.game{
 				buyId=iking.shortId
 			},new SCBuy(),true,(scMsg)=>{
 				SCBuy scBuy=(SCBuy)scMsg.GetSCProtoB();
-				string returnMes=string.Empty;
+				string returnMes;
 				if(ResponseCodeUtil.ResponseCodeMes(scMsg,scBuy.code,out returnMes)==true){
 					Pools.SpawnSound("music/ui_shengji");
 					this.Hide();

@@ -334,7 +334,7 @@ namespace obneto.game
         {
             if (_instance == null)
                 return null;
-            GameObject value = null;
+            GameObject value;
             _instance.lockDic.TryGetValue(lockName, out value);
             return value;
         }

@@ -329,7 +329,7 @@ namespace obneto.game
             (scMsg) =>
             {
                 SCBuy m2c = (SCBuy)scMsg.GetSCProtoB();
-                string mes = string.Empty;
+                string mes;
                 if (ResponseCodeUtil.ResponseCodeMes(scMsg, m2c.code, out mes))
                 {
                     Pools.SpawnSound("music/ui_shengji", false, null);
@@ -362,7 +362,7 @@ namespace obneto.game
             (scMsg) =>
             {
                 SCLevelUpUnit m2c = (SCLevelUpUnit)scMsg.GetSCProtoB();
-                string mes = string.Empty;
+                string mes;
                 if (ResponseCodeUtil.ResponseCodeMes(scMsg, m2c.code, out mes))
                 {
                     Hide();

@@ -500,7 +500,7 @@ namespace obneto.game
 				};
 				GTCPMessage.CreatMsg (cscs, new SCChangeSkin (), true, delegate (GTCPMessage scMsg) {
 					SCChangeSkin sc = (SCChangeSkin)scMsg.GetSCProtoB();
-					string response = string.Empty;
+					string response;
 					if(ResponseCodeUtil.ResponseCodeMes(scMsg, sc.code, out response))
 					{
 						if (_successCallback != null) {
@@ -528,7 +528,7 @@ namespace obneto.game
 				};
 				GTCPMessage.CreatMsg (cscs, new SCBuy (), true, delegate (GTCPMessage scMsg) {
 					SCBuy sc = (SCBuy)scMsg.GetSCProtoB();
-					string response = string.Empty;
+					string response;
 					if(ResponseCodeUtil.ResponseCodeMes(scMsg, sc.code, out response))
 					{
 						if (_successCallback != null) {
@@ -625,7 +625,7 @@ namespace obneto.game
 				};
 				GTCPMessage.CreatMsg (csp, new SCChangePhiz (), true, delegate (GTCPMessage scMsg) {
 					SCChangePhiz sc = (SCChangePhiz)scMsg.GetSCProtoB();
-					string response = string.Empty;
+					string response;
 					if(ResponseCodeUtil.ResponseCodeMes(scMsg, sc.code, out response))
 					{
 						if (_successCallback != null) {
@@ -651,7 +651,7 @@ namespace obneto.game
 				};
 				GTCPMessage.CreatMsg (cscs, new SCBuy (), true, delegate (GTCPMessage scMsg) {
 					SCBuy sc = (SCBuy)scMsg.GetSCProtoB();
-					string response = string.Empty;
+					string response;
 					if(ResponseCodeUtil.ResponseCodeMes(scMsg, sc.code, out response))
 					{
 						if (_successCallback != null) {

@@ -54,7 +54,7 @@ namespace obneto.game
                 param2 = last_where
             }, new SCEnterGame(), false, delegate (GTCPMessage scMsg) {
                 SCEnterGame sc = (SCEnterGame) scMsg.GetSCProtoB();
-                string msg = string.Empty;
+                string msg;
                 if (scMsg.ResponseCodeMes(sc.code, out msg))
                 {
                     this.LoadPlayerData(sc.player_guid);
@@ -124,7 +124,7 @@ namespace obneto.game
             }
             GTCPMessage.CreatMsg(cs, new SCLoginVerify(), false, delegate (GTCPMessage scMsg) {
                 SCLoginVerify sc = (SCLoginVerify) scMsg.GetSCProtoB();
-                string msg = string.Empty;
+                string msg;
                 if (scMsg.ResponseCodeMes(sc.code, out msg))
                 {
                     UsernameUtil.SetUsername(name, password);
@@ -178,7 +178,7 @@ namespace obneto.game
                 version = "1.1.0.0"
             }, new SCLogin(), false, delegate (GTCPMessage scMsg) {
                 SCLogin sc = (SCLogin) scMsg.GetSCProtoB();
-                string msg = string.Empty;
+                string msg;
                 if (scMsg.ResponseCodeMes(sc.code, out msg))
                 {
                     LoginVerify(name, password);
