@@ -13,9 +13,8 @@ namespace obneto.game
         public static Transform GetBoxIcon(BoxColor color,Transform parent)
         {
             UIBoxIcon instance = GetInstance;
-            Transform boxGo = null;
             string goName = BoxUtil.GetBoxGoName(color);
-            boxGo = instance.transform.Find(goName);
+            Transform boxGo = instance.transform.Find(goName);
             Transform t = Pools.InstantiateUI(boxGo, parent);
             t.gameObject.SetActive(true);
             return t;

@@ -187,8 +187,7 @@ namespace obneto.game
                 item.gameObject.SetActive(true);
 
                 Transform panel = item.Find("soldier");
-                string livestate = string.Empty;
-                livestate = string.Format("[724D4DFF]{0}[-] [E5511BFF]{1}[-]", LanguageUtil.GetText(ikingBase.nickName), lv_text);
+                string livestate = string.Format("[724D4DFF]{0}[-] [E5511BFF]{1}[-]", LanguageUtil.GetText(ikingBase.nickName), lv_text);
                 if (lv == 0)
                 {
                     ILadder ladder_need = ProtoItemManager.getIItem<ILadder>(iItem.openLadder);
@@ -325,8 +324,7 @@ namespace obneto.game
 
                 Transform panel = item.Find("soldier");
                 string icon = string.Format("bingzhong_{0}", ibase.num);
-                string livestate = string.Empty;
-                livestate = string.Format("[724D4DFF]{0}[-] [E5511BFF]{1}[-]", LanguageUtil.GetText(ibase.name), lv_text);
+                string livestate = string.Format("[724D4DFF]{0}[-] [E5511BFF]{1}[-]", LanguageUtil.GetText(ibase.name), lv_text);
                 if (lv == 0)
                 {
                     ILadder ladder_need = ProtoItemManager.getIItem<ILadder>(iItem.openLadder);

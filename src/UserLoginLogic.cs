@@ -107,8 +107,7 @@ namespace obneto.game
         private void LoginVerify(string name, string password)
         {
             this.SetProgress(0f, 0.2f, 0.1f);
-            OSType os = OSType.Win;
-            os = OSType.Android;
+            OSType os = OSType.Android;
             Debug.Log("os type =" + os);
             CSLoginVerify cs = new CSLoginVerify {
                 account = name,
