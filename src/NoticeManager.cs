@@ -12,9 +12,8 @@ namespace obneto.game
 
         public static void AddNotice(Notice notice)
         {
-            long uid = notice.uid;
             NoticeClient item = new NoticeClient {
-                uid = uid,
+                uid = notice.uid,
                 notice = notice,
                 hasRead = false
             };

@@ -23,8 +23,7 @@ public class UIConfirmOld : UICtrl
         base.OnCtor (path);
         touchSideRemoveSelf = true;
         buttons = new List<string> { LSData.Local("取消"), LSData.Local("确定") };
-        string txt = "暂无内容";
-        text = LSData.Local(txt);
+        text = LSData.Local("暂无内容");
     }
 
     public override void ViewDidLoad()

@@ -623,12 +623,11 @@ namespace obneto.game
             {
                 if (user.guideVar <= guide)
                 {
-                    var v = guide;
                     Var_MainGuide = guide;
                     GTCPMessage.CreatMsg(new CSUpdateGuidevar()
                     {
                         player_guid = user.player_guid,
-                        guideVar = v
+                        guideVar = guide
                     }, null, false, null, null).SendMessage();
                 }
                 else

@@ -220,8 +220,7 @@ namespace obneto.game{
 		}
 		void ShowKingSoldiers(){
 			UpdateIcons ();
-			bool ini = InitIunitModel (UpdateModels);
-			if (ini) {
+			if (InitIunitModel (UpdateModels)) {
 				UpdateModels ();
 			}
 		}
