@@ -1,7 +1,6 @@
 namespace obneto.game
 {
 
-using System;
 using UnityEngine;
 public class UIEditHeader : UICtrl
 {
@@ -12,7 +11,7 @@ public class UIEditHeader : UICtrl
     {
         UIEditHeader ctrl = UICtrl.Create<UIEditHeader>("ui/playerinfo/ui_tanchu_xiugaitouxiang");
         ctrl.touchSideRemoveSelf = true;
-        ctrl.onAnimShowStart = new Action(ctrl.AnimShow);
+        ctrl.onAnimShowStart = ctrl.AnimShow;
         return ctrl;
     }
 

@@ -66,10 +66,10 @@ namespace obneto.game
 
 			uiLefttag = UITag.CreatTag (lefttags, new Color32 (255, 255, 255, 255),
 				new Color32 (255, 255, 255, 255), new Color32 (255, 255, 255, 255), new Color32 (255, 255, 255, 255),
-				null, null, 0, new Action<int> ((int selectIndex) => {
+				null, null, 0, (int selectIndex) => {
 				SetShowType(selectIndex);
 				Updatecenter(true);
-			}));
+			});
 		}
 
 		public void SetShowType(int type){
