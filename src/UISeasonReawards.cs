@@ -5,7 +5,6 @@ using msgmodel;
 using obneto.game.model;
 using obneto.game.tcp.pro;
 using obneto.game;
-using obneto.game.model;
 
 namespace obneto.game
 {
