@@ -48,13 +48,13 @@ namespace obneto.game{
 			bool isCanLevelUp=false;
 			UserProfile user=UserManager.GetUserProfile();
 			IItem i_item=obneto.game.tcp.pro.ProtoItemManager.getIItem<IItem>(iking.chipItem);
-			Item itemNum=user.GetPItembyItemid(i_item.shortId);
+			Item itemData=user.GetPItembyItemid(i_item.shortId);
 			int level=pKing!=null?pKing.level:0;
 			int haveCount=0;
 			int needCount=0;
 			int needGold=pKing!=null && pKing.level<iking.levelMax?iking.upgradeCoin[level-1]:0;
-			if(itemNum!=null){
-				haveCount=itemNum.num;
+			if(itemData!=null){
+				haveCount=itemData.num;
 			}
 			if(pKing==null){
 				needGold=iking.coin;

@@ -66,12 +66,12 @@ namespace obneto.game
 
 		private void InitButtons ()
 		{
-			var names = new List<GameObject> ();
-			names.Add (this.Find ("center/anim_center/toptag/anniu_xinxi").gameObject);
-			names.Add (this.Find ("center/anim_center/toptag/anniu_zhanji").gameObject);
-			names.Add (this.Find ("center/anim_center/toptag/anniu_chengjiu").gameObject);
+			var tabList = new List<GameObject> ();
+			tabList.Add (this.Find ("center/anim_center/toptag/anniu_xinxi").gameObject);
+			tabList.Add (this.Find ("center/anim_center/toptag/anniu_zhanji").gameObject);
+			tabList.Add (this.Find ("center/anim_center/toptag/anniu_chengjiu").gameObject);
 			
-			uiToptag = UITag.CreatTag (names, 
+			uiToptag = UITag.CreatTag (tabList, 
 										new Color32 (210, 210, 210, 255),
 										new Color32 (84, 20, 28, 155),
 										new Color32 (255, 255, 255, 60),
@@ -82,11 +82,11 @@ namespace obneto.game
 										selectIndex => {
 											UpdateCenter (selectIndex);
 										});
-            names = new List<GameObject>();
-            names.Add(zhanji.transform.Find("tag_zhanji/anniu_saiji_geren").gameObject);
-            names.Add(zhanji.transform.Find("tag_zhanji/anniu_saiji_tuandui").gameObject);
+            tabList = new List<GameObject>();
+            tabList.Add(zhanji.transform.Find("tag_zhanji/anniu_saiji_geren").gameObject);
+            tabList.Add(zhanji.transform.Find("tag_zhanji/anniu_saiji_tuandui").gameObject);
 
-            battleSessiontag = UITag.CreatTag(names,
+            battleSessiontag = UITag.CreatTag(tabList,
                                         new Color32(210, 210, 210, 79),
                                         new Color32(210, 210, 210, 255),
                                         new Color32(229, 203, 187, 40),

@@ -100,11 +100,11 @@ public class UISoldierAnim : UICtrl {
         tiaoTxt = this.Find("anim/tiao/shu").GetComponent<UILabel>();
         UserProfile user = UserManager.GetUserProfile();
         IItem i_item = obneto.game.tcp.pro.ProtoItemManager.getIItem<IItem>(iking.chipItem);
-        Item itemNum = user.GetPItembyItemid(i_item.shortId);
+        Item itemData = user.GetPItembyItemid(i_item.shortId);
         int haveNum = 0;
-        if (itemNum != null)
+        if (itemData != null)
         {
-            haveNum = itemNum.num;
+            haveNum = itemData.num;
         }
         if (!string.IsNullOrEmpty(i_item.smallIcon))
         {
@@ -145,7 +145,7 @@ public class UISoldierAnim : UICtrl {
 		tiaoTxt = this.Find("anim/tiao/shu").GetComponent<UILabel>();
 		UserProfile user = UserManager.GetUserProfile();
 		IItem i_item = obneto.game.tcp.pro.ProtoItemManager.getIItem<IItem>(isoldier.chipItem);
-		Item itemNum = user.GetPItembyItemid(i_item.shortId);
+		Item itemData = user.GetPItembyItemid(i_item.shortId);
 		if (!string.IsNullOrEmpty(i_item.smallIcon))
         {
         	this.Find("anim/tiao/icon").GetComponent<UISprite>().spriteName=i_item.smallIcon;
@@ -161,7 +161,7 @@ public class UISoldierAnim : UICtrl {
 		{
  			psoldier = user.GetPSoldierbyItemid(isoldier.shortId);
 			tiaoMax = isoldier.upgradeChip[psoldier.level - 2];
-			tiaoNum = (itemNum != null ? itemNum.num : 0) + tiaoMax;
+			tiaoNum = (itemData != null ? itemData.num : 0) + tiaoMax;
 			
 			txtTf.Find("level_old").GetComponent<UILabel>().text = string.Format("{0} {1}", LanguageUtil.GetText("等级"), (psoldier.level - 1));
 			txtTf.Find("level_new").GetComponent<UILabel>().text = string.Format("{0} {1}", LanguageUtil.GetText("等级"), psoldier.level);

@@ -455,9 +455,9 @@ namespace obneto.game
             }
 
             //无则创建
-            Transform team = Pools.InstantiateUI(item, grid.transform);
-            _cachedScrollviewItems.Add(key, team);
-            return team;
+            Transform newItem = Pools.InstantiateUI(item, grid.transform);
+            _cachedScrollviewItems.Add(key, newItem);
+            return newItem;
         }
 
 

@@ -296,9 +296,9 @@ namespace obneto.game
 		public msgmodel.King GetPKingByShortId (int shortid)
 		{
 			for (int i = 0; i < user.kings.Count; i++) {
-				msgmodel.King skin = user.kings [i];
-				if (skin.itemId == shortid) {
-					return skin;
+				msgmodel.King king = user.kings [i];
+				if (king.itemId == shortid) {
+					return king;
 				}
 			}
 			return null;
@@ -438,9 +438,9 @@ namespace obneto.game
 				Async.LoadAssets (bundle, bunAssets, delegate(UnityEngine.Object[] objs) {
 					for (int i = 0; i < objs.Length; i++) {
 						GameObject fabgo = objs [i] as GameObject;
-						Transform grid = GetModelGo ();
-						grid.localScale = new Vector3 (120, 120, 120);
-						Transform modelpic = Pools.InstantiateUI (fabgo.transform, grid);
+						Transform modelGo = GetModelGo ();
+						modelGo.localScale = new Vector3 (120, 120, 120);
+						Transform modelpic = Pools.InstantiateUI (fabgo.transform, modelGo);
 						NGUITools.SetChildLayer (modelpic, LayerMask.NameToLayer ("UI"));
 						modelpic.localPosition = new Vector3 (0, 0, 0);
 						modelpic.gameObject.GetComponent<HeroFields> ().colorInUI = LSData.ConvertColor (Actorcolor);
