@@ -43,9 +43,9 @@ namespace obneto.game
 			ILadder userLadder = ProtoItemManager.getIItem<ILadder>(user.ladderId);
 			if (userLadder.level < ladderChatW.level)
 			{
-				string ls = string.Format(LanguageUtil.GetText("达到{0}段位才能发言"),
+				string tip = string.Format(LanguageUtil.GetText("达到{0}段位才能发言"),
 					                LanguageUtil.GetText(ladderChatW.name)); 
-				Manager.ShowNewmessage(ls);
+				Manager.ShowNewmessage(tip);
 				return;
 			}
 

@@ -99,9 +99,9 @@ namespace obneto.game
             Transform[] friendItems = new Transform[ChatManager.friendMessageMax];
 
             // guangbo
-            var tt = center.Find("guangbo/scrollview");
-            var grid = tt.Find("scrollview/grid");
-            var item = tt.Find("scrollview/grid/item");
+            var scrollview = center.Find("guangbo/scrollview");
+            var grid = scrollview.Find("scrollview/grid");
+            var item = scrollview.Find("scrollview/grid/item");
 
             for (int i = 0; i < broadcastItems.Length; i++)
             {
@@ -112,9 +112,9 @@ namespace obneto.game
 
             // world
 
-            tt = center.Find("shijie/scrollview");
-            grid = tt.Find("scrollview/grid");
-            item = tt.Find("scrollview/grid/item");
+            scrollview = center.Find("shijie/scrollview");
+            grid = scrollview.Find("scrollview/grid");
+            item = scrollview.Find("scrollview/grid/item");
             for (int i = 0; i < allItems.Length; i++)
             {
                 var newTransform = Pools.InstantiateUI(item,grid);
@@ -122,9 +122,9 @@ namespace obneto.game
                 allItems[i] = newTransform;
             }
 
-            tt = center.Find("haoyou/scrollview");
-            grid = tt.Find("scrollview/grid");
-            item = tt.Find("scrollview/grid/item");
+            scrollview = center.Find("haoyou/scrollview");
+            grid = scrollview.Find("scrollview/grid");
+            item = scrollview.Find("scrollview/grid/item");
             for (int i = 0; i < friendItems.Length; i++)
             {
                 var newTransform = Pools.InstantiateUI(item,grid);
@@ -142,19 +142,19 @@ namespace obneto.game
             // 设置滚动视图
             Transform parentTrans = center.Find("guangbo/scrollview");
             bool isNew;
-            ChatContent[] array = ChatManager.GetAllHasNew(ChatChannel.chat_broadcast,out isNew);
+            ChatContent[] contents = ChatManager.GetAllHasNew(ChatChannel.chat_broadcast,out isNew);
             if (_lastIndex == Type_All)
             {
                 parentTrans = center.Find("shijie/scrollview");
-                array = ChatManager.GetAllHasNew(ChatChannel.chat_all,out isNew);
+                contents = ChatManager.GetAllHasNew(ChatChannel.chat_all,out isNew);
             }
             else if (_lastIndex == Type_Friend)
             {
                 parentTrans = center.Find("haoyou/scrollview");
-                array = ChatManager.GetAllHasNew(ChatChannel.chat_friend,out isNew);
+                contents = ChatManager.GetAllHasNew(ChatChannel.chat_friend,out isNew);
             }
 
-            if (array == null || array.Length == 0)
+            if (contents == null || contents.Length == 0)
             {
                 return;
             }
@@ -172,12 +172,12 @@ namespace obneto.game
             for (int i = 0; i < items.Length; i++)
             {
                 var item = items[i];
-                if (i < array.Length)
+                if (i < contents.Length)
                 {
-                    var dc = array[i];
-                    if (dc != null)
+                    var content = contents[i];
+                    if (content != null)
                     {
-						SetScrollviewItem(dc,item);
+						SetScrollviewItem(content,item);
                         item.gameObject.SetActive(true);
                     }
                     else
@@ -195,17 +195,17 @@ namespace obneto.game
             activeScrollview.ResetPosition();
         }
 
-        void SetScrollviewItem(ChatContent data,Transform value)
+        void SetScrollviewItem(ChatContent data,Transform item)
         {
             bool isSelf = false;
-            Transform itemTrans = value.Find("other");
+            Transform itemTrans = item.Find("other");
             if (_lastIndex != Type_Broadcast && data.from_guid == user.player_guid)
             {
                 isSelf = true;
-                itemTrans = value.Find("self");
+                itemTrans = item.Find("self");
             }
-            value.Find("other").gameObject.SetActive(!isSelf);
-            value.Find("self").gameObject.SetActive(isSelf);
+            item.Find("other").gameObject.SetActive(!isSelf);
+            item.Find("self").gameObject.SetActive(isSelf);
             var header = itemTrans.Find("touxiang");
             header.GetComponent<UISprite>().spriteName = data.header;
             if (!isSelf)
@@ -227,7 +227,7 @@ namespace obneto.game
             var height = 0;
             var contentLabel = itemTrans.Find("txt").GetComponent<UILabel>();
             contentLabel.text = data.chat_content;
-            var q = itemTrans.Find("di");
+            var bubble = itemTrans.Find("di");
             if (!isSelf)
             {
                 height += itemTrans.Find("namedi").GetComponent<UISprite>().height;
@@ -247,24 +247,24 @@ namespace obneto.game
                     NumberUtil.GetDoubleIntNumS(date.Hour),
                     NumberUtil.GetDoubleIntNumS(date.Minute));
 
-                q.GetComponent<UISprite>().height = contentLabel.height + 28;
+                bubble.GetComponent<UISprite>().height = contentLabel.height + 28;
             }
             else
             {
-                q.GetComponent<UISprite>().width = contentLabel.width + 22;
-                q.GetComponent<UISprite>().height = contentLabel.height + 10;
-                if (q.GetComponent<UISprite>().height < headerHeight - 18)
+                bubble.GetComponent<UISprite>().width = contentLabel.width + 22;
+                bubble.GetComponent<UISprite>().height = contentLabel.height + 10;
+                if (bubble.GetComponent<UISprite>().height < headerHeight - 18)
                 {
-                    q.GetComponent<UISprite>().height = headerHeight - 18;
+                    bubble.GetComponent<UISprite>().height = headerHeight - 18;
                 }
             }
 
-            height += (q.GetComponent<UISprite>().height + 2);
+            height += (bubble.GetComponent<UISprite>().height + 2);
             if (height < headerHeight)
             {
                 height = headerHeight;
             }
-            UIWidget widget = value.GetComponent<UIWidget>();
+            UIWidget widget = item.GetComponent<UIWidget>();
             widget.height = height;
         }
 
@@ -322,8 +322,8 @@ namespace obneto.game
                     SCFollow sc = scPB as SCFollow;
                     guanzhu.SetActive(false);
                     yiguanzhu.SetActive(true);
-                    int num = int.Parse(fans.GetComponent<UILabel>().text) + 1;
-                    fans.GetComponent<UILabel>().text = num + string.Empty;
+                    int fansCount = int.Parse(fans.GetComponent<UILabel>().text) + 1;
+                    fans.GetComponent<UILabel>().text = fansCount + string.Empty;
                 },
                 null);
 
@@ -334,8 +334,8 @@ namespace obneto.game
                 {
                     guanzhu.SetActive(true);
                     yiguanzhu.SetActive(false);
-                    int num = int.Parse(fans.GetComponent<UILabel>().text) - 1;
-                    fans.GetComponent<UILabel>().text = num + string.Empty;
+                    int fansCount = int.Parse(fans.GetComponent<UILabel>().text) - 1;
+                    fans.GetComponent<UILabel>().text = fansCount + string.Empty;
                 },
                 null);
 
@@ -404,9 +404,9 @@ namespace obneto.game
             ILadder userLadder = ProtoItemManager.getIItem<ILadder>(user.ladderId);
             if (userLadder.level < ladderChatW.level)
             {
-                string ls = string.Format(LanguageUtil.GetText("达到{0}段位才能发言"),
+                string tip = string.Format(LanguageUtil.GetText("达到{0}段位才能发言"),
                     LanguageUtil.GetText(ladderChatW.name));
-                Manager.ShowNewmessage(ls);
+                Manager.ShowNewmessage(tip);
                 return;
             }
 
