@@ -183,20 +183,20 @@ namespace obneto.game
 		private void UpdateBattleLable()
 		{
 			var t = zhanji.transform;
-			var l = ProtoItemManager.getIItem<obneto.game.model.ILadder>(user.ladderId);
-			LadderInfoLogic.InitLadderLabel(t.Find("duanweitext/duanwei").gameObject, l, LadderInfoLogic.Show_Level, 0);
-			var war = user.pvpTimes == 0 ? 0 : (user.pvpWins * 100 / user.pvpTimes);
-			t.Find("duizhantext/duizhannum").GetComponent<UILabel>().text = string.Format("{0}({1}:{2}%)", user.pvpTimes, LanguageUtil.GetText("胜率"), war);
+			var ladder = ProtoItemManager.getIItem<obneto.game.model.ILadder>(user.ladderId);
+			LadderInfoLogic.InitLadderLabel(t.Find("duanweitext/duanwei").gameObject, ladder, LadderInfoLogic.Show_Level, 0);
+			var winRate = user.pvpTimes == 0 ? 0 : (user.pvpWins * 100 / user.pvpTimes);
+			t.Find("duizhantext/duizhannum").GetComponent<UILabel>().text = string.Format("{0}({1}:{2}%)", user.pvpTimes, LanguageUtil.GetText("胜率"), winRate);
 			t.Find("guanjuntext/guanjunnum").GetComponent<UILabel>().text = string.Format("{0}", user.pvpChampions);
 			t.Find("zongmieditext/zongmiedinum").GetComponent<UILabel>().text = string.Format("{0}", user.pvpKilledUsers);
 			t.Find("zongbinglitext/zongbinglinum").GetComponent<UILabel>().text = string.Format("{0}", user.pvpAccPoints);
 			
-			l = ProtoItemManager.getIItem<obneto.game.model.ILadder>(user.GroupLadderId);
-			LadderInfoLogic.InitLadderLabel(t.Find("teamduanweitext/teamduanwei").gameObject, l, LadderInfoLogic.Show_Level, 0);
-			var u = ProtoItemManager.getIItem<obneto.game.model.IUnit>(user.usualSoldierId);
-			if (u != null)
+			ladder = ProtoItemManager.getIItem<obneto.game.model.ILadder>(user.GroupLadderId);
+			LadderInfoLogic.InitLadderLabel(t.Find("teamduanweitext/teamduanwei").gameObject, ladder, LadderInfoLogic.Show_Level, 0);
+			var unit = ProtoItemManager.getIItem<obneto.game.model.IUnit>(user.usualSoldierId);
+			if (unit != null)
 			{
-				t.Find("zuiaibingtext/zuiaibingzhong").GetComponent<UILabel>().text = string.Format("{0}", LanguageUtil.GetText(u.name));
+				t.Find("zuiaibingtext/zuiaibingzhong").GetComponent<UILabel>().text = string.Format("{0}", LanguageUtil.GetText(unit.name));
 			}
 			else
 			{
@@ -235,8 +235,8 @@ namespace obneto.game
                 {
                     var child = Pools.InstantiateUI(aloneSessionTemp, aloneSessionGrid.transform);
                     var historyseason = seasons[i];
-                    var l = ProtoItemManager.getIItem<obneto.game.model.ILadder>(historyseason.ladderId);
-                    LadderInfoLogic.InitLadderLabel(child.gameObject, l,
+                    var ladder = ProtoItemManager.getIItem<obneto.game.model.ILadder>(historyseason.ladderId);
+                    LadderInfoLogic.InitLadderLabel(child.gameObject, ladder,
                         LadderInfoLogic.Show_Name_And_Level, historyseason.ladderStar, null, LanguageUtil.GetFormatText("第{0}赛季", historyseason.uid + string.Empty));
 
                     child.gameObject.SetActive(true);
@@ -260,8 +260,8 @@ namespace obneto.game
                 {
                     var child = Pools.InstantiateUI(teamSessionTemp, teamSessionGrid.transform);
                     var historyseason = teamSeasons[i];
-					var l = ProtoItemManager.getIItem<obneto.game.model.ILadder>(historyseason.ladderId);
-                    LadderInfoLogic.InitLadderLabel(child.gameObject, l,
+					var ladder = ProtoItemManager.getIItem<obneto.game.model.ILadder>(historyseason.ladderId);
+                    LadderInfoLogic.InitLadderLabel(child.gameObject, ladder,
                         LadderInfoLogic.Show_Name_And_Level, historyseason.ladderStar, null, LanguageUtil.GetFormatText("第{0}赛季", historyseason.uid + string.Empty));
                     child.gameObject.SetActive(true);
                 }
@@ -281,10 +281,10 @@ namespace obneto.game
 			t.Find ("name").GetComponent<UILabel> ().text = this.user.name;
 			this.UpdateCallback();
 			t.Find ("jieshao").GetComponent<UILabel> ().text = this.user.description;
-			var l = ProtoItemManager.getIItem<obneto.game.model.ILadder>(user.ladderId);
-			LadderInfoLogic.InitLadderLabel(t.Find("duanwei/ziyou/duanwei").gameObject, l, LadderInfoLogic.Show_Level_Star, user.ladderStar);
-			l = ProtoItemManager.getIItem<obneto.game.model.ILadder>(user.GroupLadderId);
-			LadderInfoLogic.InitLadderLabel(t.Find("duanwei/tuanzhan/duanwei").gameObject, l, LadderInfoLogic.Show_Level_Star, user.GroupLadderStar);
+			var ladder = ProtoItemManager.getIItem<obneto.game.model.ILadder>(user.ladderId);
+			LadderInfoLogic.InitLadderLabel(t.Find("duanwei/ziyou/duanwei").gameObject, ladder, LadderInfoLogic.Show_Level_Star, user.ladderStar);
+			ladder = ProtoItemManager.getIItem<obneto.game.model.ILadder>(user.GroupLadderId);
+			LadderInfoLogic.InitLadderLabel(t.Find("duanwei/tuanzhan/duanwei").gameObject, ladder, LadderInfoLogic.Show_Level_Star, user.GroupLadderStar);
 		}
 		
 		private void UpdateCallback(User u = null)
@@ -299,11 +299,11 @@ namespace obneto.game
 			var isFollow = UIFriend.HasFollow(selfProfile, this.user.player_guid);
 			t.Find ("anniu_yiguanzhu").gameObject.SetActive (isFollow);
 			t.Find ("anniu_guanzhu").gameObject.SetActive (!isFollow);
-			var b = t.Find ("anniu_zan").gameObject;
+			var likeButton = t.Find ("anniu_zan").gameObject;
 			if (this.hasLike) {
-				b.GetComponent<UISprite> ().spriteName = "tb_zan";
+				likeButton.GetComponent<UISprite> ().spriteName = "tb_zan";
 			} else {
-				b.GetComponent<UISprite> ().spriteName = "tb_zan_ban";
+				likeButton.GetComponent<UISprite> ().spriteName = "tb_zan_ban";
 			}
 		}
 		
