@@ -178,9 +178,9 @@ namespace obneto.game
                     {
                         isgray = true;
                     }
-                    foreach (var a in item.GetComponentsInChildren<UITexture>())
+                    foreach (var texture in item.GetComponentsInChildren<UITexture>())
                     {
-                        XLUIEffectTools.SetGray(a, isgray);
+                        XLUIEffectTools.SetGray(texture, isgray);
                     }
                 }
 
@@ -309,9 +309,9 @@ namespace obneto.game
                     {
                         isgray = true;
                     }
-                    foreach (var a in item.GetComponentsInChildren<UITexture>())
+                    foreach (var texture in item.GetComponentsInChildren<UITexture>())
                     {
-                        XLUIEffectTools.SetGray(a, isgray);
+                        XLUIEffectTools.SetGray(texture, isgray);
                     }
                 }
                 else
@@ -434,9 +434,9 @@ namespace obneto.game
             {
                 if (_cachedScrollviewItems.ContainsKey(key))
                 {
-                    Transform vs = _cachedScrollviewItems[key];
-                    vs.parent = null;
-                    UnityEngine.GameObject.Destroy(vs.gameObject);
+                    Transform cachedItem = _cachedScrollviewItems[key];
+                    cachedItem.parent = null;
+                    UnityEngine.GameObject.Destroy(cachedItem.gameObject);
                     _cachedScrollviewItems.Remove(key);
 
                 }
@@ -447,10 +447,10 @@ namespace obneto.game
                 //有则显示
                 if (_cachedScrollviewItems.ContainsKey(key))
                 {
-                    Transform vs = _cachedScrollviewItems[key];
-                    vs.parent = null;
-                    vs.parent = grid.transform;
-                    return vs;
+                    Transform cachedItem = _cachedScrollviewItems[key];
+                    cachedItem.parent = null;
+                    cachedItem.parent = grid.transform;
+                    return cachedItem;
                 }
             }
 

@@ -226,7 +226,7 @@ namespace obneto.game
             {
                 UISprite[] sprites = skinTran.GetComponent<HeroFields>().sprites;
                 Material mat = Find("material").GetComponent<UISprite>().material;
-                Color32 c0 = Color.red;
+                Color32 spriteColor = Color.red;
                 bool iscolor = false;
                 for (int i = 0; i < sprites.Length; i++)
                 {
@@ -234,12 +234,12 @@ namespace obneto.game
                     UISprite sprite = sprites[i];
                     if (!iscolor)
                     {
-                        c0 = sprite.color;
-                        c0.a = 200;
+                        spriteColor = sprite.color;
+                        spriteColor.a = 200;
                         iscolor = true;
                     }
                     XLUIEffectTools.SetSpriteSilhouette(sprite, tempMat);
-                    sprite.color = c0;
+                    sprite.color = spriteColor;
                     sprite.gameObject.SetActive(true);
                 }
             }

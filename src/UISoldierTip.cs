@@ -24,10 +24,10 @@ namespace obneto.game
         public override void ViewDidLoad()
         {
             CheckStaticDes();    
-            Transform ray = Find("anim/tip_txt");
-            ray.localPosition = new Vector2(alignGo.transform.localPosition.x + alignGo.transform.GetComponent<UIWidget>().width / 2 + 8, alignGo.transform.localPosition.y+alignGo.transform.GetComponent<UIWidget>().height/2-10);
-            ray.GetComponent<UILabel>().text = string.Format("{0}\r\n \r\n{1}",AtkTypeDes[iunit.weaponType],ArmorTypeDes[iunit.armorType]);
-            ray.gameObject.SetActive(true);
+            Transform tip = Find("anim/tip_txt");
+            tip.localPosition = new Vector2(alignGo.transform.localPosition.x + alignGo.transform.GetComponent<UIWidget>().width / 2 + 8, alignGo.transform.localPosition.y+alignGo.transform.GetComponent<UIWidget>().height/2-10);
+            tip.GetComponent<UILabel>().text = string.Format("{0}\r\n \r\n{1}",AtkTypeDes[iunit.weaponType],ArmorTypeDes[iunit.armorType]);
+            tip.gameObject.SetActive(true);
         }
         void CheckStaticDes()
         {

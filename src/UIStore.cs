@@ -493,12 +493,12 @@ namespace obneto.game
 
 			private void ButtonUseClick (GameObject go)
 			{
-				UserProfile userTemp = UserManager.GetUserProfile ();
-				CSChangeSkin cscs = new CSChangeSkin {
-					player_guid = userTemp.player_guid,
+				UserProfile user = UserManager.GetUserProfile ();
+				CSChangeSkin cs = new CSChangeSkin {
+					player_guid = user.player_guid,
 					skinUid = pitemUid
 				};
-				GTCPMessage.CreatMsg (cscs, new SCChangeSkin (), true, delegate (GTCPMessage scMsg) {
+				GTCPMessage.CreatMsg (cs, new SCChangeSkin (), true, delegate (GTCPMessage scMsg) {
 					SCChangeSkin sc = (SCChangeSkin)scMsg.GetSCProtoB();
 					string response;
 					if(ResponseCodeUtil.ResponseCodeMes(scMsg, sc.code, out response))
@@ -517,16 +517,16 @@ namespace obneto.game
 
 			private void ButtonBuyClick (GameObject go)
 			{
-				UserProfile userTemp = UserManager.GetUserProfile ();
+				UserProfile user = UserManager.GetUserProfile ();
                 IUnitSkin iitem = ProtoItemManager.getIItem<IUnitSkin>(this.itemid);
-                CSBuy cscs = new CSBuy {
-					player_guid = userTemp.player_guid,
+                CSBuy cs = new CSBuy {
+					player_guid = user.player_guid,
 					type = CSBuy.Type.skin,
 					buyId = this.itemid,
 					moneyType = (ShoppingType)iitem.type,//不直接赋数值防止数值改变与协议不统一
 					num = 1,
 				};
-				GTCPMessage.CreatMsg (cscs, new SCBuy (), true, delegate (GTCPMessage scMsg) {
+				GTCPMessage.CreatMsg (cs, new SCBuy (), true, delegate (GTCPMessage scMsg) {
 					SCBuy sc = (SCBuy)scMsg.GetSCProtoB();
 					string response;
 					if(ResponseCodeUtil.ResponseCodeMes(scMsg, sc.code, out response))
@@ -563,7 +563,7 @@ namespace obneto.game
 
 			public override void ViewDidLoad ()
 			{
-				UserProfile userTemp = UserManager.GetUserProfile ();
+				UserProfile user = UserManager.GetUserProfile ();
 
 				for (int i = 0, len = 4; i < len; i++) {
 					GameObject go = Find (string.Format ("conter/conter_anim/pannel/ic/ic_{0}", i)).gameObject;
@@ -618,9 +618,9 @@ namespace obneto.game
 			}
 			private void ButtonUseEmoji (GameObject go)
 			{
-				UserProfile userTemp = UserManager.GetUserProfile ();
+				UserProfile user = UserManager.GetUserProfile ();
 				CSChangePhiz csp = new CSChangePhiz {
-					player_guid = userTemp.player_guid,
+					player_guid = user.player_guid,
 					phizUid = pEmojiuid
 				};
 				GTCPMessage.CreatMsg (csp, new SCChangePhiz (), true, delegate (GTCPMessage scMsg) {
@@ -641,15 +641,15 @@ namespace obneto.game
 			}
 			private void ButtonBuyEmoji (GameObject go)
 			{
-				UserProfile userTemp = UserManager.GetUserProfile ();
-				CSBuy cscs = new CSBuy {
-					player_guid = userTemp.player_guid,
+				UserProfile user = UserManager.GetUserProfile ();
+				CSBuy cs = new CSBuy {
+					player_guid = user.player_guid,
 					type = CSBuy.Type.emoji,
 					buyId = this.emoji.shortId,
 					moneyType = (msgmodel.ShoppingType)emoji.type,//不直接赋数值防止数值改变与协议不统一
 					num = 1,
 				};
-				GTCPMessage.CreatMsg (cscs, new SCBuy (), true, delegate (GTCPMessage scMsg) {
+				GTCPMessage.CreatMsg (cs, new SCBuy (), true, delegate (GTCPMessage scMsg) {
 					SCBuy sc = (SCBuy)scMsg.GetSCProtoB();
 					string response;
 					if(ResponseCodeUtil.ResponseCodeMes(scMsg, sc.code, out response))
