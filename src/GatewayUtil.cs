@@ -91,10 +91,10 @@ namespace obneto.game
             Gateway gateWay = null;
             if (App.isDebug)
             {
-                string str = Save.GetString(_key_gateway, string.Empty);
-                if (!string.IsNullOrEmpty(str))
+                string savedName = Save.GetString(_key_gateway, string.Empty);
+                if (!string.IsNullOrEmpty(savedName))
                 {
-                    gateWay = GetGatewayFromName(str);
+                    gateWay = GetGatewayFromName(savedName);
                 }
             }
             if (gateWay == null)

@@ -90,7 +90,7 @@ namespace obneto.game
             UIEventListener.Get(this.Find("butTestTcp").gameObject).onClick = ButtonTCPClick;
 			
 			this.Find<UILabel> ("title").text = "服务器列表";
-			var tg = this.Find<UIGrid> ("scrollview/scrollview/grid");
+			var grid = this.Find<UIGrid> ("scrollview/scrollview/grid");
 			var temp = this.Find ("scrollview/scrollview/grid/item");
 			List<GameObject> list = new List<GameObject>();
 			
@@ -98,7 +98,7 @@ namespace obneto.game
 			for (int i = 0; i < gws.Count; i ++)
 			{
 				Gateway gw = gws[i];
-				var child = Pools.InstantiateUI (temp, tg.transform);
+				var child = Pools.InstantiateUI (temp, grid.transform);
 				child.gameObject.SetActive (true);
 				UIEventListener.Get(child.gameObject).onClick = ButtonItemClick;
 				child.Find ("label").GetComponent<UILabel> ().text = string.Format("{0} - {1}:{2}", gw.name, gw.ip, gw.port);
@@ -108,9 +108,9 @@ namespace obneto.game
 			}
 			
 			temp.gameObject.SetActive (false);
-			tg.Reposition ();
-			var gwC = GatewayUtil.GetGateway();
-			var select = GetItemFromGateWay(gwC);
+			grid.Reposition ();
+			var current = GatewayUtil.GetGateway();
+			var select = GetItemFromGateWay(current);
 			SelectItem(select);
 		}
 		

@@ -342,15 +342,15 @@ namespace obneto.game
         /// <summary>
         /// 收集游戏物体
         /// </summary>
-        public static void ActionCollectGameobject(IUMainGuideLocker[] array)
+        public static void ActionCollectGameobject(IUMainGuideLocker[] lockers)
         {
-            for(int i=0;i<array.Length;i++)
+            for(int i=0;i<lockers.Length;i++)
             {
 
-                GameObject go= array[i].gameObject;
-                string lockName = array[i].lockName;
+                GameObject go= lockers[i].gameObject;
+                string lockName = lockers[i].lockName;
 
-                var ilock = array[i];
+                var ilock = lockers[i];
                 if (ilock.lockName.Equals(lockName))
                 {
                     _instance.lockDic[lockName] = go;
@@ -372,10 +372,10 @@ namespace obneto.game
         /// </summary>
         public static Vector3 SetGOLockname(GameObject go,bool isShowFinger)
         {
-            Vector3 vector = go.transform.position;
+            Vector3 position = go.transform.position;
             if (isShowFinger)
             {
-                _instance._info.shou.position = vector;
+                _instance._info.shou.position = position;
                 _instance._info.shou.gameObject.SetActive(true);
                 _instance._info.shouAnim.Stop();
                 _instance._info.shouAnim.Play("yindao_shouzhi");
@@ -416,7 +416,7 @@ namespace obneto.game
             }
             parent.GetChild(0).position = go.transform.position;
             parent.gameObject.SetActive(true);
-            return vector;
+            return position;
 
         }
         /// <summary>

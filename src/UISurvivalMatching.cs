@@ -66,18 +66,18 @@ public class UISurvivalMatching : UICtrl
 
     private string GetMatchTitle(CSReqFight.Type matchType)
     {
-        string str = string.Empty;
+        string title = string.Empty;
         switch (matchType)
         {
             case CSReqFight.Type.SurvivalMode:
-                str = LanguageUtil.GetText("生存模式");
+                title = LanguageUtil.GetText("生存模式");
                 break;
             case CSReqFight.Type.TeamMode:
-                str = LanguageUtil.GetText("团战模式");
+                title = LanguageUtil.GetText("团战模式");
                 break;
             default: break;
         }
-        return str;
+        return title;
     }
 
     private void ButtonCancelClick(GameObject go)
