@@ -92,10 +92,10 @@ namespace obneto.game
 
         void UpdateAllChirld()
         {
-            IULocalize[] c = Manager.curUI.uiroot.transform.GetComponentsInChildren<IULocalize>(true);
-            for (int i = 0; i < c.Length; i++)
+            IULocalize[] localizes = Manager.curUI.uiroot.transform.GetComponentsInChildren<IULocalize>(true);
+            for (int i = 0; i < localizes.Length; i++)
             {
-                c[i].DoRefreshLocalize();
+                localizes[i].DoRefreshLocalize();
             }
         }
 

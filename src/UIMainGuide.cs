@@ -512,7 +512,7 @@ namespace obneto.game
             if (msgType != MsgType.Msg_Lock)
             {
                 topLabelGo.transform.position = go.transform.position;
-                Vector3 vs = topLabelGo.transform.localPosition;
+                Vector3 msgPos = topLabelGo.transform.localPosition;
                 int maxX = 0;
                 int maxY = 0;
                 UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>();
@@ -545,12 +545,12 @@ namespace obneto.game
 
                 if (hor == Anchor.Horizontal_Left)
                 {
-                    vs.x -= (maxX - mesx) / 2;
+                    msgPos.x -= (maxX - mesx) / 2;
 
                 }
                 else if (hor == Anchor.Horizontal_Right)
                 {
-                    vs.x += (maxX - mesx) / 2;
+                    msgPos.x += (maxX - mesx) / 2;
                 }
                 else if (hor == Anchor.Horizontal_Center)
                 {
@@ -558,19 +558,19 @@ namespace obneto.game
                 }
                 else if (hor == Anchor.Horizontal_LeftR)
                 {
-                    vs.x += (maxX + mesx) / 2;
+                    msgPos.x += (maxX + mesx) / 2;
                 }
                 else if (hor == Anchor.Horizontal_RightL)
                 {
-                    vs.x -= (maxX + mesx) / 2;
+                    msgPos.x -= (maxX + mesx) / 2;
                 }
                 if (ver == Anchor.Vertical_Down)
                 {
-                    vs.y -= maxY / 2 + mesy / 2;
+                    msgPos.y -= maxY / 2 + mesy / 2;
                 }
                 else if (ver == Anchor.Vertical_Up)
                 {
-                    vs.y += maxY / 2 + mesy / 2;
+                    msgPos.y += maxY / 2 + mesy / 2;
                 }
                 else if (ver == Anchor.Vertical_Center)
                 {
@@ -578,13 +578,13 @@ namespace obneto.game
                 }
                 else if (ver == Anchor.Vertical_UpD)
                 {
-                    vs.y -= (maxY + mesy) / 2;
+                    msgPos.y -= (maxY + mesy) / 2;
                 }
                 else if (ver == Anchor.Vertical_DownU)
                 {
-                    vs.y += (maxY + mesy) / 2;
+                    msgPos.y += (maxY + mesy) / 2;
                 }
-                topLabelGo.transform.localPosition = vs;
+                topLabelGo.transform.localPosition = msgPos;
             }
             topLabelGo.SetActive(true);
         }
