@@ -122,7 +122,7 @@ namespace obneto.game.ls
             
             
 
-            int bodyLayer = 12;
+            int bodyLayer = (int)LayerEnum.Hero;
             //  遍历范围内的格子
             for (int xIndex = xMin; xIndex <= xMax; xIndex++)
             {
@@ -202,7 +202,7 @@ namespace obneto.game.ls
             long shortest = long.MaxValue;
             long hp;
 
-            int bodyLayer = 12;
+            int bodyLayer = (int)LayerEnum.Hero;
             //  遍历范围内的格子
             for (int xIndex = xMin; xIndex <= xMax; xIndex++)
             {
@@ -274,7 +274,7 @@ namespace obneto.game.ls
             long shortest = long.MaxValue;
             long minValue;
 
-            int bodyLayer = 12;
+            int bodyLayer = (int)LayerEnum.Hero;
             //  遍历范围内的格子
             for (int xIndex = xMin; xIndex <= xMax; xIndex++)
             {
@@ -350,7 +350,7 @@ namespace obneto.game.ls
 
             GroupCtrl tarGroup;
 
-            int bodyLayer = 12;
+            int bodyLayer = (int)LayerEnum.Hero;
             //  遍历范围内的格子
             for (int xIndex = xMin; xIndex <= xMax; xIndex++)
             {
@@ -401,7 +401,7 @@ namespace obneto.game.ls
             GroupCtrl tarGroup;
             long distance2 = 0;
 
-            int bodyLayer = 12;
+            int bodyLayer = (int)LayerEnum.Hero;
             // 计算格子范围
             var offsetX = GridManager.OffsetX;
             var offsetY = GridManager.OffsetY;
