@@ -144,7 +144,7 @@ namespace obneto.game.ls
                 Vector3 pos = cursorRay.GetPoint(distToPlane);
                 bool used = false;
                 //// 尝试点击英雄进行操作
-                if (LSSetting.SettingLockCaptainType == 0 && !used && (layer & 256)!=0)
+                if (LSSetting.SettingLockCaptainType == LockCaptainType.None && !used && (layer & 256)!=0)
                 {
                     Lockstep.Vector2d posFixed = new Lockstep.Vector2d(pos);
                     if (!used && (layer & 256) != 0)
