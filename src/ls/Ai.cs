@@ -289,8 +289,8 @@ namespace obneto.game.ls
 
         public void ResetSeekTime()
         {
-            var val = LSUtility.RandomRange(_iAi.seekIntervalMin, _iAi.seekIntervalMax).ToFrame();
-            _nextSeekFrame = LockstepManager.FrameCount + val;
+            var interval = LSUtility.RandomRange(_iAi.seekIntervalMin, _iAi.seekIntervalMax).ToFrame();
+            _nextSeekFrame = LockstepManager.FrameCount + interval;
         }
 
         public HeroAgent GetSeekEnemy()
@@ -448,8 +448,8 @@ namespace obneto.game.ls
 
         public void ResetFightTime()
         {
-            var val = LSUtility.RandomRange(_iAi.fightIntervalMin, _iAi.fightIntervalMax).ToFrame();
-            _nextFightFrame = LockstepManager.FrameCount + val;
+            var interval = LSUtility.RandomRange(_iAi.fightIntervalMin, _iAi.fightIntervalMax).ToFrame();
+            _nextFightFrame = LockstepManager.FrameCount + interval;
         }
 
         public bool NeedFight()

@@ -963,15 +963,15 @@ namespace obneto.game.ls
             var theirRadius = enemy.radius;
             var myRadius = radius;
             //自己的攻击是否在 敌人的被攻击范围
-            var value1 = cacheAttackRange + theirRadius + myRadius;
+            var range = cacheAttackRange + theirRadius + myRadius;
             if (cacheAttackRangeMin <= 0)
             {
-                return fastdistance <= (value1 * value1);
+                return fastdistance <= (range * range);
             }
             else
             {
-                var value2 = cacheAttackRangeMin + theirRadius + myRadius;
-                return fastdistance <= (value1 * value1) && fastdistance >= (value2 * value2);
+                var rangeMin = cacheAttackRangeMin + theirRadius + myRadius;
+                return fastdistance <= (range * range) && fastdistance >= (rangeMin * rangeMin);
             }
         }
 
@@ -979,8 +979,8 @@ namespace obneto.game.ls
         {
             var theirRadius = enemy.radius;
             var myRadius = radius;
-            long value1 = (distance + theirRadius + myRadius);
-            return Body.Position.FastDistance(enemy.Body.Position) <= (value1 * value1);
+            long range = (distance + theirRadius + myRadius);
+            return Body.Position.FastDistance(enemy.Body.Position) <= (range * range);
         }
         #endregion
 

@@ -525,23 +525,23 @@ namespace obneto.game.ls
         public void CreateHeroAgents(GroupCtrl groupCtrl)
         {
             Vector2d pos;
-            int t;
+            int count;
 
 
             if (curType == LSBattleType.Guide && !guideManagerRunSimulate)
             {
                 pos = new Vector2d(-6.61f, 11.73f);
-                t = 1;
+                count = 1;
             }
             else
             {
                 pos = LSSetting.DebugBornZeroPos
                     ? new Vector2d(0L, 275251L)
                     : GetLSRandomWalkablePos();
-                t = groupCtrl == groupCtrlInCtrl ? 1 : LSSetting.SettingHeroStartCount;
+                count = groupCtrl == groupCtrlInCtrl ? 1 : LSSetting.SettingHeroStartCount;
             }
 
-            for (int i = 0; i < t; i++)
+            for (int i = 0; i < count; i++)
             {
                 IUnit skin;
                 int level;

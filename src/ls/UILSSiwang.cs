@@ -142,8 +142,8 @@ namespace obneto.game.ls
                     animation.Play();
                 }
                 var localPosition = _info.xuanbingTanchuTrans.localPosition;
-                float losize = (index - 1) * 127f;
-                _info.xuanbingTanchuTrans.localPosition = new Vector3(losize, localPosition.y, localPosition.z);
+                float localX = (index - 1) * 127f;
+                _info.xuanbingTanchuTrans.localPosition = new Vector3(localX, localPosition.y, localPosition.z);
             }
         }
 

@@ -115,8 +115,8 @@ namespace obneto.game.ls
 						Find("rightTop/fuhuo").gameObject.SetActive(true);
 						UIEventListener.Get(Find("rightTop/fuhuo").gameObject).onClick = obj => 
 						{
-							var s = LSBattleManager.instance;
-							s.SendRevive(s.groupCtrlInCtrl, false);
+							var manager = LSBattleManager.instance;
+							manager.SendRevive(manager.groupCtrlInCtrl, false);
 						};
 					}
 
@@ -1114,19 +1114,19 @@ namespace obneto.game.ls
 				icon.Begin(LSData.ToVector3_2d(new Vector2d(value.x, value.y), 0) * _mapDistanceScale, id);
 				
 				
-				HanhuaTipText text;
+				HanhuaTipText tipText;
 				if(_unusedTipText.Count > 0)
 				{
-					text = _unusedTipText.Pop();
+					tipText = _unusedTipText.Pop();
 				}
 				else
 				{
-					text = UnityEngine.Object.Instantiate(_info.hanhuaTipText, _info.hanhuaTipTextGrid.transform, true);
+					tipText = UnityEngine.Object.Instantiate(_info.hanhuaTipText, _info.hanhuaTipTextGrid.transform, true);
 				}
-				text.transform.SetAsFirstSibling();
-				text.uizhandou = this;
-				text.Begin(Vector3.zero, _hanhuaLabelText[id]);
-				_usedTipText.Insert(0, text);
+				tipText.transform.SetAsFirstSibling();
+				tipText.uizhandou = this;
+				tipText.Begin(Vector3.zero, _hanhuaLabelText[id]);
+				_usedTipText.Insert(0, tipText);
 				//使用过的往上移动
 				for(int i = 1; i < _usedTipText.Count; i++)
 				{

@@ -43,12 +43,12 @@ namespace obneto.game.ls.bt
         {
             _initAttack = false;
             // 攻击间隔
-            int t = heroData.curAttackInterval;
+            int interval = heroData.curAttackInterval;
             int time = LSTime.time - _lastAttackTime;
 
-            if (time < t)
+            if (time < interval)
             {
-                _stayTime = t - time;
+                _stayTime = interval - time;
                 InitStay();
             }
             else

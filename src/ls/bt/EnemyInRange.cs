@@ -44,10 +44,10 @@ namespace obneto.game.ls.bt
 
             if (heroAgent.buff_chaofeng)
             {
-                long a;
+                long distance;
                 HeroAgent target = heroData.buff_chaofengAgent.heroAgent;
                 // 在这个怪攻击范围内
-                if (heroAgent.IsInAttackRange(target, out a))
+                if (heroAgent.IsInAttackRange(target, out distance))
                 {
                     heroAgent.target = target;
                     return TaskStatus.Success;
