@@ -154,7 +154,7 @@ namespace obneto.game.ls
             LSBattleType curType = LSBattleManager.curType;
             UserProfile profile = UserManager.GetUserProfile();
             CSBattleResult request = new CSBattleResult();
-            List<CSBattleResult.Group> group = request.groups;
+            List<CSBattleResult.Group> groups = request.groups;
             for (int i = 0; i < playerGroups.Count; i++)
             {
                 GroupCtrl item = playerGroups[i];
@@ -178,12 +178,12 @@ namespace obneto.game.ls
                 if(item.team != null) {
                     g.teamIndex = item.team.num;
                 }
-                group.Add(g);
+                groups.Add(g);
             }
             if (LSBattleManager.curType == LSBattleType.Guide || LSBattleManager.curType == LSBattleType.Train || profile == null) {
                 Pools.SpawnMusic(BattleLSScene.music_gameover);
                 SCBattleResult result = new SCBattleResult();
-                result.groups.AddRange(group);
+                result.groups.AddRange(groups);
                 if (LSBattleManager.curType == LSBattleType.Guide) {
                     result.highScoreCode =SCBattleResult.HighScore.True;
                     result.rewardType = RewardType.RewardBox;
@@ -202,13 +202,13 @@ namespace obneto.game.ls
                     result.rewardType = RewardType.RewardEmpty;
                 }
                 
-                for (int i = 0; i < group.Count; i++)
+                for (int i = 0; i < groups.Count; i++)
                 {
-                    var item = group[i];
+                    var item = groups[i];
 
                     SCBattleResult.PlayerBatInfo info = new SCBattleResult.PlayerBatInfo();
                     info.uid = item.uid;
-                    FillHonor(group, info, info.uid);
+                    FillHonor(groups, info, info.uid);
                     result.sBatInfo.Add(info);
                 }
 
