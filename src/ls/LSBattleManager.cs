@@ -1553,10 +1553,10 @@ namespace obneto.game.ls
         {
             for (int i = 0; i < PhysicsManager.DynamicSimObjects.PeakCount; i++)
             {
-                LSBody ls = PhysicsManager.DynamicSimObjects.innerArray[i];
-                if (ls.IsNotNull())
+                LSBody body = PhysicsManager.DynamicSimObjects.innerArray[i];
+                if (body.IsNotNull())
                 {
-                    ls.LerpOverReset();
+                    body.LerpOverReset();
                 }
             }
         }
@@ -1932,12 +1932,12 @@ namespace obneto.game.ls
                 {
                     var group = groupCtrls[i];
 
-                    var lines = group.heroAgents;
-                    for (int j = 0; j < lines.PeakCount; j++)
+                    var heroes = group.heroAgents;
+                    for (int j = 0; j < heroes.PeakCount; j++)
                     {
-                        if (lines.arrayAllocation[j])
+                        if (heroes.arrayAllocation[j])
                         {
-                            var hero = lines[j];
+                            var hero = heroes[j];
                             hero.UpdateWithGroupCtrlChange();
                         }
                     }
