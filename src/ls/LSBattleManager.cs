@@ -1427,8 +1427,7 @@ namespace obneto.game.ls
         {
             int maxLength = 10;
             // 求出一帧的偏移向量，用于矫正
-            var heroSp = maxLength;
-            Vector2d offset = direct / heroSp;
+            Vector2d offset = direct / maxLength;
             Vector2d raycastEnd = src + direct;
 
             var node = GridManager.GetNode(raycastEnd.x, raycastEnd.y);
