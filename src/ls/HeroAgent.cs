@@ -1711,8 +1711,8 @@ namespace obneto.game.ls
             if (!groupCtrl.inControl || !agent)
                 return;
             var pos = agent.Body.Position;
-            var v3 = pos.ToVector3(0);
-            if (!Pools.InCameraAndFPSOK(v3, Culling.Camera))
+            var pos3d = pos.ToVector3(0);
+            if (!Pools.InCameraAndFPSOK(pos3d, Culling.Camera))
                 return;
             LSBattleManager.instance.scene.ShowScore(LSData.ToVector3_2d(pos, 0), score);
         }

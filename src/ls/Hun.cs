@@ -43,12 +43,12 @@ namespace obneto.game.ls {
             _widgetVisible.ResetBounds();
             Refresh();
 
-            long lbiggerCount = FixedMath.One + FixedMath.Mul(addHunRadius, biggerCount);
-            Body.SetRadius(FixedMath.Mul(initHunRadius, lbiggerCount));
+            long scale = FixedMath.One + FixedMath.Mul(addHunRadius, biggerCount);
+            Body.SetRadius(FixedMath.Mul(initHunRadius, scale));
 
 
-            float ibiggerCount = lbiggerCount.ToFloat();
-            transform.localScale = new Vector3(ibiggerCount, ibiggerCount);
+            float scaleFloat = scale.ToFloat();
+            transform.localScale = new Vector3(scaleFloat, scaleFloat);
         }
 
         protected override void OnDeactivate() {
@@ -111,9 +111,9 @@ namespace obneto.game.ls {
         public static HunAgent Create(HunParam param) {
             var manager = LSBattleManager.instance;
             param.spawnType = SpawnType.Hun;
-            HunAgent a = (HunAgent)AgentCreator.Create(param);
-            manager.AddHun(a);
-            return a;
+            HunAgent hun = (HunAgent)AgentCreator.Create(param);
+            manager.AddHun(hun);
+            return hun;
         }
     }
     public class HunParam : AgentParam {
