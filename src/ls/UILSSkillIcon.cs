@@ -31,8 +31,7 @@ namespace obneto.game.ls
 
         public void SetSkillCD(float cur, float max, int count)
         {
-            float c = Mathf.Clamp01(cur / max);
-            fillSprite.fillAmount = c;
+            fillSprite.fillAmount = Mathf.Clamp01(cur / max);
             if (count > 0)
                 SetBoxColliderEnable(true);
             else
