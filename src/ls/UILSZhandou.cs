@@ -370,13 +370,13 @@ namespace obneto.game.ls
 
 			if(isTeamMode && groupCtrlInCtrl != null)
 			{
-				Team t = groupCtrlInCtrl.team;
-				List<GroupCtrl> groupCtrls = t.groups;
+				Team team = groupCtrlInCtrl.team;
+				List<GroupCtrl> groupCtrls = team.groups;
 				for(int i=0;i<groupCtrls.Count;i++)
 				{
-					var child = groupCtrls[i];
+					var member = groupCtrls[i];
 
-					if(child == groupCtrlInCtrl)
+					if(member == groupCtrlInCtrl)
 						continue;
 					MapNode node;
 					if(_cacheGroups.TryGetValue(groupCtrls[i], out node))
@@ -390,7 +390,7 @@ namespace obneto.game.ls
 							node.tipWidget = jiantou;
 						}
 						
-						if(child.isActive)
+						if(member.isActive)
 						{
 							LSUtility.SetActiveIfNot(jiantou.gameObject, true);
 							UpdateJiantou(jiantou, ctrlPos, node);
