@@ -60,7 +60,7 @@ namespace obneto.game.ls
         {
             MemberWaitStop();
             response = (DSCReqFight)msg;
-            if (response.code == 0)
+            if (response.code == ResponseCode.success)
                 LSBattleManager.EnterBattle(this);
         }
     }

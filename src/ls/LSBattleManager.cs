@@ -2044,7 +2044,7 @@ namespace obneto.game.ls
             {
                 mode.response = response;
                 if (startReqFight) Manager.HideWaiting();
-                if (response == null || response.code != 0)
+                if (response == null || response.code != ResponseCode.success)
                 {
                     string error = LSData.Local("操作失败");
                     if (response != null) ResponseCodeUtil.ResponseCodeMes(null, response.code, out error);
