@@ -50,7 +50,7 @@ namespace obneto.game.ls
             Pools.Despawn(_pool, node);
         }
 
-        public void SetIndex(Type newType)
+        public void SetType(Type newType)
         {
             if (this.type != newType)
             {

@@ -298,28 +298,28 @@ namespace obneto.game.ls
 
 				if(!isTeamMode && players.Count != 0 && players[0] == group)
 				{
-					node.SetIndex(MapNode.Type.First);
+					node.SetType(MapNode.Type.First);
 					first = node;
 				}
 				else if(groupCtrlInCtrl == group)
 				{
-					node.SetIndex(MapNode.Type.Self);
+					node.SetType(MapNode.Type.Self);
 				}
 				else if(isTeamMode && group.team.num == 0)
 				{
-					node.SetIndex(MapNode.Type.Visible);
+					node.SetType(MapNode.Type.Visible);
 				}
 				else if(isTeamMode && groupCtrlInCtrl != null && group.team == groupCtrlInCtrl.team)
 				{
-					node.SetIndex(MapNode.Type.Auto);
+					node.SetType(MapNode.Type.Auto);
 				}
 				else if(Pools.InCamera3Screen(group.pos3d))
 				{
-					node.SetIndex(MapNode.Type.InCamera);
+					node.SetType(MapNode.Type.InCamera);
 				}
 				else
 				{
-					node.SetIndex(MapNode.Type.OutCamera);
+					node.SetType(MapNode.Type.OutCamera);
 				}
 
 				if(node.type != MapNode.Type.OutCamera)
