@@ -326,8 +326,8 @@ namespace obneto.game.ls
 				{
 					if(node.group.heroCount > 0)
 					{
-						HeroAgent item = node.group.captain;
-						if(item && item.IsActive)
+						HeroAgent captain = node.group.captain;
+						if(captain && captain.IsActive)
 						{
 							if(node.type == MapNode.Type.First || node.type == MapNode.Type.Visible)
 							{
@@ -335,7 +335,7 @@ namespace obneto.game.ls
 							}
 							else
 							{
-								node.sprite.alpha = item.alphaAnim;
+								node.sprite.alpha = captain.alphaAnim;
 							}
 							node.node.localPosition = group.pos2d * _mapDistanceScale;
 						}
@@ -585,11 +585,11 @@ namespace obneto.game.ls
 			if(mode == msgmodel.CSReqFight.Type.TeamMode)
 			{
 				List<Team> list = _manager.GetSortTeams();
-				var arr = _info.nodeTeamPanelNode;
-				for(int i =0;i<arr.Length;i++)
+				var teamNodes = _info.nodeTeamPanelNode;
+				for(int i =0;i<teamNodes.Length;i++)
 				{
-					ScoreNode node = arr[i];
-					if(i == arr.Length-1)
+					ScoreNode node = teamNodes[i];
+					if(i == teamNodes.Length-1)
 					{
 						if(curGroup == null)
 						{
@@ -606,11 +606,11 @@ namespace obneto.game.ls
 					}
 					else if(i  < list.Count)
 					{
-						Team group = list[i];
+						Team team = list[i];
 						LSUtility.SetActiveIfNot(node.root.gameObject, true);
-						node.labelScore.text = group.scoreCur.ToString();
-						node.spriteColor.color = group.color;
-						node.spriteColor.width = (int)(167 * group.percent);
+						node.labelScore.text = team.scoreCur.ToString();
+						node.spriteColor.color = team.color;
+						node.spriteColor.width = (int)(167 * team.percent);
 					}
 					else
 					{
