@@ -341,11 +341,11 @@ namespace obneto.game.ls
 
             UIEventListener.Get(_info.buttonXuanyao).onClick = (GameObject a) =>
             {
-                UIShareZhandoujieshu s = UIShareZhandoujieshu.Create();
-                s.curLadder = ProtoItemManager.getIItem<ILadder>(_result.curLadderShortId);
-                s.result = _result;
-                s.iScene = LSBattleManager.iScene;
-                s.Capture();
+                UIShareZhandoujieshu share = UIShareZhandoujieshu.Create();
+                share.curLadder = ProtoItemManager.getIItem<ILadder>(_result.curLadderShortId);
+                share.result = _result;
+                share.iScene = LSBattleManager.iScene;
+                share.Capture();
             };
 
             StartCoroutine(DoAnim());

@@ -64,15 +64,15 @@ namespace obneto.game.ls
 
             UIEventListener.Get(_info.buttonXuanyao).onClick = (GameObject a) =>
             {
-                UIShareZhandoujieshu s = UIShareZhandoujieshu.Create();
+                UIShareZhandoujieshu share = UIShareZhandoujieshu.Create();
                 UserProfile profile = UserManager.GetUserProfile();
                 if (profile != null)
                 {
-                    s.curLadder = ProtoItemManager.getIItem<ILadder>(profile.ladderId);
+                    share.curLadder = ProtoItemManager.getIItem<ILadder>(profile.ladderId);
                 }
-                s.result = result;
-                s.iScene = LSBattleManager.iScene;
-                s.Capture();
+                share.result = result;
+                share.iScene = LSBattleManager.iScene;
+                share.Capture();
             };
         }
     }
