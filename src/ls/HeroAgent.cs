@@ -127,8 +127,7 @@ namespace obneto.game.ls
                     move.isFly = false;
                 }
             }
-            long radius = heroData.curRadius;
-            SetRadius(radius);
+            SetRadius(heroData.curRadius);
             _speedAveraging = 0;
             SetSpeedAveraging(heroData.curSpeed);
             Body.Priority = 0;
@@ -1855,8 +1854,7 @@ namespace obneto.game.ls
         {
             if (_heroTip)
             {
-                var count = heroData.buff_chixujiagongCount;
-                _heroTip.SetChixujiagong(count);
+                _heroTip.SetChixujiagong(heroData.buff_chixujiagongCount);
             }
         }
         #endregion
