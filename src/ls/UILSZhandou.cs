@@ -859,8 +859,7 @@ namespace obneto.game.ls
 
 		UIRocker GetSkillRocker()
 		{
-			var skillIcon = _info.skillIcon;
-			return skillIcon.rocker;
+			return _info.skillIcon.rocker;
 		}
 		#endregion
 

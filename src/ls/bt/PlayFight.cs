@@ -59,8 +59,7 @@ public class PlayFight : AiAction
                 manager.SendConverge(groupCtrl, enemy.groupCtrl.captain);
             }
             else {
-                Vector2d pos = enemy.Body.Position;
-                manager.SendCommandPos(groupCtrl, pos);
+                manager.SendCommandPos(groupCtrl, enemy.Body.Position);
             }
 
             _tickFrame = 0;
