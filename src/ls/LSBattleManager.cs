@@ -816,8 +816,8 @@ namespace obneto.game.ls
                 {
                     if (groupCtrls.arrayAllocation[i])
                     {
-                        var hasStarted = groupCtrls[i].isActive;
-                        if (hasStarted)
+                        var isActive = groupCtrls[i].isActive;
+                        if (isActive)
                         {
                             count++;
                         }

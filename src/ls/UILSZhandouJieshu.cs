@@ -435,11 +435,11 @@ namespace obneto.game.ls
             List<SCBattleResult.HonorReward> rewards = new List<SCBattleResult.HonorReward>(count);
             for (int i = 0; i < count; i++)
             {
-                SCBattleResult.HonorReward r = myrewards[i];
-                IBattleHonor iHonor = ProtoItemManager.getIItem<IBattleHonor>(r.shortId);
+                SCBattleResult.HonorReward reward = myrewards[i];
+                IBattleHonor iHonor = ProtoItemManager.getIItem<IBattleHonor>(reward.shortId);
                 if (iHonor != null)
                 {
-                    rewards.Add(r);
+                    rewards.Add(reward);
                     Transform item = rewards.Count == 1 ? _info.transUnit : Pools.InstantiateUI(_info.transUnit, _info.transUnit.parent);
                     item.gameObject.SetActive(false);
                     Transform transIcon = item.Find("icon");
