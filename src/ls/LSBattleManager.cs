@@ -343,7 +343,7 @@ namespace obneto.game.ls
 
         #region 复活相关接口
 
-        public void SendRevive(GroupCtrl group, bool isLocal, IKingLv iKing = null, List<IUnitLv> heroTypes = null)
+        public void SendRevive(GroupCtrl group, bool isLocal, IKingLv iKingLv = null, List<IUnitLv> heroTypes = null)
         {
             CommandGroupOperation value = new CommandGroupOperation
             {
@@ -352,9 +352,9 @@ namespace obneto.game.ls
 
             Command cmd = new Command();
             cmd.uid = group.uid;
-            if (iKing != null)
+            if (iKingLv != null)
             {
-                value.id = iKing.iKing.shortId;
+                value.id = iKingLv.iKing.shortId;
             }
 
             if (heroTypes != null && heroTypes.Count > 0)
