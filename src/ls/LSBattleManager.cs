@@ -2107,13 +2107,13 @@ namespace obneto.game.ls
             }
             else
             {
-                LSMessage.ListenOnce<DSCStartBattle>(obj =>
+                LSMessage.ListenOnce<DSCStartBattle>(startBattle =>
                 {
                     mode._BattleStart();
                     Debugger.Log(
-                        $"online: room:{obj.roomId}, uid:{obj.uid}, seed:{obj.randomSeed}, version:{version}, guid:{obj.room_guid}");
+                        $"online: room:{startBattle.roomId}, uid:{startBattle.uid}, seed:{startBattle.randomSeed}, version:{version}, guid:{startBattle.room_guid}");
 
-                    LSBattleParam battleParam = LSBattleParam.CreateNetwork(obj, mode.type);
+                    LSBattleParam battleParam = LSBattleParam.CreateNetwork(startBattle, mode.type);
                     if (battleParam != null)
                     {
                         LoadLevel(battleParam);

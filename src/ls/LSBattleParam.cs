@@ -87,15 +87,15 @@ namespace obneto.game.ls
             return scene == null ? null : Create(LSBattleType.Local, fightType, scene, LocalSeed());
         }
 
-        public static LSBattleParam CreateNetwork(DSCStartBattle obj, CSReqFight.Type fightType)
+        public static LSBattleParam CreateNetwork(DSCStartBattle startBattle, CSReqFight.Type fightType)
         {
             var scene = GetScene(fightType);
             if (scene == null)
                 return null;
-            var param = Create(LSBattleType.Network, fightType, scene, obj.randomSeed);
-            param.roomId = obj.roomId;
-            param.roomGuid = obj.room_guid;
-            param.ctrlUid = obj.uid;
+            var param = Create(LSBattleType.Network, fightType, scene, startBattle.randomSeed);
+            param.roomId = startBattle.roomId;
+            param.roomGuid = startBattle.room_guid;
+            param.ctrlUid = startBattle.uid;
             param.isLocalBattle = false;
             return param;
         }
