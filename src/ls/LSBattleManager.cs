@@ -816,8 +816,7 @@ namespace obneto.game.ls
                 {
                     if (groupCtrls.arrayAllocation[i])
                     {
-                        var isActive = groupCtrls[i].isActive;
-                        if (isActive)
+                        if (groupCtrls[i].isActive)
                         {
                             count++;
                         }
